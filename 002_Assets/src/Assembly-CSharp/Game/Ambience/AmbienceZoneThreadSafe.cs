@@ -1,0 +1,60 @@
+using UnityEngine;
+
+public class AmbienceZoneThreadSafe
+{
+	public Vector3 position;
+	public float ambientRadius = 500f;
+	public Color fogColorDay = Helpers.GetColorFromRGBA(58, 78, 71);
+	public Color fogColorNight = Helpers.GetColorFromRGBA(3, 11, 3);
+	public float fogDistanceEnd = 350f;
+	public float fogDistanceEndAtAltitude = 500f;
+	public float fogDistanceStart = 180f;
+	public float fogExponentialDensity = 0.0015f;
+	public float fogReductionMultiplier = 1.5f;
+	public float colorCorrectionRed = 0.5f;
+	public float colorCorrectionGreen = 0.5f;
+	public float colorCorrectionBlue = 0.5f;
+	public float portraitLightIntensityDay = 0.9f;
+	public float portraitLightIntensityNight = 1.2f;
+	public Color sunlightDay = Helpers.GetColorFromRGBA(29, 25, 25);
+	public Color sunlightNight = Helpers.GetColorFromRGBA(8, 13, 21);
+	public float sunlightIntensity = 2.0f;
+    public float sunlightIntensityDay = 2f;
+	public float sunlightIntensityNight =2f;
+	public float sunlightShadowStrength = 1f;
+	public Color ambientLightDay = Helpers.GetColorFromRGBA(52, 74, 56);
+	public Color ambientLightNight = Helpers.GetColorFromRGBA(52, 74, 56);
+	public Color waterDay = Helpers.GetColorFromRGBA(10, 25, 11, 221);
+	public Color waterNight = Helpers.GetColorFromRGBA(0, 11, 2);
+	public Color waterReflection = Helpers.GetColorFromRGBA(54, 74, 58, 140);
+	public Color waterReflectionClearColor = Helpers.GetColorFromRGBA(40, 72, 37);
+	public Color waterSpecularDay = Helpers.GetColorFromRGBA(19, 32, 20, 221);
+	public Color waterSpecularNight = Helpers.GetColorFromRGBA(10, 17, 11, 221);
+	public float waterIntensity = 0.4f;
+	public float waterBias = -0.3471f;
+	public float waterFresnelIntensity = 0.4754f;
+	public float waterFresnelPower = 1.145914f;
+	public float waterDepth = 0.0821f;
+	public float waterDisplacement = 0.0075f;
+	public float waterEdgeFade = 0.07640353f;
+	public float glowThreshold = 0.48f;
+	public float glowIntensity = 1.04f;
+	public float glowAlphaMask = 0.67f;
+	public float waterWaveX;
+	public float waterWaveZ;
+	public float waterFoam;
+	public Color skyDayLight;
+	public Color skyDayDark;
+	public Color skyNightLight;
+	public Color skyNightDark;
+	public Color skyCloudDayTint;
+	public Color skyCloudNightTint;
+	public Color smokeParticlesDay = new Color(150/255f, 150/255f, 150/255f, 96/255f);
+	public Color smokeParticlesNight = new Color(71/255f, 69/255f, 84/255f, 53/255f);
+	public float nightlightIntensityDay = 1f;
+	public float nightlightIntensityNight = 1.2f;
+
+	public float distanceFromPlayer;
+	public float influenceBlendWeight;
+	public int soundtrackIndex;
+}

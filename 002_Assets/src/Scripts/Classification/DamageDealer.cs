@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Damage dealer.
+/// </summary>
+public class DamageDealer : ObjectBase
+{
+}

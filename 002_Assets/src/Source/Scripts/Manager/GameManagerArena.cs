@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GameManagerArena : MonoBehaviour {
+	
+    public Character humanWizard;
+	
+	public void Start(){
+		
+	}
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SpellGuilty : Spell
+{
+	public event System.Action<Spell> Dispelled;
+
+	public override void Cast(Transform t) {
+		base.Cast (t);
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+public class SpellMagmaMinion : Spell
+{
+	public event System.Action<Spell> Dispelled;
+	
+	public override void Cast(Transform t) {
+		base.Cast (t);
+	}
+}
