@@ -1,0 +1,7 @@
+// Stand-in for namespace Utils (library unknown): only imported by a `using` in mana.cs, so just the namespace exists.
+namespace Utils
+{
+	internal static class NamespaceMarker
+	{
+	}
+}
