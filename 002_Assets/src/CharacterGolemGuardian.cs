@@ -562,7 +562,7 @@ public class CharacterGolemGuardian : Character
         {
             goSoundEffect = ObjectPoolManager.instance.GetObjectForType("ObjectPoolSoundEffect", false) as GameObject;
 
-            StartCoroutine(SoundManager.instance.PlayStreamedAudio("en/voiceacting-cutscene-irongolem-prelude.unity3d", "golem-25-percent", goSoundEffect.GetComponent<AudioSource>(), false, 1.0f, null));
+            StartCoroutine(SoundManager.instance.PlayAudioFromAssetBundle("en/voiceacting-cutscene-irongolem-prelude.unity3d", "golem-25-percent", goSoundEffect.GetComponent<AudioSource>(), false, 1.0f, null));
 
             hasPlayedPercent25Vocal = true;
         }
@@ -570,7 +570,7 @@ public class CharacterGolemGuardian : Character
         {
             goSoundEffect = ObjectPoolManager.instance.GetObjectForType("ObjectPoolSoundEffect", false) as GameObject;
 
-            StartCoroutine(SoundManager.instance.PlayStreamedAudio("en/voiceacting-cutscene-irongolem-prelude.unity3d", "golem-50-percent", goSoundEffect.GetComponent<AudioSource>(), false, 1.0f, null));
+            StartCoroutine(SoundManager.instance.PlayAudioFromAssetBundle("en/voiceacting-cutscene-irongolem-prelude.unity3d", "golem-50-percent", goSoundEffect.GetComponent<AudioSource>(), false, 1.0f, null));
 
             hasPlayedPercent50Vocal = true;
         }
@@ -578,7 +578,7 @@ public class CharacterGolemGuardian : Character
         {
             goSoundEffect = ObjectPoolManager.instance.GetObjectForType("ObjectPoolSoundEffect", false) as GameObject;
 
-            StartCoroutine(SoundManager.instance.PlayStreamedAudio("en/voiceacting-cutscene-irongolem-prelude.unity3d", "golem-75-percent", goSoundEffect.GetComponent<AudioSource>(), false, 1.0f, null));
+            StartCoroutine(SoundManager.instance.PlayAudioFromAssetBundle("en/voiceacting-cutscene-irongolem-prelude.unity3d", "golem-75-percent", goSoundEffect.GetComponent<AudioSource>(), false, 1.0f, null));
 
             hasPlayedPercent75Vocal = true;
         }

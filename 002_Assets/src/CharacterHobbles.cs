@@ -70,9 +70,9 @@ public class CharacterHobbles : Character
         attributes.baseDamageMagical = 0;
         attributes.baseCriticalHitChance = 0;
         attributes.baseEvade = 5;
-        attributes.baseMovementSpeed = 1.0f;
-        attributes.baseRechargeRatePower = 1f;
-        attributes.baseRechargeRateHealth = 1f;
+        attributes.baseMovementSpeed = 1;
+        attributes.baseRechargeRatePower = 1;
+        attributes.baseRechargeRateHealth = 1;
 
 		attributes.baseResistenceFrost = 0;
 		attributes.baseResistenceFire = 0;

@@ -26,7 +26,9 @@ public class SoundGroup : MonoBehaviour
 	{ 
 		Single,
 		Shuffle,
-		Sequence
+		Sequence,
+		RoundRobinShuffle,
+		RoundRobinImmutableShuffle
 	}
 
 	public enum Type
@@ -127,6 +129,7 @@ public class SoundGroup : MonoBehaviour
 	private string							mLastSfxName;
 	private int								mLastIndex 									= 0;
 	private float							mLastPlayed 								= 0f;
+	private int[]							mShuffledOrder								= null;
 
 	private float							mVolumeTarget;
 	private float							mVolumeCurrent;
@@ -250,6 +253,11 @@ public class SoundGroup : MonoBehaviour
 					int index = Helpers.GetNextSequencedIndex(mLastIndex, sounds.Count);
 					sfxName = sounds[index];
 					break;
+
+				case PlayMode.RoundRobinShuffle:
+				case PlayMode.RoundRobinImmutableShuffle:
+					sfxName = GetNextShuffledSfxName();
+					break;
 			}
 		}
 
@@ -363,9 +371,48 @@ public class SoundGroup : MonoBehaviour
 				int index = Helpers.GetNextSequencedIndex(mLastIndex, sounds.Count);
 				sfxName = sounds[index];
 				break;
+			
+			case PlayMode.RoundRobinShuffle:
+			case PlayMode.RoundRobinImmutableShuffle:
+				sfxName = GetNextShuffledSfxName();
+				break;
 		}
 
 		return sfxName;
+	}
+
+	// RoundRobin modes play every sound once a round in a shuffled order: RoundRobinShuffle deals a new order each round, RoundRobinImmutableShuffle keeps the first one.
+	private string							GetNextShuffledSfxName()
+	{
+		int count = sounds.Count;
+		bool deal = mShuffledOrder == null || mShuffledOrder.Length != count;
+		if (deal) mShuffledOrder = new int[count];
+
+		int next = deal ? count : System.Array.IndexOf(mShuffledOrder, mLastIndex) + 1;
+		if (next >= count)
+		{
+			if (deal || playMode == PlayMode.RoundRobinShuffle)
+			{
+				for (int i = 0; i < count; i++) mShuffledOrder[i] = i;
+				for (int i = count - 1; i > 0; i--)
+				{
+					int j = Random.Range(0, i + 1);
+					int swap = mShuffledOrder[i];
+					mShuffledOrder[i] = mShuffledOrder[j];
+					mShuffledOrder[j] = swap;
+				}
+
+				// a new round does not start with the sound that ended the last one
+				if (count > 1 && mShuffledOrder[0] == mLastIndex)
+				{
+					mShuffledOrder[0] = mShuffledOrder[count - 1];
+					mShuffledOrder[count - 1] = mLastIndex;
+				}
+			}
+			next = 0;
+		}
+
+		return sounds[mShuffledOrder[next]];
 	}
 
 	private IEnumerator						Process(float duration)

@@ -267,7 +267,7 @@ public class WorkPoint : ObjectBase, IFactionable, IState {
 		if( this.parentBuilding != null ) {
 			if( this.parentBuilding.state == Building.ConstructionState.DESTROYED )
 				return;
-			if( this.parentBuilding.state == Building.ConstructionState.NONE )
+			if( this.parentBuilding.state == Building.ConstructionState.UNASSIGNED )
 				return;
 		}
 		

@@ -396,7 +396,7 @@ public class AmbienceManager : MonoBehaviour
 		activeThread.Start();
 
 		StartCoroutine(AmbienceGameCycle());
-		StartCoroutine(DayNightCycle());
+		StartCoroutine("DayNightCycle");
 		mIsInitialized = true;
 	}
 #endregion

@@ -121,7 +121,7 @@ public class AnimationSoundTrigger : MonoBehaviour
 	{
 		volume = Random.Range(0.6f, 0.8f);
 		pitch = Random.Range(0.9f, 1.1f);
-		if (c.allegience != Character.Allegiance.Player)
+		if (c.allegience != CharacterBase.Allegience.ORDER)
 		{
 			volume *= 0.5f;
 		}

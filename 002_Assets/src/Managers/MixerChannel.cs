@@ -71,7 +71,7 @@ public class MixerChannel : MonoBehaviour
 		purgeFromMemory = false;
 	}
 
-	public void Fade(float pTargetVolume, float pDuration, bool pPurgeFromMemory)
+	public void Fade(float pTargetVolume, float pDuration, bool pPurgeFromMemory = false)
 	{
 		targetVolume = pTargetVolume * PreferenceManager.instance.audioSoundtrackVolume;
 		purgeFromMemory = pPurgeFromMemory;

@@ -82,7 +82,7 @@ public class MainMenuManager : MonoBehaviour {
 		NGUIMainMenu.instance.labelLoadingProgress.text = UserInterfaceManager.version;
 		
 		// slide camera into position
-		mCameraGameStart.GetComponent<CutSceneCameraController>().Initialize();
+		mCameraGameStart.GetComponent<CutSceneCameraController>().Initialize(true);
 		mCameraGameStart.GetComponent<CutSceneCameraController>().SlideTo(1.0f, 90.0f);
 
 		AmbienceManager.isForceMode = true;

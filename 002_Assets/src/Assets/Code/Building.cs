@@ -710,7 +710,7 @@ public class Building : ObjectBase, IFactionable, IObjectRenderable
 					int unitsSelectedLength = CharacterManager.selectedUnits.Count;
 
 					// Specialist buildings.
-					if (state == ConstructionState.CONSTRUCTED && specialistType != ClassificationManager.ClassificationType.Unclassified) { // Specialist building train.
+					if (state == ConstructionState.CONSTRUCTED && specialistType != ClassificationManager.ClassificationType.Unassigned) { // Specialist building train.
 						if (MouseManager.instance.mouseMode == MouseManager.MouseMode.DragSelection) {
 							return; // Silly as we're using the drag and drop system to drag a bunch of units into a building, so do nothing.
 						}
@@ -803,14 +803,14 @@ public class Building : ObjectBase, IFactionable, IObjectRenderable
 		if (constructionPoints != null) {
 			list = constructionPoints.Length;
 			for (int i = 0; i < list; i ++) {
-				constructionPoints[i].ChangeFaction(faction);
+				constructionPoints[i].ChangeFaction(faction, factionBias);
 			}
 		}
 
 		if (workPoints != null) {
 			list = workPoints.Length;
 			for (int i = 0; i < list; i ++) {
-				workPoints[i].ChangeFaction(faction);
+				workPoints[i].ChangeFaction(faction, factionBias);
 			}
 		}
 	}

@@ -240,7 +240,7 @@ public class Character : CharacterBase, IInventory
 				{
 					return false;
 				}
-				else if (reservedWorkPoint.resourceType == WorkPointManager.ResourceType.AssignedUtilitySpace)
+				else if (reservedWorkPoint.resourceType == WorkPointManager.ResourceType.ConstructionPointHammering)
 				{
 					return true;
 				}
@@ -589,7 +589,7 @@ public class Character : CharacterBase, IInventory
 		}
 		
 		if(currentState == CharacterBase.State.STATE_COLLAPSED ||
-			currentState == CharacterBase.State.STATE_UNINITIALIZED)
+			currentState == CharacterBase.State.STATE_POOLED)
 		{
 			return;
 		}
@@ -1059,7 +1059,7 @@ public class Character : CharacterBase, IInventory
 			
 			if(buffs.Contains("Mage Shield") == true)
 			{
-				wDmg = buffs.GetBuff("Mage Shield").ApplyEffect(SpellbookManager.Hash("characterLevel", attributes.level, "damage", wDmg));
+				wDmg = (float)buffs.GetBuff("Mage Shield").ApplyEffect(SpellbookManager.Hash("characterLevel", attributes.level, "damage", wDmg));
 			}
 			
 			ModifyHealth(Mathf.RoundToInt(-wDmg));
@@ -3608,7 +3608,7 @@ public class Character : CharacterBase, IInventory
 				return;
 			}
 			
-			if(currentState == CharacterBase.State.STATE_UNINITIALIZED)
+			if(currentState == CharacterBase.State.STATE_POOLED)
 			{
 				return;
 			}

@@ -72,7 +72,7 @@ public class AIRadar : MonoBehaviour
 	{
 		if(mCharacter != null)
 		{
-			if(mCharacter.allegience == CharacterBase.Allegience.HOSTILE)
+			if(mCharacter.allegience == CharacterBase.Allegience.ORDER)
 			{
 				gameObject.layer = 16;
 			}

@@ -386,7 +386,7 @@ public class CharacterHumanMonk : Character {
         v3.y = cachedTransform.position.y + characterCollider.height + 2f;
         v3.z = cachedTransform.position.z;
 
-        Announcement announcement = UserInterfaceManager.instance.CreateWorldAnnouncement(v3, "Bless", UserInterfaceManager.COLOR_YELLOW, 2f, 2f, false);
+        NGUI_WorldAnnouncement announcement = UserInterfaceManager.instance.CreateWorldAnnouncement(v3, "Bless", UserInterfaceManager.COLOR_YELLOW, 2f, 2f, false);
         announcement.IObjectRenderableClass = this;
 
         FindSpecialAbility("Bless").timestampLastActivated = Time.time;
@@ -418,7 +418,7 @@ public class CharacterHumanMonk : Character {
         v3.y = cachedTransform.position.y + characterCollider.height + 2f;
         v3.z = cachedTransform.position.z;
 
-        Announcement announcement = UserInterfaceManager.instance.CreateWorldAnnouncement(v3, "Heal", UserInterfaceManager.COLOR_YELLOW, 2f, 2f, false);
+        NGUI_WorldAnnouncement announcement = UserInterfaceManager.instance.CreateWorldAnnouncement(v3, "Heal", UserInterfaceManager.COLOR_YELLOW, 2f, 2f, false);
         announcement.IObjectRenderableClass = this;
 
         FindSpecialAbility("Heal").timestampLastActivated = Time.time;
@@ -450,7 +450,7 @@ public class CharacterHumanMonk : Character {
         v3.y = cachedTransform.position.y + characterCollider.height + 2f;
         v3.z = cachedTransform.position.z;
 
-        Announcement announcement = UserInterfaceManager.instance.CreateWorldAnnouncement(v3, "Resurrect", UserInterfaceManager.COLOR_YELLOW, 2f, 2f, false);
+        NGUI_WorldAnnouncement announcement = UserInterfaceManager.instance.CreateWorldAnnouncement(v3, "Resurrect", UserInterfaceManager.COLOR_YELLOW, 2f, 2f, false);
         announcement.IObjectRenderableClass = this;
 
         FindSpecialAbility("Resurrect").timestampLastActivated = Time.time;
@@ -482,7 +482,7 @@ public class CharacterHumanMonk : Character {
         v3.y = cachedTransform.position.y + characterCollider.height + 2f;
         v3.z = cachedTransform.position.z;
 
-        Announcement announcement = UserInterfaceManager.instance.CreateWorldAnnouncement(v3, "Purify", UserInterfaceManager.COLOR_YELLOW, 2f, 2f, false);
+        NGUI_WorldAnnouncement announcement = UserInterfaceManager.instance.CreateWorldAnnouncement(v3, "Purify", UserInterfaceManager.COLOR_YELLOW, 2f, 2f, false);
         announcement.IObjectRenderableClass = this;
 
         FindSpecialAbility("Purify").timestampLastActivated = Time.time;
@@ -514,7 +514,7 @@ public class CharacterHumanMonk : Character {
         v3.y = cachedTransform.position.y + characterCollider.height + 2f;
         v3.z = cachedTransform.position.z;
 
-        Announcement announcement = UserInterfaceManager.instance.CreateWorldAnnouncement(v3, "Soothing Hymn", UserInterfaceManager.COLOR_YELLOW, 2f, 2f, false);
+        NGUI_WorldAnnouncement announcement = UserInterfaceManager.instance.CreateWorldAnnouncement(v3, "Soothing Hymn", UserInterfaceManager.COLOR_YELLOW, 2f, 2f, false);
         announcement.IObjectRenderableClass = this;
 
         FindSpecialAbility("Soothing Hymn").timestampLastActivated = Time.time;

@@ -23,7 +23,7 @@ public class QuestGiver : MonoBehaviour
     {
         c = collider.gameObject.GetComponent<Character>();
 
-        if (c != null && c.allegience == Character.Allegience.PLAYER && MouseManager.instance.currentGameMode != MouseManager.GameMode.CUTSCENE)
+        if (c != null && c.allegience == CharacterBase.Allegience.ORDER && MouseManager.instance.currentGameMode != MouseManager.GameMode.CUTSCENE)
         {
             if (quests.Count > 0)
             {

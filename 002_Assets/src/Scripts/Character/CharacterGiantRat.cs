@@ -144,7 +144,7 @@ public class CharacterGiantRat : Character
 		{
 			if (!currentEnemy.cachedGameObject.active || currentEnemy.currentState == State.STATE_COLLAPSED)
 			{
-				SetCurrentEnemy();
+				SetCurrentEnemy(null);
 				return;
 			}
 			

@@ -154,7 +154,7 @@ public class CharacterGoblinArcher : Character
 		{
 			if (!currentEnemy.cachedGameObject.activeInHierarchy || currentEnemy.currentState == State.STATE_COLLAPSED)
 			{
-				SetCurrentEnemy();
+				SetCurrentEnemy(null);
 				return;
 			}
 
@@ -190,7 +190,7 @@ public class CharacterGoblinArcher : Character
 			projectile = ObjectPoolManager.instance.GetObjectForType("GoblinArcher_Arrow_Prefab", cachedTransform.position, false).GetComponent<ObjectBase>();
 			ammoRangedStraight = projectile as AmmoRangedStraight;
 
-			ammoRangedStraight.Init(cachedTransform, currentEnemy.localAvoidanceAbsoluteCenter, ammoSpawnPosition);
+			ammoRangedStraight.Init(cachedTransform, currentEnemy.localAvoidanceAbsoluteCenter, ammoSpawnPosition, false);
 			ammoRangedStraight.mask = 1<<13;//only hit the player
 			ammoRangedStraight.SetFlamingEffect(false);					
 			

@@ -54,11 +54,11 @@ public class AnimationManager : MonoBehaviour
 	
 		cache.Add("human-disarm", Instantiate(Resources.Load("Animations/Humans/human-disarm")) as AnimationClip);
 		cache.Add("work_sleeping_laydown", Instantiate(Resources.Load("Animations/Humans/work_sleeping_laydown")) as AnimationClip);		
-		cache.Add("work_sleeping_breathing", Instantiate(Resources.Load("Animations/Humans/work_sleeping_laydown")) as AnimationClip);
+		cache.Add("work_sleeping_breathing", Instantiate(Resources.Load("Animations/Humans/work_sleeping_breathing")) as AnimationClip);
 		
 		yield return null;
 		
-		cache.Add("work_sleeping_wakeup", Instantiate(Resources.Load("Animations/Humans/work_sleeping_laydown")) as AnimationClip);
+		cache.Add("work_sleeping_wakeup", Instantiate(Resources.Load("Animations/Humans/work_sleeping_wakeup")) as AnimationClip);
 
 		cache.Add("work_sitting_sitdown", Instantiate(Resources.Load("Animations/Humans/work_sitting_sitdown")) as AnimationClip);
 		cache.Add("work_sitting_chillin", Instantiate(Resources.Load("Animations/Humans/work_sitting_chillin")) as AnimationClip);

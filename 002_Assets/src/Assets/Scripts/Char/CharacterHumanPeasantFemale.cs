@@ -278,7 +278,7 @@ public class CharacterHumanPeasantFemale : Character
 				aiAnimation.StopAnimation(currentActionAnimationName);
 			}
 			SetState(State.STATE_WALKING);
-			if ((bool)reservedWorkPoint && reservedWorkPoint.priority > WorkPointManager.Priority.Low)
+			if ((bool)reservedWorkPoint && reservedWorkPoint.priority > WorkPoint.Priority.Low)
 			{
 				WalkToTargetDestination(runningSpeed);
 			}
@@ -352,7 +352,7 @@ public class CharacterHumanPeasantFemale : Character
 			{
 				if ((bool)reservedWorkPoint.parentBuilding)
 				{
-					reservedWorkPoint.parentBuilding.DowseFlames();
+					reservedWorkPoint.parentBuilding.DowseFlames(WorkPoint.State.Enabled);
 				}
 			}
 			return;

@@ -297,7 +297,7 @@ public class CharacterHumanPeasantMale : Character
             // Always start by walking to the target destination
             SetState(State.STATE_WALKING);
 
-            if(reservedWorkPoint != null && reservedWorkPoint.priority > WorkPoint.Priority.ROUTINE)
+            if(reservedWorkPoint != null && reservedWorkPoint.priority > WorkPoint.Priority.Low)
             {
                 // High priority, so we run there
                 WalkToTargetDestination(this.runningSpeed);

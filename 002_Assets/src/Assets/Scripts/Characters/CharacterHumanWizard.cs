@@ -24,6 +24,7 @@ public class CharacterHumanWizard : Character
 	[HideInInspector] public List<string> 	soundsSense				= null;
 
 	private float					timeLastFreezeSpellCast			= 0.0f;
+	private Character				freeze							= null;
 	
 	#region Animation events
 	

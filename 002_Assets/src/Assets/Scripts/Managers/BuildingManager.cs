@@ -190,7 +190,7 @@ public class BuildingManager : MonoBehaviour
 		int count = buildings.Count;
 		for(int i = 0; i < count; i++)
 		{
-			if(buildings[i].state == Building.ConstructionState.REPOOLED)
+			if(buildings[i].state == Building.ConstructionState.UNASSIGNED)
 			{
 				DebugManager.Error(string.Format("{0} has stateus REPOOLED but is in BuildingManager.buildings", buildings[i].cachedName));
 			}

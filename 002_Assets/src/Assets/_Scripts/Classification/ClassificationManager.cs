@@ -170,6 +170,8 @@ public class ClassificationManager : MonoBehaviour
         Ignite,
         Curse,
         Fear,
+        Accuracy,
+        Charisma,
     }
 
 

@@ -1879,7 +1879,7 @@ public class SoundManager : MonoBehaviour {
         groups["Human Advisor Population Leaving"] = gameObject.AddComponent<SoundGroup>().Initialize(SoundGroup.LoadType.CompressedInMemoryLocalized, SoundGroup.PlayMode.RoundRobinImmutableShuffle, 1, 1f, Helpers.SequenceStringList(3, "human-advisor-population-leaving-"), SoundGroup.Range.One, SoundGroup.Range.One, SoundGroup.Range.One, false, SoundGroup.Priority.High);
         groups["Human Advisor Resource Captured"] = gameObject.AddComponent<SoundGroup>().Initialize(SoundGroup.LoadType.CompressedInMemoryLocalized, SoundGroup.PlayMode.RoundRobinImmutableShuffle, 1, 1f, Helpers.SequenceStringList(2, "human-advisor-resource-captured-"), SoundGroup.Range.One, SoundGroup.Range.One, SoundGroup.Range.One, false, SoundGroup.Priority.High);
         groups["Human Advisor Resource Lost"] = gameObject.AddComponent<SoundGroup>().Initialize(SoundGroup.LoadType.CompressedInMemoryLocalized, SoundGroup.PlayMode.RoundRobinImmutableShuffle, 1, 1f, Helpers.SequenceStringList(4, "human-advisor-resource-lost-"), SoundGroup.Range.One, SoundGroup.Range.One, SoundGroup.Range.One, false, SoundGroup.Priority.High);
-        groups["Human Advisor Quests"] = gameObject.AddComponent<SoundGroup>().Initialize(SoundGroup.LoadType.Streaming, SoundGroup.PlayMode.InOrder, 1, 1f, 
+        groups["Human Advisor Quests"] = gameObject.AddComponent<SoundGroup>().Initialize(SoundGroup.LoadType.AssetBundle, SoundGroup.PlayMode.Sequence, 1, 1f, 
             new List<string>{
                 "tutorial-1-introduction",
                 "tutorial-2-windmill",
@@ -1904,9 +1904,9 @@ public class SoundManager : MonoBehaviour {
             SoundGroup.Range.One, SoundGroup.Range.One, SoundGroup.Range.One, false, SoundGroup.Priority.High);
 
 
-        groups["Human Beeyard"] = gameObject.AddComponent<SoundGroup>().Initialize(SoundGroup.LoadType.CompressedInMemory, SoundGroup.PlayMode.InOrder, 5, 0f, new List<string>{"ambient/animal/amb_bees_buzz"}, SoundGroup.Range.Quarter, SoundGroup.Range.One, SoundGroup.Range.OneHundred, true, SoundGroup.Priority.Low);
+        groups["Human Beeyard"] = gameObject.AddComponent<SoundGroup>().Initialize(SoundGroup.LoadType.CompressedInMemory, SoundGroup.PlayMode.Sequence, 5, 0f, new List<string>{"ambient/animal/amb_bees_buzz"}, SoundGroup.Range.Quarter, SoundGroup.Range.One, SoundGroup.Range.OneHundred, true, SoundGroup.Priority.Low);
         
-		groups["Level Up"] = gameObject.AddComponent<SoundGroup>().Initialize(SoundGroup.LoadType.CompressedInMemory, SoundGroup.PlayMode.InOrder, 1, 0f, new List<string>{"ui/common/event_level_up"}, SoundGroup.Range.Quarter, SoundGroup.Range.One, SoundGroup.Range.OneHundred, false, SoundGroup.Priority.Low);
+		groups["Level Up"] = gameObject.AddComponent<SoundGroup>().Initialize(SoundGroup.LoadType.CompressedInMemory, SoundGroup.PlayMode.Sequence, 1, 0f, new List<string>{"ui/common/event_level_up"}, SoundGroup.Range.Quarter, SoundGroup.Range.One, SoundGroup.Range.OneHundred, false, SoundGroup.Priority.Low);
     }
     
     public void ResetMixingDesk() {

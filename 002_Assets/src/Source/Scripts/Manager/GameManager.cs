@@ -216,7 +216,7 @@ public class GameManager : MonoBehaviour {
 					} else {
 						countFighting++;
 					}
-					if (c.allegience == CharacterAllegience.Order) {
+					if (c.allegience == CharacterBase.Allegience.ORDER) {
 						countOrder++;
 					} else {
 						countChaos++;

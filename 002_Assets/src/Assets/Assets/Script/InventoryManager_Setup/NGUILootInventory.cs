@@ -306,7 +306,7 @@ public class NGUILootInventory : ObjectBase, IDialog
 
 	private void OnCharacterStateChanged(CharacterBase characterBase, CharacterBase.State state)
 	{
-		if (state == CharacterBase.State.Dead)
+		if (state == CharacterBase.State.STATE_COLLAPSED)
 		{
 			SetVisibility(false);
 		}

@@ -26,7 +26,7 @@ public class CSEventVoiceOverStreamed : CSEvent
 		if( !CutSceneManager.isFMV )
 		{
 			ObjectPoolSoundEffect sfx	= ObjectPoolManager.instance.GetObjectForType( "ObjectPoolSoundEffect", false ).GetComponent<ObjectPoolSoundEffect>();
-			SoundManager.instance.StartCoroutine(SoundManager.instance.PlayStreamedAudio(mFolder+VoiceOverSFXName+".ogg", duration, sfx.audioSource));
+			SoundManager.instance.StartCoroutine(SoundManager.instance.PlayStreamedAudio(mFolder+VoiceOverSFXName+".ogg", duration, sfx.audioSource, false));
 			CutSceneManager.instance.lastVoiceOverStreamFilename = mFolder+VoiceOverSFXName+".ogg";
 		}
 

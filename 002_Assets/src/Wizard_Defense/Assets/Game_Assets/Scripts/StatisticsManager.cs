@@ -221,7 +221,7 @@ public class StatisticsManager : MonoBehaviour {
       PrisonerFreed,
     }
 
-    public void ModifyStatistic(ClassificationManager.ClassificationType type, GameEvent gameEvent, string name, int delta, bool checkQuests=true) {
+    public void ModifyStatistic(ClassificationManager.ClassificationType type, GameEvent gameEvent, string name = "", int delta = 1, bool checkQuests=true) {
       statistic = FindStatistic(type, gameEvent, name);
       if (statistic == null) {
         Debug.LogError("StatisticsManager.ModifyStatistic()->unknown statistics: type->" + type + "  gameEvent->" + gameEvent + "  name->" + name);
@@ -283,7 +283,7 @@ public class StatisticsManager : MonoBehaviour {
         Population population = new Population();
         for (int i = 0; i < len; i++) {
           c = CharacterManager.actors[i].GetComponent<Character>();
-          if (c != null && c.allegience == GameConstants.Allegiance.Human) {
+          if (c != null && c.allegience == CharacterBase.Allegience.ORDER) {
 
             if (c.isMale) {
               population.male++;
@@ -313,7 +313,7 @@ public class StatisticsManager : MonoBehaviour {
 
       int len = CharacterManager.actors.Count;
       for (int i = 0; i < len; i++) {
-        if (CharacterManager.actors[i] != null && CharacterManager.actors[i].allegience == GameConstants.Allegiance.Human && CharacterManager.actors[i].classification.classificationType != ClassificationManager.ClassificationType.CharacterHumanAdvisor) {
+        if (CharacterManager.actors[i] != null && CharacterManager.actors[i].allegience == CharacterBase.Allegience.ORDER && CharacterManager.actors[i].classification.classificationType != ClassificationManager.ClassificationType.CharacterHumanAdvisor) {
           ModifyStatistic(CharacterManager.actors[i].classification.classificationType, GameEvent.Population, string.Empty, 1, false);
         }
       }

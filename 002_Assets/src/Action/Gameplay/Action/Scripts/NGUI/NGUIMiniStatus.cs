@@ -125,7 +125,7 @@ public class NGUIMiniStatus : ObjectBase, IDialog
         SetIcon(iconName, isVisible);
     }
 
-    public void SetIcon(string pIconName, bool isVisible)
+    public void SetIcon(string pIconName, bool isVisible = true)
     {
         iconName = pIconName;
 

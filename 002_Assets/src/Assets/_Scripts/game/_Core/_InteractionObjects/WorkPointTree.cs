@@ -92,7 +92,7 @@ public class WorkPointTree : WorkPoint {
 				return;
 			
 			// if this thing is still active
-			if(state != State.QUEUED)
+			if(state != State.Enabled)
 				return;
 			
 			CharacterManager.selectedUnits[0].HideAllTools();

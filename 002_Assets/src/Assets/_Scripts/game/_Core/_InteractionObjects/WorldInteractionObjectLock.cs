@@ -97,7 +97,7 @@ public class WorldInteractionObjectLock : WorldInteractionObject {
 		portalToUnlock.isEnabled = false;
 		
 		// log statistic
-		if(lockType != ClassificationManager.ClassificationType.None)
+		if(lockType != ClassificationManager.ClassificationType.Unassigned)
 		{
 			StatisticsManager.instance.ModifyStatistic(lockType, gameEvent, string.Empty, 
 				1, true);

@@ -304,7 +304,7 @@ public class CharacterGoblinStonecutter : Character
 			}
 			case WorkPointManager.ResourceType.Stone:
 			{
-				if (CarryResource(ClassificationManager.ClassificationType.ItemStone))
+				if (CarryResource(ClassificationManager.ClassificationType.ItemStone, 1))
 				{
 					Work(workPoint.deliveryAnimation);
 					

@@ -9,6 +9,7 @@ public class CharacterGoblinWitchdoctor : Character
 	
 	private AmmoRangedStraight mPrimevalGoo 	= null;
 	private float mTimeLastEnsnareSpellCast	= 0.0f;
+	private Spell sSpellbookEntry = null;
 	
 	private static void AddClassAnimationEvents(Transform rootAnimationObject)
 	{

@@ -7,6 +7,8 @@ using System.Linq;
 [AddComponentMenu("Character/Human Militia")]
 public class CharacterHumanMilitia : Character {
     public static bool animationEventsInitialized = false;
+    private Spell spell;
+    private Vector3 announcePosition;
     static void AddClassAnimationEvents(Transform rootAnimationObject)
     {
         if(!animationEventsInitialized)
@@ -259,7 +261,7 @@ public class CharacterHumanMilitia : Character {
 		announcePosition = cachedTransform.position;
 		announcePosition.y += characterCollider.height + 2;
 		announcePosition.z = cachedTransform.position.z;
-		TextLabel label = UserInterfaceManager.instance.CreateWorldAnnouncement(announcePosition, "Shackled",
+		NGUI_WorldAnnouncement label = UserInterfaceManager.instance.CreateWorldAnnouncement(announcePosition, "Shackled",
                 UserInterfaceManager.COLOR_YELLOW, 2, 2);
 		label.IObjectRenderableClass = this;
 		
@@ -284,7 +286,7 @@ public class CharacterHumanMilitia : Character {
 		announcePosition = cachedTransform.position;
 		announcePosition.y += characterCollider.height + 2;
 		announcePosition.z = cachedTransform.position.z;
-		TextLabel label = UserInterfaceManager.instance.CreateWorldAnnouncement(announcePosition, "Fine",
+		NGUI_WorldAnnouncement label = UserInterfaceManager.instance.CreateWorldAnnouncement(announcePosition, "Fine",
                 UserInterfaceManager.COLOR_YELLOW, 2, 2);
 		label.IObjectRenderableClass = this;
 		
@@ -309,7 +311,7 @@ public class CharacterHumanMilitia : Character {
 		announcePosition = cachedTransform.position;
 		announcePosition.y += characterCollider.height + 2;
 		announcePosition.z = cachedTransform.position.z;
-		TextLabel label = UserInterfaceManager.instance.CreateWorldAnnouncement(announcePosition, "Guilty",
+		NGUI_WorldAnnouncement label = UserInterfaceManager.instance.CreateWorldAnnouncement(announcePosition, "Guilty",
                 UserInterfaceManager.COLOR_YELLOW, 2, 2);
 		label.IObjectRenderableClass = this;
 
@@ -333,7 +335,7 @@ public class CharacterHumanMilitia : Character {
 		announcePosition = cachedTransform.position;
 		announcePosition.y += characterCollider.height + 2;
 		announcePosition.z = cachedTransform.position.z;
-		TextLabel label = UserInterfaceManager.instance.CreateWorldAnnouncement(announcePosition, "Judge",
+		NGUI_WorldAnnouncement label = UserInterfaceManager.instance.CreateWorldAnnouncement(announcePosition, "Judge",
                 UserInterfaceManager.COLOR_YELLOW, 2, 2);
 		label.IObjectRenderableClass = this;
 
@@ -357,7 +359,7 @@ public class CharacterHumanMilitia : Character {
 		announcePosition = cachedTransform.position;
 		announcePosition.y += characterCollider.height + 2;
 		announcePosition.z = cachedTransform.position.z;
-		TextLabel label = UserInterfaceManager.instance.CreateWorldAnnouncement(announcePosition, "Intuition",
+		NGUI_WorldAnnouncement label = UserInterfaceManager.instance.CreateWorldAnnouncement(announcePosition, "Intuition",
                 UserInterfaceManager.COLOR_YELLOW, 2, 2);
 		label.IObjectRenderableClass = this;
 		

@@ -809,7 +809,7 @@ public class WorkPointManager : MonoBehaviour
 		obj.cachedTransform.parent.parent.GetComponent<Building>().SetAnimationState(false);
 		//If the worker still has an empty inventory
 		c = obj.worker.GetComponent<Character>();
-		if(obj.inventoryType != ClassificationManager.ClassificationType.None) {
+		if(obj.inventoryType != ClassificationManager.ClassificationType.Unassigned) {
 			c.Work ("walking_carrybucket",true);
 			//Force stop (clears the outstanding 'walk to destination') so we can issue a new one
 			c.Stop();
@@ -863,7 +863,7 @@ public class WorkPointManager : MonoBehaviour
 	{
 		if (obj.worker == null) return;
 		//If the inventory was anything other than none
-		if(obj.inventoryType != ClassificationManager.ClassificationType.None)
+		if(obj.inventoryType != ClassificationManager.ClassificationType.Unassigned)
 		{
 			//Not sure if gui is in use but show indicators if it is
 			if (obj.reserver.GUIMiniStatus != null){
