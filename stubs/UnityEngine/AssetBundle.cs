@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine.AssetBundle (Unity 4): every load gives a blank placeholder of the asked type (the art is missing).
-// The placeholder is named after the asked asset (see Resources) and is the same one each time; Unload(true) destroys them.
+// Stand-in for UnityEngine.AssetBundle (Unity 4): every load gives a blank placeholder of the asked type (the art is missing),
+// except a TextAsset from a bundle read from an existing local file (WWW): that one holds the file's text (a data file
+// such as the language database ships as plain text). The asset is named after the asked asset (see Resources) and is the
+// same one each time; Unload(true) destroys them.
 using System;
 using System.Collections.Generic;
 
@@ -8,11 +10,13 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+		readonly string fileText;
 		bool unloaded;
 
-		internal AssetBundle(string name)
+		internal AssetBundle(string name, string fileText = null)
 		{
 			this.name = name;
+			this.fileText = fileText;
 		}
 
 		public Object Load(string name, Type type)
@@ -23,7 +27,13 @@ namespace UnityEngine
 			Object asset;
 			if (loaded.TryGetValue(key, out asset) && asset != null)
 				return asset;
-			asset = Resources.Placeholder(name, name, type);
+			if (type == typeof(TextAsset) && fileText != null)
+			{
+				asset = new TextAsset(fileText);
+				asset.name = name;
+			}
+			else
+				asset = Resources.Placeholder(name, name, type);
 			if (asset != null)
 				loaded[key] = asset;
 			return asset;

@@ -1,8 +1,12 @@
-// Stand-in for UnityEngine.WWW (Unity 4): file:// URLs read the local file, any other URL fails (no server can be had).
+// Stand-in for UnityEngine.WWW (Unity 4): file:// URLs read the local file; an http:// URL on this machine (127.0.0.1,
+// localhost: the web-service stand-in, stubs/WebServices) is really fetched with a GET, at once; any other host fails
+// (no network here). An HTTP error status sets error ("403 Forbidden") and keeps the answer's body as text.
 // A file:// URL reads its file at once (text, bytes; an error when it is missing). The art is missing, so for a file://
-// URL assetBundle is a placeholder bundle (see AssetBundle) and audioClip a 1 s placeholder clip, file or no file.
+// URL assetBundle is a placeholder bundle (see AssetBundle) and audioClip a 1 s placeholder clip, file or no file; a
+// bundle read from an existing file gives that file's text as its TextAssets.
 using System;
 using System.IO;
+using System.Net.Http;
 using System.Text;
 
 namespace UnityEngine
@@ -35,8 +39,30 @@ namespace UnityEngine
 			else
 			{
 				Uri uri;
-				string host = Uri.TryCreate(address, UriKind.Absolute, out uri) ? uri.Host : address;
-				failure = "Couldn't resolve host '" + host + "'";
+				bool loopback = Uri.TryCreate(address, UriKind.Absolute, out uri) && uri.Scheme == Uri.UriSchemeHttp && uri.IsLoopback;
+				if (loopback)
+					Fetch(uri);
+				else
+					failure = "Couldn't resolve host '" + (uri != null ? uri.Host : address) + "'";
+			}
+		}
+
+		static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(10) };
+
+		void Fetch(Uri uri)
+		{
+			try
+			{
+				using (HttpResponseMessage response = client.Send(new HttpRequestMessage(HttpMethod.Get, uri)))
+				{
+					data = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+					if (!response.IsSuccessStatusCode)
+						failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+				}
+			}
+			catch (Exception e)
+			{
+				failure = "Couldn't connect to host '" + uri.Host + "': " + e.Message;
 			}
 		}
 
@@ -74,7 +100,7 @@ namespace UnityEngine
 			get
 			{
 				if (local && bundle == null)
-					bundle = new AssetBundle(Resources.FileName(LocalPath(address)));
+					bundle = new AssetBundle(Resources.FileName(LocalPath(address)), failure == null ? text : null);
 				return bundle;
 			}
 		}

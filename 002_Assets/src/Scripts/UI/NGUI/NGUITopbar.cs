@@ -1,56 +1,28 @@
 using UnityEngine;
 
-// The bar along the top of the screen in game: the village's stock of the construction resources (gold, wood, stone,
-// iron, wheat) from the global inventory, its population against the housing capacity, and the frame-rate counter
-// (shown when the "Show FPS" preference is on). Clicking the population opens the population overview.
+// The bar along the top of the screen in game. What the game asks of it: it shows and hides with the HUD
+// (UserInterfaceManager.Toggle), and its frame-rate counter labelFPS is shown when the "Show FPS" preference is on
+// (PreferenceManager.Apply enables the label).
 [RequireComponent(typeof(UIPanel))]
-public class NGUITopbar : ObjectBase, IDialog
+public class NGUITopbar : ObjectBase
 {
-	#region Child objects (paths below the panel)
-	public const string CHILD_LABEL_FPS			= "Label_FPS";
-	public const string CHILD_LABEL_GOLD		= "Resources/Label_Gold";
-	public const string CHILD_LABEL_WOOD		= "Resources/Label_Wood";
-	public const string CHILD_LABEL_STONE		= "Resources/Label_Stone";
-	public const string CHILD_LABEL_IRON		= "Resources/Label_Iron";
-	public const string CHILD_LABEL_WHEAT		= "Resources/Label_Wheat";
-	public const string CHILD_BUTTON_POPULATION	= "Button_Population";
-	public const string CHILD_LABEL_POPULATION	= "Button_Population/Label_Population";
-	#endregion
+	public const string CHILD_LABEL_FPS	= "Label_FPS";
 
-	#region Constants
-	private const float FPS_INTERVAL		= 0.5f;		// seconds of real time between two frame-rate readings
-	private const float POPULATION_INTERVAL	= 1.0f;		// seconds between two population counts
-	#endregion
+	private const float FPS_INTERVAL	= 0.5f;		// seconds of real time between two frame-rate readings
 
-	#region Public members
 	public static NGUITopbar instance;
 
 	public UIPanel panel;
 	public bool isVisible;
 
 	[HideInInspector] public UILabel labelFPS;
-	[HideInInspector] public UILabel labelGold;
-	[HideInInspector] public UILabel labelWood;
-	[HideInInspector] public UILabel labelStone;
-	[HideInInspector] public UILabel labelIron;
-	[HideInInspector] public UILabel labelWheat;
-	[HideInInspector] public UILabel labelPopulation;
-	#endregion
 
-	#region Private members
 	private bool mIsInitialized;
 	private bool mIsMarkedForUpdate;
-	private bool mIsMarkedForRefresh;
-
-	private NGUIEventBubbler mEventBubblerButtonPopulation;
-	private Inventory mGlobalInventory;
 
 	private int mFrames;
 	private float mFPSTimestamp;
-	private float mPopulationTimestamp;
-	#endregion
 
-	#region Mono
 	public override void Awake()
 	{
 		useGUILayout = false;
@@ -76,13 +48,6 @@ public class NGUITopbar : ObjectBase, IDialog
 			mFrames = 0;
 			mFPSTimestamp = now;
 		}
-
-		// Villagers come and go without an event: count them now and then.
-		if (isVisible && Time.time - mPopulationTimestamp >= POPULATION_INTERVAL)
-		{
-			mPopulationTimestamp = Time.time;
-			RefreshPopulation();
-		}
 	}
 
 	private void LateUpdate()
@@ -92,16 +57,8 @@ public class NGUITopbar : ObjectBase, IDialog
 			mIsMarkedForUpdate = false;
 			UserInterfaceManager.instance.TogglePanel(panel, isVisible);
 		}
-
-		if (mIsMarkedForRefresh)
-		{
-			mIsMarkedForRefresh = false;
-			Refresh();
-		}
 	}
-	#endregion
 
-	#region IDialog
 	public override void Initialize()
 	{
 		if (mIsInitialized) return;
@@ -109,46 +66,16 @@ public class NGUITopbar : ObjectBase, IDialog
 
 		base.Initialize();
 
-		labelFPS		= cachedTransform.Find(CHILD_LABEL_FPS).GetComponent<UILabel>();
-		labelGold		= cachedTransform.Find(CHILD_LABEL_GOLD).GetComponent<UILabel>();
-		labelWood		= cachedTransform.Find(CHILD_LABEL_WOOD).GetComponent<UILabel>();
-		labelStone		= cachedTransform.Find(CHILD_LABEL_STONE).GetComponent<UILabel>();
-		labelIron		= cachedTransform.Find(CHILD_LABEL_IRON).GetComponent<UILabel>();
-		labelWheat		= cachedTransform.Find(CHILD_LABEL_WHEAT).GetComponent<UILabel>();
-		labelPopulation	= cachedTransform.Find(CHILD_LABEL_POPULATION).GetComponent<UILabel>();
-
-		mEventBubblerButtonPopulation = cachedTransform.Find(CHILD_BUTTON_POPULATION).GetComponent<NGUIEventBubbler>();
-		mEventBubblerButtonPopulation.Clicked += OnClickPopulation;
-
+		labelFPS = cachedTransform.Find(CHILD_LABEL_FPS).GetComponent<UILabel>();
 		labelFPS.enabled = PreferenceManager.instance.showFPSCounter;
 		labelFPS.text = string.Empty;
 		mFPSTimestamp = Time.realtimeSinceStartup;
 
-		if (InventoryManager.isInitialized)
-		{
-			mGlobalInventory = InventoryManager.instance.globalInventory;
-			mGlobalInventory.Changed += OnGlobalInventoryChanged;
-		}
-
-		LocalizationManager.Localize += OnLocalize;
-		OnLocalize();
-
 		mIsInitialized = true;
 	}
 
-	public void SetWindowTitle(string title)
-	{
-	}
-
-	public void Refresh()
-	{
-		if (!mIsInitialized) return;
-
-		RefreshResources();
-		RefreshPopulation();
-	}
-
-	public void SetVisibility(bool show, bool silent = false)
+	// As the other panels: hiding waits for LateUpdate, showing is at once.
+	public void SetVisibility(bool show, bool silent)
 	{
 		isVisible = show;
 
@@ -161,72 +88,10 @@ public class NGUITopbar : ObjectBase, IDialog
 			mIsMarkedForUpdate = false;
 			UserInterfaceManager.instance.TogglePanel(panel, isVisible);
 		}
-
-		Refresh();
 	}
 
-	public void OnLocalize()
-	{
-		Refresh();
-	}
-	#endregion
-
-	#region Private methods
-	private void RefreshResources()
-	{
-		// The global inventory exists once the InventoryManager is initialized (after this bar, in some start orders).
-		if (mGlobalInventory == null && InventoryManager.isInitialized)
-		{
-			mGlobalInventory = InventoryManager.instance.globalInventory;
-			mGlobalInventory.Changed += OnGlobalInventoryChanged;
-		}
-
-		if (mGlobalInventory == null) return;
-
-		labelGold.text	= mGlobalInventory.StockCheck(ClassificationManager.ClassificationType.ItemGold).ToStringLookup();
-		labelWood.text	= mGlobalInventory.StockCheck(ClassificationManager.ClassificationType.ItemLog).ToStringLookup();
-		labelStone.text	= mGlobalInventory.StockCheck(ClassificationManager.ClassificationType.ItemStone).ToStringLookup();
-		labelIron.text	= mGlobalInventory.StockCheck(ClassificationManager.ClassificationType.ItemIronIngot).ToStringLookup();
-		labelWheat.text	= mGlobalInventory.StockCheck(ClassificationManager.ClassificationType.ItemWheat).ToStringLookup();
-	}
-
-	private void RefreshPopulation()
-	{
-		if (!mIsInitialized || CharacterManager.actors == null || BuildingManager.buildings == null) return;
-
-		labelPopulation.text = StatisticsManager.instance.populationCurrent.total.ToStringLookup() + "/" + StatisticsManager.instance.populationCapacity.ToStringLookup();
-	}
-
-	private void OnGlobalInventoryChanged(ClassificationManager.ClassificationType type, Inventory.Direction direction, int quantity)
-	{
-		mIsMarkedForRefresh = true;
-	}
-
-	private void OnClickPopulation(GameObject go)
-	{
-		NGUI_PopulationOverview overview = UserInterfaceManager.instance.populationOverview;
-		if (overview == null) return;
-
-		overview.Initialize();
-		overview.SetVisibility(!overview.isVisible, false);
-	}
-	#endregion
-
-	#region Cleanup
 	public override void OnDestroy()
 	{
-		if (mEventBubblerButtonPopulation != null)
-		{
-			mEventBubblerButtonPopulation.Clicked -= OnClickPopulation;
-		}
-
-		if (mGlobalInventory != null)
-		{
-			mGlobalInventory.Changed -= OnGlobalInventoryChanged;
-		}
-
-		LocalizationManager.Localize -= OnLocalize;
-
 		if (instance == this)
 		{
 			instance = null;
@@ -234,5 +99,4 @@ public class NGUITopbar : ObjectBase, IDialog
 
 		base.OnDestroy();
 	}
-	#endregion
 }

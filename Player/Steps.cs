@@ -1,0 +1,239 @@
+// What the player does, one step a line: wait SECONDS, key KEYCODE, click PATH, slider PATH VALUE, check PATH true|false,
+// select PATH ITEM, mouse X Y BUTTON, show PATH, quit. Each step sets the input or sends the NGUI event, then runs frames.
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace FolkTale.Player
+{
+	public class Steps
+	{
+		readonly TextWriter output;
+
+		public Steps(TextWriter output)
+		{
+			this.output = output;
+		}
+
+		// Runs one step; false once the game has quit.
+		public bool Run(string line)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+				return !Engine.quitRequested;
+			output.WriteLine("> " + line);
+			int space = line.IndexOf(' ');
+			string verb = space < 0 ? line : line.Substring(0, space);
+			string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+			try
+			{
+				switch (verb)
+				{
+					case "wait":
+						Frames(Mathf.Max(1, Mathf.RoundToInt(Number(rest) / Engine.FrameTime)));
+						break;
+					case "key":
+						Key((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
+						break;
+					case "click":
+						Click(rest);
+						break;
+					case "slider":
+						Slider(Before(rest), Number(Last(rest)));
+						break;
+					case "check":
+						Check(Before(rest), bool.Parse(Last(rest)));
+						break;
+					case "select":
+						Select(rest);
+						break;
+					case "mouse":
+						Mouse(rest.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+						break;
+					case "show":
+						Show(rest);
+						break;
+					case "quit":
+						Application.Quit();
+						Engine.RunUntilQuit(1);
+						break;
+					default:
+						output.WriteLine("[Player] unknown step '" + verb + "'");
+						break;
+				}
+			}
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException || e is IndexOutOfRangeException)
+			{
+				output.WriteLine("[Player] cannot read '" + line + "': " + e.Message);
+			}
+			return !Engine.quitRequested;
+		}
+
+		static void Frames(int count)
+		{
+			Engine.RunUntilQuit(count);
+		}
+
+		static void Key(KeyCode key)
+		{
+			Input.SetKey(key, true);
+			Frames(1);
+			Input.SetKey(key, false);
+			Frames(1);
+		}
+
+		// An NGUI click: the pointer comes over the object, presses and releases it.
+		void Click(string path)
+		{
+			GameObject go = Target(path);
+			if (go == null)
+				return;
+			UICamera.Notify(go, "OnHover", true);
+			UICamera.Notify(go, "OnPress", true);
+			UICamera.Notify(go, "OnPress", false);
+			UICamera.Notify(go, "OnClick", null);
+			Frames(1);
+		}
+
+		void Slider(string path, float value)
+		{
+			UISlider slider = Widget<UISlider>(path);
+			if (slider == null)
+				return;
+			slider.sliderValue = value;
+			Frames(1);
+		}
+
+		void Check(string path, bool value)
+		{
+			UICheckbox checkbox = Widget<UICheckbox>(path);
+			if (checkbox == null)
+				return;
+			checkbox.isChecked = value;
+			Frames(1);
+		}
+
+		// The path is the longest start of the line naming a popup list; the item is what follows.
+		void Select(string rest)
+		{
+			string[] words = rest.Split(' ');
+			for (int n = words.Length - 1; n > 0; n--)
+			{
+				GameObject go = Find(string.Join(" ", words, 0, n));
+				UIPopupList list = go != null ? go.GetComponent<UIPopupList>() : null;
+				if (list == null)
+					continue;
+				if (Target(string.Join(" ", words, 0, n)) == null)
+					return;
+				list.Choose(string.Join(" ", words, n, words.Length - n));
+				Frames(1);
+				return;
+			}
+			output.WriteLine("[Player] no popup list in '" + rest + "'");
+		}
+
+		// A click at a screen position: button 0 left, 1 right, 2 middle, pressed for one frame.
+		static void Mouse(string[] args)
+		{
+			int button = args.Length > 2 ? int.Parse(args[2], CultureInfo.InvariantCulture) : 0;
+			Input.SetMousePosition(new Vector3(Number(args[0]), Number(args[1]), 0f));
+			Input.SetMouseButton(button, true);
+			Frames(1);
+			Input.SetMouseButton(button, false);
+			Frames(1);
+		}
+
+		void Show(string path)
+		{
+			GameObject go = Find(path);
+			if (go == null)
+			{
+				output.WriteLine(path + ": not found");
+				return;
+			}
+			output.WriteLine(path + ": " + (go.activeInHierarchy ? "active" : "inactive") + Value(go));
+		}
+
+		static string Value(GameObject go)
+		{
+			UILabel label = go.GetComponent<UILabel>();
+			if (label != null)
+				return ", text \"" + label.text + "\"";
+			UISlider slider = go.GetComponent<UISlider>();
+			if (slider != null)
+				return ", value " + slider.sliderValue.ToString(CultureInfo.InvariantCulture);
+			UICheckbox checkbox = go.GetComponent<UICheckbox>();
+			if (checkbox != null)
+				return ", checked " + (checkbox.isChecked ? "true" : "false");
+			UIPopupList list = go.GetComponent<UIPopupList>();
+			if (list != null)
+				return ", selection \"" + list.selection + "\"";
+			UIPanelAlpha panel = go.GetComponent<UIPanelAlpha>();
+			if (panel != null)
+				return ", alpha " + panel.alpha.ToString(CultureInfo.InvariantCulture);
+			return "";
+		}
+
+		// The object a step acts on: it must be there and active, as Unity only delivers events to active objects.
+		GameObject Target(string path)
+		{
+			GameObject go = Find(path);
+			if (go == null)
+				output.WriteLine(path + ": not found");
+			else if (!go.activeInHierarchy)
+				output.WriteLine(path + ": inactive");
+			else
+				return go;
+			return null;
+		}
+
+		T Widget<T>(string path) where T : Component
+		{
+			GameObject go = Target(path);
+			T widget = go != null ? go.GetComponent<T>() : null;
+			if (go != null && widget == null)
+				output.WriteLine(path + ": no " + typeof(T).Name);
+			return widget;
+		}
+
+		// A '/'-path as GameObject.Find reads it; inactive objects are found too when the object above them is active.
+		public static GameObject Find(string path)
+		{
+			GameObject go = GameObject.Find(path);
+			if (go != null)
+				return go;
+			if (path.StartsWith("/"))
+			{
+				string[] parts = path.Substring(1).Split(new char[] { '/' }, 2);
+				GameObject root = parts.Length == 2 ? GameObject.Find("/" + parts[0]) : null;
+				Transform t = root != null ? root.transform.Find(parts[1]) : null;
+				return t != null ? t.gameObject : null;
+			}
+			foreach (Transform above in (Transform[])Object.FindObjectsOfType(typeof(Transform)))
+			{
+				Transform t = above.Find(path);
+				if (t != null)
+					return t.gameObject;
+			}
+			return null;
+		}
+
+		static float Number(string s)
+		{
+			return float.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture);
+		}
+
+		static string Last(string s)
+		{
+			return s.Substring(s.LastIndexOf(' ') + 1);
+		}
+
+		static string Before(string s)
+		{
+			int i = s.LastIndexOf(' ');
+			return i < 0 ? "" : s.Substring(0, i).Trim();
+		}
+	}
+}
