@@ -5,14 +5,14 @@ using UnityEngine;
 /// Each call is kept only in the files that #define its level (DEBUG_LEVEL_LOG, DEBUG_LEVEL_WARN, DEBUG_LEVEL_ERROR,
 /// DEBUG_LEVEL_INFO; DEBUG_LEVEL_ALL keeps them all); elsewhere the compiler drops the call with its arguments.
 /// At run time Log and the info calls are further filtered by debugMode, the verbosity chosen for the session:
-/// Off disables the debug tools altogether, None keeps them but logs nothing, Low/Medium/High log more and more.
+/// None (called Off by some callers: one value under two names) turns the debug tools off; Low/Medium/High log more and more.
 /// </summary>
 public static class DebugManager
 {
 	public enum DebugMode
 	{
-		Off,
 		None,
+		Off = None,
 		Low,
 		Medium,
 		High
