@@ -35,6 +35,12 @@ namespace FolkTale.Player
 				while ((line = script.ReadLine()) != null)
 					if (!steps.Run(line))
 						break;
+			// The end of the script closes the game's window: the game quits (its threads end with it).
+			if (!Engine.quitRequested)
+			{
+				Application.Quit();
+				Engine.RunUntilQuit(1);
+			}
 			return 0;
 		}
 	}

@@ -23,6 +23,9 @@ namespace FolkTale.Player
 				case "MainMenu":
 					MainMenu();
 					break;
+				case Level1.Name:
+					Level1.Build();
+					break;
 				default:
 					Debug.LogWarning("[Player] no scene named '" + name + "'");
 					break;
@@ -56,6 +59,7 @@ namespace FolkTale.Player
 			ObjectPoolManager pool = Add<ObjectPoolManager>(Root("ObjectPoolManager"), "");
 			pool.objectPrefabs = new GameObject[] { Prefabs.Get(Prefabs.SoundEffect) };
 			pool.amountToBuffer = new int[] { 8 };
+			Level1Prefabs.AddToPool(pool);
 
 			Add<GFShaderPostProcessFinalPass>(Root("FinalPassCamera"), "");
 
@@ -72,6 +76,7 @@ namespace FolkTale.Player
 				Node(level, "Camera Path/Look 1", new Vector3(1100, 20, 950)).transform };
 
 			Interface();
+			MainMenuAmbience.Build(level);
 		}
 
 		static void Interface()
@@ -102,6 +107,7 @@ namespace FolkTale.Player
 			ui.events = Events(anchor);
 			ui.portrait = Portrait(anchor);
 			ui.activeQuests = ActiveQuests(anchor);
+			Level1.Interface(ui);
 		}
 
 		static void MainMenuPanel(GameObject anchor)
@@ -178,7 +184,7 @@ namespace FolkTale.Player
 
 		static NGUI_CutScene CutScene(GameObject anchor)
 		{
-			GameObject panel = Panel(anchor, "Panel_CutScene", false);
+			GameObject panel = Panel(anchor, "Panel_CutScene", true);
 			Add<UISprite>(panel, NGUI_CutScene.CHILD_SHUTTER_TOP);
 			Add<UISprite>(panel, NGUI_CutScene.CHILD_SHUTTER_BOTTOM);
 			Add<UILabel>(panel, NGUI_CutScene.CHILD_LABEL_SUBTITLES);

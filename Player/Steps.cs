@@ -1,5 +1,6 @@
 // What the player does, one step a line: wait SECONDS, key KEYCODE, click PATH, slider PATH VALUE, check PATH true|false,
-// select PATH ITEM, mouse X Y BUTTON, show PATH, quit. Each step sets the input or sends the NGUI event, then runs frames.
+// select PATH ITEM, mouse X Y BUTTON, hold KEYCODE SECONDS, drag X1 Y1 X2 Y2, release, show PATH, listen, look [PATH],
+// quit. Each step sets the input or sends the NGUI event, then runs frames.
 using System;
 using System.Globalization;
 using System.IO;
@@ -37,6 +38,9 @@ namespace FolkTale.Player
 					case "key":
 						Key((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
 						break;
+					case "hold":
+						Hold((KeyCode)Enum.Parse(typeof(KeyCode), Before(rest), true), Number(Last(rest)));
+						break;
 					case "click":
 						Click(rest);
 						break;
@@ -54,6 +58,19 @@ namespace FolkTale.Player
 						break;
 					case "show":
 						Show(rest);
+						break;
+					case "listen":
+						Listen.Run(output);
+						break;
+					case "look":
+						Look.Run(output, rest);
+						break;
+					case "drag":
+						Drag(rest.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+						break;
+					case "release":
+						Input.SetMouseButton(0, false);
+						Frames(1);
 						break;
 					case "quit":
 						Application.Quit();
@@ -80,6 +97,15 @@ namespace FolkTale.Player
 		{
 			Input.SetKey(key, true);
 			Frames(1);
+			Input.SetKey(key, false);
+			Frames(1);
+		}
+
+		// The key is held down for that many seconds, then released.
+		static void Hold(KeyCode key, float seconds)
+		{
+			Input.SetKey(key, true);
+			Frames(Mathf.Max(1, Mathf.RoundToInt(seconds / Engine.FrameTime)));
 			Input.SetKey(key, false);
 			Frames(1);
 		}
@@ -143,6 +169,21 @@ namespace FolkTale.Player
 			Frames(1);
 			Input.SetMouseButton(button, false);
 			Frames(1);
+		}
+
+		// The left button pressed at X1 Y1, the pointer moved to X2 Y2 over half a second; the button stays down until release.
+		static void Drag(string[] args)
+		{
+			Vector3 from = new Vector3(Number(args[0]), Number(args[1]), 0f);
+			Vector3 to = new Vector3(Number(args[2]), Number(args[3]), 0f);
+			Input.SetMousePosition(from);
+			Input.SetMouseButton(0, true);
+			Frames(1);
+			for (int i = 1; i <= 15; i++)
+			{
+				Input.SetMousePosition(Vector3.Lerp(from, to, i / 15f));
+				Frames(1);
+			}
 		}
 
 		void Show(string path)

@@ -490,7 +490,7 @@ public class AmbienceManager : MonoBehaviour
 		float zoneWeightTotal = 0.0f;
 		int count = 0;
 		Debug.Log("Starting threaded AmbienceManager...");
-		while (SceneManager.isRunning)
+		while (SceneManager.isRunning && activeThread == Thread.CurrentThread)
 		{
 			if (mIsInitialized == false)
 			{
@@ -706,8 +706,9 @@ public class AmbienceManager : MonoBehaviour
 	{
 		if (activeThread != null)
 		{
-			activeThread.Abort();
-			while (activeThread.IsAlive)
+			Thread aborted = activeThread;
+			activeThread = null;
+			while (aborted.IsAlive)
 			{
 				Thread.Sleep(1);
 			}

@@ -81,11 +81,27 @@ namespace UnityEngine
 			RunInvokes();
 			Raise(FrameHooks);
 			SendToAll("LateUpdate");
+			Render();
 			ResumeCoroutines(Wait.EndOfFrame);
 			DestroyPending();
 			Input.EndFrame();
 			if (quit)
 				SendQuit();
+		}
+
+		// What Unity's rendering sends: each enabled camera's scripts get OnPostRender once it has been drawn (nothing
+		// is drawn; GL keeps what they draw for the frame).
+		static void Render()
+		{
+			GL.NewFrame();
+			foreach (MonoBehaviour mb in behaviours.ToArray())
+			{
+				if (mb.destroyed || !mb.started || !mb.enableSent || FindMethod(mb.GetType(), "OnPostRender") == null)
+					continue;
+				Camera camera = mb.GetComponent<Camera>();
+				if (camera != null && camera.enabled && mb.gameObject.activeInHierarchy)
+					Call(mb, "OnPostRender", null, false);
+			}
 		}
 
 		static void Raise(Action hooks)

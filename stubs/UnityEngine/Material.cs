@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Material (Unity 4): a shader and a property table (colours, vectors, floats); renders nothing.
 // A material has the properties it has been given plus "_Color" (white), the main colour of Unity's usual shaders;
-// the stand-in shaders carry no tags, so GetTag gives the default value.
+// GetTag gives a tag of the `Tags { "Key"="Value" }` blocks of the ShaderLab source it was made from, else the default.
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -11,12 +12,17 @@ namespace UnityEngine
 
 		Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
 		Dictionary<string, float> floats = new Dictionary<string, float>();
+		Dictionary<string, string> tags = new Dictionary<string, string>();
 		internal Renderer instanceOwner;
 
 		public Material(string contents)
 		{
 			shader = new Shader(ShaderName(contents));
 			vectors[MainColor] = Color.white;
+			if (contents != null)
+				foreach (Match block in Regex.Matches(contents, @"Tags\s*\{([^}]*)\}"))
+					foreach (Match tag in Regex.Matches(block.Groups[1].Value, "\"([^\"]+)\"\\s*=\\s*\"([^\"]*)\""))
+						tags[tag.Groups[1].Value] = tag.Groups[2].Value;
 		}
 
 		internal Material(Material source)
@@ -25,6 +31,7 @@ namespace UnityEngine
 			shader = source.shader;
 			vectors = new Dictionary<string, Vector4>(source.vectors);
 			floats = new Dictionary<string, float>(source.floats);
+			tags = source.tags;
 		}
 
 		public Shader shader { get; private set; }
@@ -69,7 +76,8 @@ namespace UnityEngine
 
 		public string GetTag(string tag, bool searchFallbacks, string defaultValue)
 		{
-			return defaultValue;
+			string value;
+			return tags.TryGetValue(tag, out value) ? value : defaultValue;
 		}
 
 		public bool SetPass(int pass)

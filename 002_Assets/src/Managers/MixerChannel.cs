@@ -28,6 +28,7 @@ public class MixerChannel : MonoBehaviour
 			isPlaying = false;
 		}
 		
+		StopAllCoroutines();
 		isPlaying = true;
 		mSoundEffect = ObjectPoolManager.instance.GetObjectForType("ObjectPoolSoundEffect", false).GetComponent<ObjectPoolSoundEffect>();
 		source = mSoundEffect.audioSource;

@@ -59,6 +59,7 @@ public class MainMenuManager : MonoBehaviour {
 		MemoryManager.instance.Initialize();
 		PartyManager.instance.Initialize();
 		PopulationManager.instance.Initialize();
+		RenderManager.instance.Initialize();
 		SpecialAbilityManager.instance.Initialize();
 		SpellbookManager.instance.Initialize();
 		StatisticsManager.instance.Initialize();

@@ -331,6 +331,7 @@ public class SceneManagerLevel0 : SceneManager
 			NGUIMainMenu.instance.SetVisibility(false);
 		}
 		SceneManager.instance.StartGame();
+		LevelManager.instance.RegisterLevelReady("Level 1");
 	}
 
 	#endregion
@@ -347,7 +348,7 @@ public class SceneManagerLevel0 : SceneManager
 
 	void OnApplicationQuit()
 	{
-		StopAllCoroutines();
+		base.OnApplicationQuit();
 		DestroyImmediate(gameObject);
 	}
 

@@ -191,7 +191,9 @@ public class ObjectPoolManager : MonoBehaviour
 						if (!onlyPooled)
 						{
 							Debug.Log("WARNING! INCREASE POOLED OBJECT SIZE FOR " + objectType);
-							return Instantiate(objectPrefabs[i]) as GameObject;
+							GameObject overflow = Instantiate(objectPrefabs[i]) as GameObject;
+							overflow.name = objectType;
+							return overflow;
 						}
 						else
 						{

@@ -120,6 +120,7 @@ public class ObjectPoolSoundEffect : ObjectBase
 		SoundManager.streamingSounds.Remove (this);
 		DestroyWWW ();
 		audioSource.clip = null;
+		if (SoundManager.isInitialized) SoundManager.instance.soundsCurrentlyPlaying.Remove(lastClipName);
 		lastClipName = string.Empty;
 		duration = 0f;
 		isSoundtrack = false; // only for sound in event background

@@ -46,8 +46,11 @@ public class GLLines : MonoBehaviour
 			
 			GL.Vertex3(MouseManager.instance.dragPointStart.x, MouseManager.instance.dragPointStart.y, 0.0f);
 			GL.Vertex3(MouseManager.instance.mousePosition.x, MouseManager.instance.dragPointStart.y, 0.0f);
+			GL.Vertex3(MouseManager.instance.mousePosition.x, MouseManager.instance.dragPointStart.y, 0.0f);
 			
 			GL.Vertex3(MouseManager.instance.mousePosition.x, MouseManager.instance.mousePosition.y, 0.0f);
+			GL.Vertex3(MouseManager.instance.mousePosition.x, MouseManager.instance.mousePosition.y, 0.0f);
+			GL.Vertex3(MouseManager.instance.dragPointStart.x, MouseManager.instance.mousePosition.y, 0.0f);
 			GL.Vertex3(MouseManager.instance.dragPointStart.x, MouseManager.instance.mousePosition.y, 0.0f);
 
 			GL.Vertex3(MouseManager.instance.dragPointStart.x, MouseManager.instance.dragPointStart.y, 0.0f);

@@ -38,7 +38,7 @@ public class SoundManager : MonoBehaviour {
 	private List<string> sfxNames;
 	private List<string> mixInstruments;
 	private List<string> localizedNames;
-	private List<string> soundsCurrentlyPlaying;
+	internal List<string> soundsCurrentlyPlaying;
 	
 	public static List<ObjectPoolSoundEffect> streamingSounds;
     
@@ -1701,6 +1701,7 @@ public class SoundManager : MonoBehaviour {
 			iterations++;
 		}
 		
+		if( result == string.Empty ) result = soundsNames[(soundsNames.IndexOf(lastSoundNamePlayed) + 1) % soundsNames.Count];
 		return result;
 	}
 	

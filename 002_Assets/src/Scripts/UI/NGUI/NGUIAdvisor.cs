@@ -89,10 +89,10 @@ public class NGUIAdvisor : ObjectBase, IDialog
         }
 
         this.SetVisibility( true );
+        this.Reset();
         SoundManager.groups[ "Human Advisor Quests" ].Fade( 1f, 0f );
         SoundManager.groups[ "Human Advisor Quests" ].Play( filename, Vector3.zero, assetBundle, 128 );
 
-        this.Reset();
         for( int i = 0; i < lines.Length; i++ )
         {
             this.advisorDialogues[ i ].dialogueLine = LocalizationManager.Get( lines[ i ] );
