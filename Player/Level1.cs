@@ -46,6 +46,12 @@ namespace FolkTale.Player
 				Deserialized(root);
 			Level1Ambience.Build();
 			Level1Sound.Build();
+			Level1Buildings.Build();
+			Level1Controls.Build();
+			Level1Combat.Build();
+			Level1Work.Build();
+			Level1Spells.Build();
+			Level1Quests.Build();
 		}
 
 		// The parts of the interface (built with the main menu, under UI Root (2D)) that only the level uses: the camera
@@ -72,6 +78,8 @@ namespace FolkTale.Player
 				Scenes.Add<UILabel>(slot, NGUITrackedQuest.CHILD_LABEL_GOAL);
 				Scenes.Add<UILabel>(slot, NGUITrackedQuest.CHILD_LABEL_OBJECTIVES);
 			}
+			Level1Buildings.Interface(ui);
+			Level1Controls.Interface(ui);
 		}
 
 		// The game camera under the CameraHolder that CameraManager moves, the cut-scene camera with the image effects
@@ -123,8 +131,8 @@ namespace FolkTale.Player
 			Building<BuildingCottage>("Human Cottage_Prefab ( Placed 1 )", new Vector3(110, 5, 330));
 			Building<BuildingCottage>("Human Cottage_Prefab ( Placed 2 )", new Vector3(100, 5, 310));
 			Building<BuildingTavern>("Human Tavern_Prefab ( USE THIS FOR PREFAB UPDATES )", new Vector3(140, 5, 380));
-			Building<Building>("Human Well_Prefab", new Vector3(130, 5, 350));
-			Building<Building>("Goblin Warehouse_Prefab", new Vector3(900, 5, 1100));
+			Building<BuildingWell>("Human Well_Prefab", new Vector3(130, 5, 350));
+			Building<BuildingGoblinStorehouse>("Goblin Warehouse_Prefab", new Vector3(900, 5, 1100));
 			Building<BuildingIronOreMine>("WorldResource_IronOre_HumanVillage", new Vector3(200, 5, 420));
 			Building<BuildingIronOreMine>("WorldResource_IronOre_OgreMines", new Vector3(1300, 5, 600));
 			Building<BuildingIronOreMine>("WorldResource_IronOre_Goblins_1", new Vector3(1000, 5, 1200));
@@ -133,7 +141,8 @@ namespace FolkTale.Player
 			Building<BuildingQuarry>("WorldResource_Stone_GoblinBarbican", new Vector3(800, 5, 1000));
 			Building<BuildingQuarry>("WorldResource_Stone_GoblinSwamp", new Vector3(950, 5, 850));
 			Building<BuildingLumberCamp>("WorldResource_Wood_OgreMines", new Vector3(1250, 5, 650));
-			Building<BuildingLumberCamp>("WorldResource_Wood_StinkingSwamp", new Vector3(600, 5, 500));
+			// Its faction flag (Level1Work) out of the reach of the goblins' camp at (600, 5, 480) (Level1Spells): they would take it.
+			Building<BuildingLumberCamp>("WorldResource_Wood_StinkingSwamp", new Vector3(600, 5, 540));
 		}
 
 		static T Building<T>(string name, Vector3 position) where T : Building
@@ -192,6 +201,23 @@ namespace FolkTale.Player
 			spawn.prefabName = "Goblin Warrior_Prefab";
 			spawn.SpawnInstancesMax = 3;
 			spawn.isManuallyTriggered = true;
+		}
+
+		// A spawn point, found by its tag: the units of its prefab come out around it when the zone it stands in is entered.
+		internal static SpawnPoint Spawn(string name, string prefab, Vector3 position, int count, CharacterBase.Allegience allegience,
+			float radius = 6f)
+		{
+			GameObject go = new GameObject(name);
+			go.transform.position = position;
+			go.tag = "SpawnPoint";
+			go.AddComponent<MeshRenderer>();
+			SpawnPoint point = go.AddComponent<SpawnPoint>();
+			point.prefabName = prefab;
+			point.SpawnInstancesMax = count;
+			point.spawnRadius = radius;
+			point.allegienceOnSpawn = allegience;
+			Deserialized(go);
+			return point;
 		}
 
 		// A boat with its trigger collider, sailing between two landings.
@@ -264,7 +290,7 @@ namespace FolkTale.Player
 			Actor<CharacterOgreBodyguard>(actors, "Actor Ogre Bodyguard 2", "ogre_collapse");
 			Actor<CharacterHumanPeasantFemale>(actors, "Actor Peasant Female 1", "cutscene_highseas_crowsnest");
 			Actor<CharacterHumanPeasantMale>(actors, "Actor Peasant Male 1", "cutscene_highseas_maindeck");
-			Actor<CharacterGoblinWarrior>(actors, "Actor Slavemaster Urzal");
+			Actor<CharacterGoblinWitchdoctor>(actors, "Actor Slavemaster Urzal");
 			Actor<CharacterHumanStonecutter>(actors, "Actor Stonecutter", "cutscene_highseas_forecastle");
 			Actor<CharacterHumanWoodcutter>(actors, "Actor Woodcutter");
 		}
@@ -284,7 +310,7 @@ namespace FolkTale.Player
 		}
 
 		// A character: its collider, path seeker and level of detail, and its mesh, the animated object AIAnimation plays.
-		static T Actor<T>(GameObject parent, string path, Vector3 position) where T : Character
+		internal static T Actor<T>(GameObject parent, string path, Vector3 position) where T : Character
 		{
 			T actor = Scenes.Add<T>(parent, path);
 			Position(actor.gameObject, position);

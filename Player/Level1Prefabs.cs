@@ -22,6 +22,12 @@ namespace FolkTale.Player
 				prefabs.Add(Blip(blip));
 				buffers.Add(blip == "Sprite_Minimap_BlipFriend" ? 32 : 8);
 			}
+			Level1Controls.AddToPool(prefabs, buffers);
+			Level1Combat.AddToPool(prefabs, buffers);
+			Level1Spells.AddToPool(prefabs, buffers);
+			Level1BuildingPrefabs.AddToPool(prefabs, buffers);
+			Level1Quests.AddToPool(prefabs, buffers);
+			Level1Work.AddToPool(prefabs, buffers); // last: it adds the work points to the buildings' prefabs
 			for (int i = pool.objectPrefabs.Length; i < prefabs.Count; i++)
 				Level1.Deserialized(prefabs[i]);
 			pool.objectPrefabs = prefabs.ToArray();

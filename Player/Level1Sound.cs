@@ -59,6 +59,7 @@ namespace FolkTale.Player
 
 		static AmbientSFXProbe Probe(GameObject go, AmbientSFX.AmbienceSFXType type, float radius, float dampening)
 		{
+			go.tag = "AmbientSFXProbe";	// the mouse picks anything else first (MouseManager.GetLayerPriority)
 			AmbientSFXProbe probe = go.AddComponent<AmbientSFXProbe>();
 			probe.ambientSFXType = type;
 			probe.radius = radius;

@@ -81,7 +81,7 @@ namespace FolkTale.Player
 
 		static void Interface()
 		{
-			GameObject root = Root("UI Root (2D)");
+			GameObject root = Node(Root("UI"), "UI Root (2D)");	// /UI/UI Root (2D)/Camera: the L key
 			root.layer = LayerUI;
 			UserInterfaceManager ui = Add<UserInterfaceManager>(root, "");
 			Camera camera = Add<Camera>(root, "Camera");
@@ -248,6 +248,7 @@ namespace FolkTale.Player
 		{
 			GameObject panel = Panel(anchor, "Panel_CharacterSheet", false);
 			NGUICharacterSheet sheet = Add<NGUICharacterSheet>(panel, "");
+			sheet.labelWindowTitle = Add<UILabel>(panel, "Label_Title");
 			sheet.transformSilouette = Node(panel, "Silhouette").transform;
 			sheet.eventHandlerButtonClose = Add<NGUIEventBubbler>(panel, "Button Close");
 			foreach (string bar in new string[] { "XP", "Health", "Power" })

@@ -1,6 +1,7 @@
 // What the player does, one step a line: wait SECONDS, key KEYCODE, click PATH, slider PATH VALUE, check PATH true|false,
-// select PATH ITEM, mouse X Y BUTTON, hold KEYCODE SECONDS, drag X1 Y1 X2 Y2, release, show PATH, listen, look [PATH],
-// quit. Each step sets the input or sends the NGUI event, then runs frames.
+// select PATH ITEM, mouse X Y BUTTON, hold KEYCODE SECONDS, drag X1 Y1 X2 Y2, release, pick PATH [twice], rightclick PATH,
+// drop PATH onto PATH, press KEYCODE, lift KEYCODE, point X Y, axis NAME VALUE SECONDS, where PATH, leftclick PATH,
+// hover PATH, leave PATH, show PATH, listen, look [PATH], quit. Each step sets the input or sends the NGUI event, then runs frames.
 using System;
 using System.Globalization;
 using System.IO;
@@ -71,6 +72,40 @@ namespace FolkTale.Player
 					case "release":
 						Input.SetMouseButton(0, false);
 						Frames(1);
+						break;
+					case "pick":
+						Pick(rest);
+						break;
+					case "rightclick":
+						ButtonClick(rest, 1);
+						break;
+					case "drop":
+						Drop(rest);
+						break;
+					case "press":
+						Press(rest, true);
+						break;
+					case "lift":
+						Press(rest, false);
+						break;
+					case "point":
+						Input.SetMousePosition(new Vector3(Number(Before(rest)), Number(Last(rest)), 0f));
+						Frames(1);
+						break;
+					case "axis":
+						Axis(Before(Before(rest)), Number(Last(Before(rest))), Number(Last(rest)));
+						break;
+					case "where":
+						Where(rest);
+						break;
+					case "leftclick":
+						ButtonClick(rest, 0);
+						break;
+					case "hover":
+						Hover(rest, true);
+						break;
+					case "leave":
+						Hover(rest, false);
 						break;
 					case "quit":
 						Application.Quit();
@@ -186,6 +221,181 @@ namespace FolkTale.Player
 			}
 		}
 
+		// A mouse click on an object in the world (a character, a corpse, a chest, a lock): the pointer goes to the object's
+		// place on the screen and the left button is pressed and released there, so the MouseManager picks what is under the
+		// pointer; the game camera's NGUI event camera sends the object OnHover, OnPress and OnClick (with "twice", a second
+		// click at once and OnDoubleClick). The object must be on the screen.
+		void Pick(string rest)
+		{
+			bool twice = rest.EndsWith(" twice");
+			string path = twice ? rest.Substring(0, rest.Length - " twice".Length).Trim() : rest;
+			if (Target(path) == null)
+				return;
+			// Several objects may share the name (pooled characters): the one on the screen nearest the pointer.
+			GameObject go = null;
+			Vector3 screen = Vector3.zero;
+			Camera cam = Camera.main;
+			float best = float.MaxValue;
+			foreach (Transform t in (Transform[])Object.FindObjectsOfType(typeof(Transform)))
+			{
+				if (!t.gameObject.activeInHierarchy || cam == null || !At(t, path))
+					continue;
+				Collider collider = t.GetComponent<Collider>();
+				Vector3 p = cam.WorldToScreenPoint(collider != null ? collider.bounds.center : t.position);
+				float d = (new Vector2(p.x, p.y) - new Vector2(Input.mousePosition.x, Input.mousePosition.y)).sqrMagnitude;
+				if (p.z > 0f && p.x >= 0f && p.y >= 0f && p.x <= Screen.width && p.y <= Screen.height && d < best)
+				{
+					best = d;
+					go = t.gameObject;
+					screen = p;
+				}
+			}
+			if (go == null)
+			{
+				output.WriteLine(path + ": not on the screen");
+				return;
+			}
+			Input.SetMousePosition(screen);
+			UICamera.Notify(go, "OnHover", true);
+			for (int i = 0; i < (twice ? 2 : 1); i++)
+			{
+				Input.SetMouseButton(0, true);
+				UICamera.Notify(go, "OnPress", true);
+				Frames(1);
+				Input.SetMouseButton(0, false);
+				UICamera.Notify(go, "OnPress", false);
+				UICamera.Notify(go, "OnClick", null);
+				if (i == 1)
+					UICamera.Notify(go, "OnDoubleClick", null);
+				Frames(1);
+			}
+		}
+
+		// The object's '/'-path ends with path.
+		static bool At(Transform t, string path)
+		{
+			string[] parts = path.Trim('/').Split('/');
+			for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
+				if (t == null || t.name != parts[i])
+					return false;
+			return !path.StartsWith("/") || t == null;
+		}
+
+		// An NGUI click with a mouse button (0 left, 1 right): the pointer over the widget, the button pressed and released,
+		// its state seen as it is released (Input.GetMouseButtonUp while OnClick is delivered), for the widgets that ask
+		// which button clicked them.
+		void ButtonClick(string path, int button)
+		{
+			GameObject go = Target(path);
+			if (go == null)
+				return;
+			UICamera.Notify(go, "OnHover", true);
+			Input.SetMouseButton(button, true);
+			UICamera.Notify(go, "OnPress", true);
+			Frames(1);
+			Input.SetMouseButton(button, false);
+			UICamera.Notify(go, "OnPress", false);
+			UICamera.Notify(go, "OnClick", null);
+			Frames(1);
+		}
+
+		// NGUI drag and drop: "drop FROM onto TO" presses the first widget, drags it (OnDrag) and lets it go over the second:
+		// the first gets OnPress(false), then the second OnDrop with the first, as NGUI 2.x sends them.
+		void Drop(string rest)
+		{
+			int onto = rest.IndexOf(" onto ");
+			if (onto < 0)
+			{
+				output.WriteLine("[Player] drop FROM onto TO");
+				return;
+			}
+			GameObject from = Target(rest.Substring(0, onto).Trim());
+			GameObject to = Target(rest.Substring(onto + " onto ".Length).Trim());
+			if (from == null || to == null)
+				return;
+			UICamera.Notify(from, "OnHover", true);
+			UICamera.Notify(from, "OnPress", true);
+			Frames(1);
+			for (int i = 0; i < 3; i++)
+			{
+				UICamera.Notify(from, "OnDrag", new Vector2(10f, 10f));
+				Frames(1);
+			}
+			UICamera.Notify(from, "OnHover", false);
+			UICamera.Notify(to, "OnHover", true);
+			UICamera.Notify(from, "OnPress", false);
+			UICamera.Notify(to, "OnDrop", from);
+			Frames(1);
+		}
+
+		// A key, or a mouse button (Mouse0 left, Mouse1 right, Mouse2 middle), goes down (press) or up (lift) and stays so.
+		static void Press(string name, bool down)
+		{
+			if (name.StartsWith("Mouse", StringComparison.OrdinalIgnoreCase))
+				Input.SetMouseButton(int.Parse(name.Substring(5), CultureInfo.InvariantCulture), down);
+			else
+				Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), name, true), down);
+			Frames(1);
+		}
+
+		// An axis (a stick, the mouse wheel, the mouse's movement) is held at a value for that many seconds, then let go.
+		static void Axis(string name, float value, float seconds)
+		{
+			Input.SetAxis(name, value);
+			Frames(Mathf.Max(1, Mathf.RoundToInt(seconds / Engine.FrameTime)));
+			Input.SetAxis(name, 0f);
+			Frames(1);
+		}
+
+		// The pointer comes to rest on the widget (OnHover, then after NGUI's tooltip delay of a second OnTooltip), or leaves
+		// it (OnTooltip(false), OnHover(false)).
+		void Hover(string path, bool over)
+		{
+			GameObject go = Target(path);
+			if (go == null)
+				return;
+			if (over)
+			{
+				UICamera.Notify(go, "OnHover", true);
+				Frames(Mathf.RoundToInt(1f / Engine.FrameTime));
+				UICamera.Notify(go, "OnTooltip", true);
+			}
+			else
+			{
+				UICamera.Notify(go, "OnTooltip", false);
+				UICamera.Notify(go, "OnHover", false);
+			}
+			Frames(1);
+		}
+
+		// Where each active object of that name (or '/'-path ending) is: position and rotation; for a character, its
+		// state and whether it is selected; for the camera manager's holder, the camera's mode.
+		void Where(string path)
+		{
+			bool found = false;
+			foreach (Transform t in (Transform[])Object.FindObjectsOfType(typeof(Transform)))
+			{
+				if (!t.gameObject.activeInHierarchy || !At(t, path))
+					continue;
+				found = true;
+				string line = path + ": position " + Triple(t.position) + ", rotation " + Triple(t.eulerAngles);
+				Character c = t.GetComponent<Character>();
+				if (c != null)
+					line += ", " + c.currentState + (c.isSelected ? ", selected" : "");
+				CameraManager camera = t.GetComponent<CameraManager>();
+				if (camera != null)
+					line += ", " + camera.cameraMode;
+				output.WriteLine(line);
+			}
+			if (!found)
+				output.WriteLine(path + ": not found");
+		}
+
+		static string Triple(Vector3 v)
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0:0.0} {1:0.0} {2:0.0})", v.x, v.y, v.z);
+		}
+
 		void Show(string path)
 		{
 			GameObject go = Find(path);
@@ -214,6 +424,15 @@ namespace FolkTale.Player
 			UIPanelAlpha panel = go.GetComponent<UIPanelAlpha>();
 			if (panel != null)
 				return ", alpha " + panel.alpha.ToString(CultureInfo.InvariantCulture);
+			Camera camera = go.GetComponent<Camera>();
+			if (camera != null)
+				return ", camera " + (camera.enabled ? "on" : "off");
+			UIFilledSprite filled = go.GetComponent<UIFilledSprite>();
+			if (filled != null)
+				return ", fill " + filled.fillAmount.ToString("0.###", CultureInfo.InvariantCulture);
+			UISprite sprite = go.GetComponent<UISprite>();
+			if (sprite != null)
+				return ", sprite \"" + sprite.spriteName + "\"";
 			return "";
 		}
 

@@ -589,6 +589,7 @@ public class CharacterGolemGuardian : Character
         SetCurrentEnemy(null);
 
         this.updateAggressor = false;
+        this.enemiesWithinRange.Clear();
         this.enemiesWithinRangeValidTargets.Clear();
         this.patrolWaypoints.Clear();
 

@@ -174,6 +174,7 @@ public class WorkPoint : ObjectBase, IFactionable, IState {
 		Character c = this.worker.GetComponent<Character>();
 		c.reservedWorkPoint = null;
 		c.HideAllTools();
+		c.Idle(true); // the worker stood WORKING, which the GameCycle never rethinks
 		c.ForceImmediateRethink();
 		this.worker = null;
 		c = null;
@@ -304,6 +305,7 @@ public class WorkPoint : ObjectBase, IFactionable, IState {
 	public virtual void OnArrived(Character c) {
 		c.SetTargetDestination(null);
 		c.lastThinkingTime = Time.time + this.TaskDuration + 3.0f - c.thinkingInterval;
+		Finished -= c.OnCharacterWorkCompleted; // GetNextTask(assignedWork) has subscribed already: once is enough
 		Finished += c.OnCharacterWorkCompleted;
 		
 		if( this.parentBuilding != null )

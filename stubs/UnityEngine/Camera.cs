@@ -38,10 +38,23 @@ namespace UnityEngine
 			}
 		}
 
-		// The camera being rendered; nothing renders here, so it is the main camera.
+		// The camera being rendered; nothing renders here, so it is the main camera, or else (the main camera off during a
+		// cut-scene) the first enabled camera on an active object.
 		public static Camera current
 		{
-			get { return main; }
+			get
+			{
+				if (main != null)
+					return main;
+				foreach (GameObject go in Engine.SceneObjects())
+					foreach (Component c in go.components)
+					{
+						Camera cam = c as Camera;
+						if (cam != null && !cam.destroyed && cam.enabled)
+							return cam;
+					}
+				return null;
+			}
 		}
 
 		public Ray ScreenPointToRay(Vector3 position)

@@ -17,6 +17,8 @@ namespace UnityEngine
 
 		public static Func<string, GameObject> PrefabProvider;
 		public static Action<string> SceneBuilder;
+		// Where PlayerPrefs keeps its file; unset, $FOLKTALE_PREFS_DIR (or ~/.folktale).
+		public static string PrefsFolder;
 
 		static bool quit;
 		static bool quitSent;
@@ -721,7 +723,7 @@ namespace UnityEngine
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, string methodName, object value, bool hasArg)
 		{
 			MethodInfo m = FindMethod(mb.GetType(), methodName);
-			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+			if (m == null)
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
@@ -732,14 +734,15 @@ namespace UnityEngine
 			try
 			{
 				object[] args = m.GetParameters().Length == 1 ? new object[] { value } : null;
-				routine = (IEnumerator)m.Invoke(mb, args);
+				// A method that is no coroutine (returns void) is called once, as Unity calls it; nothing is started.
+				routine = m.Invoke(mb, args) as IEnumerator;
 			}
 			catch (TargetInvocationException e)
 			{
 				LogException(e.InnerException ?? e);
 				return null;
 			}
-			return StartCoroutine(mb, routine, methodName);
+			return routine != null ? StartCoroutine(mb, routine, methodName) : null;
 		}
 
 		static bool CanRun(MonoBehaviour mb)

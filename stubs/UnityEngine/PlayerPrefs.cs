@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.PlayerPrefs (Unity 4): int/float/string preferences kept in a file in $FOLKTALE_PREFS_DIR (default ~/.folktale).
+// Stand-in for UnityEngine.PlayerPrefs (Unity 4): int/float/string preferences kept in a file in Engine.PrefsFolder, else $FOLKTALE_PREFS_DIR (default ~/.folktale).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,7 +15,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				string dir = Environment.GetEnvironmentVariable("FOLKTALE_PREFS_DIR");
+				string dir = Engine.PrefsFolder ?? Environment.GetEnvironmentVariable("FOLKTALE_PREFS_DIR");
 				if (string.IsNullOrEmpty(dir))
 					dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".folktale");
 				return dir;

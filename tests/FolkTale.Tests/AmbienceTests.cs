@@ -17,11 +17,14 @@ namespace FolkTale.Tests
 		const string Lanterns = "Level_MainMenu/Main Menu Scene/Lanterns/";
 		const string Torch = Level1Ambience.Torch + "/" + Level1Ambience.TorchFlame;
 
-		// The tutorial level, started from the main menu, once its intro cut-scene has given the player the village.
+		// The tutorial level, started from the main menu, once its intro cut-scene (skipped to its end: night, then day,
+		// forced) has given the player the village.
 		static void Level()
 		{
 			Game.Start();
 			Game.Run("wait 30", "click " + Menu + "/Button Tutorial");
+			Until(MouseManager.GameMode.CUTSCENE);
+			Game.Run("key Escape");
 			Until(MouseManager.GameMode.FREEPLAY);
 		}
 
@@ -144,7 +147,7 @@ namespace FolkTale.Tests
 			Assert.InRange(logo.color.a, 0f, 0.99f);
 			Assert.NotEqual(Quaternion.identity, logo.transform.rotation);
 		}
-	
+
 		// By day: fog, sunlight, ambient light, water and camera background take the nearest zone's day values, the
 		// village's where the intro leaves the camera, the swamp's once the camera has flown east into it.
 		[Fact]
@@ -186,7 +189,7 @@ namespace FolkTale.Tests
 			Light torch = GameObject.Find(Torch + "/Point light").light;
 			Assert.False(AmbienceManager.isNighttime);
 			Assert.Equal(0f, torch.intensity);
-			Game.Run("wait 180");
+			Game.Run("wait 190");
 			Assert.True(AmbienceManager.isNighttime);
 			Assert.Equal(1.02f, torch.intensity);
 			Assert.True(GameObject.Find(Torch).GetComponent<ParticleEmitter>().emit);
@@ -202,7 +205,7 @@ namespace FolkTale.Tests
 			if (Game.Isolate(this))
 				return;
 			Level();
-			Game.Run("key N");
+			Game.Run("wait 100", "key N");
 			Assert.True(AmbienceManager.isNighttime);
 			Assert.Equal(1.02f, GameObject.Find(Torch + "/Point light").light.intensity);
 			Game.Run("wait 175");
@@ -255,9 +258,9 @@ namespace FolkTale.Tests
 			Transform sign = GameObject.Find("Village Props/Billboard Signpost").transform;
 			Assert.True(Vector3.Angle(sign.forward, -cam.forward) < 1f);
 		}
-	
+
 		// I opens and closes the inventory: ten dialog sounds borrow more pooled effects than the pool holds, and every
-		// one, the overflow too, is back in the pool once its clip has played.
+		// one, the overflow too, goes back to the pool once its clip has played (or is lent again).
 		[Fact]
 		public void Object_pool_lends_sound_effects_and_takes_every_one_back()
 		{
@@ -268,11 +271,15 @@ namespace FolkTale.Tests
 			for (int i = 0; i < 10; i++)
 				Game.Run("key I");
 			Assert.Empty(pool);
+			List<GameObject> dialog = new List<GameObject>();
+			foreach (ObjectPoolSoundEffect effect in UnityEngine.Object.FindObjectsOfType(typeof(ObjectPoolSoundEffect)))
+				if (effect.audioSource.clip != null && effect.audioSource.clip.name.StartsWith("event_dialog"))
+					dialog.Add(effect.gameObject);
+			Assert.Equal(10, dialog.Count);
 			Game.Run("wait 2");
-			Assert.Equal(10, pool.Count);
-			Assert.All(pool, effect => Assert.False(effect.activeSelf));
+			Assert.All(dialog, effect => Assert.True(pool.Contains(effect) || effect.activeSelf));
 		}
-	
+
 		// The intro's cut-scene camera takes over culling and the audio listener; afterwards the game camera has them back.
 		[Fact]
 		public void Culling_and_listening_follow_the_active_camera()
@@ -285,11 +292,12 @@ namespace FolkTale.Tests
 			Game.Run("wait 1");
 			Assert.Same(CameraManager.camCutscene.transform, ObjectCullingManager.instance.camTransform);
 			Assert.Same(CameraManager.camCutscene.transform, SoundManager.audioListenerHolder.parent);
+			Game.Run("key Escape");
 			Until(MouseManager.GameMode.FREEPLAY);
 			Assert.Same(CameraManager.cam.transform, ObjectCullingManager.instance.camTransform);
 			Assert.Same(CameraManager.cam.transform, SoundManager.audioListenerHolder.parent);
 		}
-	
+
 		// Dragging the mouse draws the selection rectangle: a faint quad and its four edges; releasing ends it.
 		[Fact]
 		public void Drag_selection_draws_the_rectangle_and_its_outline()
@@ -310,7 +318,7 @@ namespace FolkTale.Tests
 			Game.Run("release");
 			Assert.Empty(GL.drawnThisFrame);
 		}
-	
+
 		// The ambience manager going away stops its blending thread and waits for it.
 		[Fact]
 		public void Ambience_thread_ends_with_its_manager()

@@ -8,6 +8,7 @@ using Xunit;
 
 namespace FolkTale.Tests
 {
+	[Collection("Environment")]
 	public class AuthorizationTests
 	{
 		// Stores the serial key (null: none), points WebServicesManager at the server, runs CheckForUpdates.

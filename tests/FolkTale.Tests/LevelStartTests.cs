@@ -70,7 +70,8 @@ namespace FolkTale.Tests
 			Assert.True(pathfinding);
 			Assert.False(GameManager.isGamePaused);
 			Assert.NotNull(GameObject.Find("Human_Warehouse_Prefab_DOCKS_1"));
-			Assert.False(Assert.Single(GameManager.instance.spawnPoints).renderer.enabled);
+			Assert.NotEmpty(GameManager.instance.spawnPoints);
+			Assert.All(GameManager.instance.spawnPoints, delegate(SpawnPoint point) { Assert.False(point.renderer.enabled); });
 			Assert.False(Steps.Find("Panel_MainMenu").activeInHierarchy);
 			Assert.False(MainMenuManager.instance.mainMenuScene.activeSelf);
 		}

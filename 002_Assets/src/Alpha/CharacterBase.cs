@@ -766,6 +766,7 @@ public class CharacterBase : ObjectBase, IObjectRenderable
 	{
 		isPaused = pause;
 		aiAnimation.Pause(pause);
+		if (!pause) ForceRethink(); // a paused GameCycle returns without invoking the next one
 
 		if (moveOffScreen)
 		{

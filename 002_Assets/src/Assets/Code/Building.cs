@@ -828,7 +828,6 @@ public class Building : ObjectBase, IFactionable, IObjectRenderable
 				mIsConstructionCompleted = true;
 				EventManager.RaiseEvent(EventManager.Type.BuildingConstructionCompleted, this);
 				SoundManager.groups["Human Advisor Building New Options"].Play(string.Empty, cachedTransform.position, string.Empty, 128);
-				StatisticsManager.instance.ModifyStatistic(classification.classificationType, StatisticsManager.GameEvent.BuildingCompleted);
 			}
 
 			return;

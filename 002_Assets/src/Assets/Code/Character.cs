@@ -1646,7 +1646,7 @@ public class Character : CharacterBase, IInventory
 					    	Stop(true, true);
 						}
 						
-						if (specialAbility is Spell && abort == false)
+						if ((specialAbility is Spell || specialAbility.name == "Power Potion") && abort == false)
 						{
 							if(classification.classificationType == ClassificationManager.ClassificationType.CharacterHumanWizard)
 							{
@@ -1663,6 +1663,10 @@ public class Character : CharacterBase, IInventory
 							else if(classification.classificationType == ClassificationManager.ClassificationType.CharacterHumanKnight)
 							{
 								playAnimation = (this as CharacterHumanKnight).SpecialMoves(specialAbility.name);
+							}
+							else if(this is CharacterHumanMilitia || this is CharacterGoblinWitchdoctor)
+							{
+								playAnimation = SpecialMoves(specialAbility.name);
 							}
 						}
 						
@@ -4054,6 +4058,7 @@ public class Character : CharacterBase, IInventory
 	            }
 				
 	            UserInterfaceManager.instance.CreateWorldAnnouncement(cachedTransform.position, mInventory.items[a].quantity.ToStringLookup(), UserInterfaceManager.COLOR_YELLOW, 2.0f, 0, false, false, mInventory.items[a].spriteName);
+	            if(allegience == Allegience.ORDER) // the player's stock takes only the player's villagers' loads
 	            InventoryManager.instance.globalInventory.Add(type, mInventory.items[a].quantity);
 	            inventory.Remove(type, mInventory.items[a].quantity);
 	            ModifyXP(20);

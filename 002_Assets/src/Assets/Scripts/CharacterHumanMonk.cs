@@ -41,19 +41,19 @@ public class CharacterHumanMonk : Character {
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "running", 0.6f, "Steps", string.Empty);
 
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_0", 0.03333333f, "PropChange", "staff", 0.0f);
-            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_0", 0.3f, "Swing Attack");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_0", 0.3f, "SwingAttack");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_0", 0.3f, "Weapon Trail Toggle", "active");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_0", 0.63f, "Weapon Trail Toggle", "inactive");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_0", 0.46f, "Wound");
 
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_1", 0.03333333f, "PropChange", "staff", 0.0f);
-            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_1", 0.26f, "Swing Attack");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_1", 0.26f, "SwingAttack");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_1", 0.26f, "Weapon Trail Toggle", "active");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_1", 1f, "Weapon Trail Toggle", "inactive");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_1", 0.93f, "Wound");
 
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_2", 0.03333333f, "PropChange", "staff", 0.0f);
-            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_2", 0.86f, "Swing Attack");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_2", 0.86f, "SwingAttack");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_2", 0.86f, "Weapon Trail Toggle", "active");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_2", 1.03f, "Weapon Trail Toggle", "inactive");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_staff_attack_2", 1.03f, "Wound");

@@ -612,7 +612,7 @@ public partial class CutSceneManager : MonoBehaviour
 			ePath.MovePathNodeNames = new string[] { "Intro_MovePoint_5_Captain", "Intro_MovePoint_5_Captain" };
 			ePath.LookPathNodeNames = new string[] { "Intro_LookPoint_4_Captain", "Intro_LookPoint_4_Captain" };
 			eq.Add(ePath);
-			eq.Add(new CSEventCameraSlide(27.3f, 1f, 1f) );
+			eq.Add(new CSEventCameraSlide(n + 15.3f, 1f, 1f) );
 			eq.Add(new CSEventSubtitles(n + 15.3f, LocalizationManager.Get("CUTSCENE_GRIMDISCOVERY_05"), actorGoblinRaidCaptain, NGUI_CutScene.PortraitLayout.Right) );
 
 
@@ -1062,7 +1062,7 @@ public partial class CutSceneManager : MonoBehaviour
 			eq.Add(new CSEventGameObjectActivate(n + 2f, goRigGrimDiscoveryBridge, false, CSEventGameObjectActivate.AnimationMode.NotImportant) );
 
 
-			eq.Add(new CSEventQuest(n + 3f, "Tutorial 11: Barracks"));
+			eq.Add(new CSEventQuest(n + 3f, "Tutorial 17: Barracks"));
 
 
 

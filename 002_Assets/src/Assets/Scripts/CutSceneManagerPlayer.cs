@@ -441,7 +441,10 @@ public partial class CutSceneManager : MonoBehaviour
 
 		DebugManager.Log(DebugManager.DebugMode.High, "CutSceneManager->FinishCutScene() {0} after {1} s", mCutSceneName, Time.time - cutSceneStartedAtTime);
 
-		// a scene must not leave the game's characters hidden, nor the game in cut-scene mode
+		// a scene must not leave the game's characters hidden, the letterbox shown (all but the intro close with
+		// CSEventUIShutters(true)), nor the game in cut-scene mode
+		UserInterfaceManager.instance.cutscene.SetVisibility(false);
+
 		if(gameCharactersHidden)
 		{
 			new CSEventActorTogglePauseAll(0f, false, true).Process();

@@ -193,6 +193,11 @@ public class ObjectPoolManager : MonoBehaviour
 							Debug.Log("WARNING! INCREASE POOLED OBJECT SIZE FOR " + objectType);
 							GameObject overflow = Instantiate(objectPrefabs[i]) as GameObject;
 							overflow.name = objectType;
+							overflow.transform.position = position;
+							if (rotation != Vector3.forward)
+							{
+								overflow.transform.eulerAngles = rotation;
+							}
 							return overflow;
 						}
 						else

@@ -94,13 +94,16 @@ public class EventManager : MonoBehaviour
 		instance.Add(type, sender);
 	}
 
+	// The notification, or the one a copy was made of (the interface's slots show copies: NGUIEventNotification.Initialize
+	// copies the notification with its eventID into the slot's own).
 	public void Remove(EventNotification e)
 	{
 		if(e == null) return;
 
-		if(eventNotifications.Remove(e))
+		EventNotification original = eventNotifications.Find(delegate(EventNotification n) { return n == e || n.eventID == e.eventID; });
+		if(original != null && eventNotifications.Remove(original))
 		{
-			e.Recycle();
+			original.Recycle();
 			RefreshEvents();
 		}
 	}

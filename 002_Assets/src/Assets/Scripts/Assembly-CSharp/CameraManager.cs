@@ -944,7 +944,7 @@ public class CameraManager : MonoBehaviour
 		
 		if(cameraMode != CameraMode.TerrainCam)
 		{
-		 	determinedAltitude = Mathf.Abs(Mathf.Tan(yDeg) * altitude);
+		 	determinedAltitude = Mathf.Abs(Mathf.Tan(yDeg * Mathf.Deg2Rad) * altitude);
 		}
 
 		pos += -cachedTransform.forward * determinedAltitude;

@@ -38,17 +38,17 @@ public class CharacterHumanPeasantMale : Character
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "running_unarmed_male", 0.633f, "Steps", string.Empty);
 		
             // Melee
-            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_0", 0.06f, "Swing Attack");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_0", 0.06f, "SwingAttack");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_0", 0.266666666666667f, "Wound");
-            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_1", 0.43f, "Swing Attack");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_1", 0.43f, "SwingAttack");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_1", 0.4f, "Wound");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_1", 1.4f, "Wound");
-            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_2", 0.43f, "Swing Attack");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_2", 0.43f, "SwingAttack");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_2", 0.466666666666667f, "Wound");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_2", 1.33333333333333f, "Wound");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_2", 1.9f, "Wound");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_2", 2.6f, "Wound");
-            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_3", 0.73f, "Swing Attack");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_3", 0.73f, "SwingAttack");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_unarmed_attack_3", 0.833333333333333f, "Wound");
 		
             // General work events

@@ -258,7 +258,7 @@ public class CharacterHumanWizard : Character
 			case "Detect Traps":
 			return DetectTraps();
 			
-			case "Drink Potion":
+			case "Power Potion":
 			return DrinkPotion();
 			
 			case "Freeze":

@@ -104,7 +104,7 @@ public class NGUIGlobalInventory : ObjectBase, IDialog
 	public void SetPagination(int currentPage)
 	{
 		mPageCurrent = currentPage;
-		mPageMax =  pageTotal;
+		mPageMax =  pageTotal - 1;
 		labelPagination.text = string.Format(LocalizationManager.Get("UI_GLOBALINVENTORY_ONEOFNUMBER"), (mPageCurrent + 1).ToStringLookup(), (mPageMax + 1).ToStringLookup());
 	}
 

@@ -312,7 +312,7 @@ public class NGUIInventoryItem : MonoBehaviour
 						break;
 					
 					case NGUIInventoryItem.SlotType.Loot:
-						originSlot = int.Parse(go.name) + 64;
+						originSlot = int.Parse(go.name);
 						break;
 					
 					case NGUIInventoryItem.SlotType.Global:
@@ -327,7 +327,7 @@ public class NGUIInventoryItem : MonoBehaviour
 						break;
 					
 					case NGUIInventoryItem.SlotType.Loot:
-						targetSlot = int.Parse(name) + 64;
+						targetSlot = int.Parse(name);
 						break;
 					
 					case NGUIInventoryItem.SlotType.Global:

@@ -28,16 +28,16 @@ public class CharacterHumanMiner : Character
     {
         if (animationEventsInitialized != true)
         {
-            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_onehanded_generic_attack_0", 0.36f, "Swing Attack");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_onehanded_generic_attack_0", 0.36f, "SwingAttack");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_onehanded_generic_attack_0", 0.46f, "Wound");
 
-            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_onehanded_generic_attack_1", 0.76f, "Swing Attack");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_onehanded_generic_attack_1", 0.76f, "SwingAttack");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_onehanded_generic_attack_1", 1.06f, "Wound");
 
-            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_onehanded_generic_attack_2", 0.8f, "Swing Attack");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_onehanded_generic_attack_2", 0.8f, "SwingAttack");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_onehanded_generic_attack_2", 0.96f, "Wound");
 
-            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_onehanded_generic_attack_3", 0.66f, "Swing Attack");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_onehanded_generic_attack_3", 0.66f, "SwingAttack");
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "melee_onehanded_generic_attack_3", 1.16f, "Wound");
 
             AIAnimation.CreateAnimationEvent(rootAnimationObject, "work_mining", 0.43333334f, "PlaySFX", string.Empty);

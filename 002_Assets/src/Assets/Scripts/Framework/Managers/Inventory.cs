@@ -138,12 +138,18 @@ public class Inventory
 			}
 
 			int taken = mItems[i].quantity < remaining ? mItems[i].quantity : remaining;
-			mItems[i].quantity -= taken;
 			remaining -= taken;
 
-			if (mItems[i].quantity <= 0)
+			// An item taken whole leaves with its quantity (InventoryManager.Transfer moves a displaced weapon by what it
+			// reads from it); one taken in part keeps the rest.
+			if (mItems[i].quantity - taken <= 0)
 			{
+				Release(mItems[i]);
 				mItems.RemoveAt(i);
+			}
+			else
+			{
+				mItems[i].quantity -= taken;
 			}
 		}
 
@@ -248,8 +254,21 @@ public class Inventory
 	private void RemoveItemAt(int index)
 	{
 		InventoryItem item = mItems[index];
+		Release(item);
 		mItems.RemoveAt(index);
 		RaiseChanged(item.classification.classificationType, Direction.Removed, item.quantity);
+	}
+
+	// The modifier effects of an item that leaves go back to the ClassPoolManager's pool they came from (its DeepCopy of
+	// the compendium entry took them), so that items keep coming and going without the pool running dry.
+	private static void Release(InventoryItem item)
+	{
+		List<ModifierEffect> effects = item.classification.modifierEffects;
+		for (int i = effects.Count - 1; i > -1; i--)
+		{
+			effects[i].Recycle();
+		}
+		effects.Clear();
 	}
 
 	private int FindFreeSlot()

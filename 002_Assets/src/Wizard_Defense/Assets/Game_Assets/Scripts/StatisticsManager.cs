@@ -311,6 +311,10 @@ public class StatisticsManager : MonoBehaviour {
 
       FindStatistic(ClassificationManager.ClassificationType.CharacterHumanWizard, GameEvent.Population, string.Empty).counter = 0;
 
+      for (int i = 0; i < statistics.Count; i++)
+        if (statistics[i].gameEvent == GameEvent.Population)
+          statistics[i].counter = 0;
+
       int len = CharacterManager.actors.Count;
       for (int i = 0; i < len; i++) {
         if (CharacterManager.actors[i] != null && CharacterManager.actors[i].allegience == CharacterBase.Allegience.ORDER && CharacterManager.actors[i].classification.classificationType != ClassificationManager.ClassificationType.CharacterHumanAdvisor) {

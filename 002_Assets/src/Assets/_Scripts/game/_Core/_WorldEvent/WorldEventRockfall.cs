@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 public class WorldEventRockfall : MonoBehaviour, IWorldEvent {
-	private Transform boulders;
+	public Transform boulders;
 	
 	public void Awake ()
 	{

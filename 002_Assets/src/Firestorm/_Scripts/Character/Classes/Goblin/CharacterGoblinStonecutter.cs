@@ -208,6 +208,7 @@ public class CharacterGoblinStonecutter : Character
 				
 				chisel.enabled = true;
 				hammer.enabled = true;
+				base.Work(animationName);
 				break;
 			default:
 				base.Work(animationName);

@@ -235,7 +235,7 @@ public class BuildingStonecutterLodge : Building, IMachine {
 	}
 	
 	public bool MachineAvailable() {
-		if(workPointStonecarving.state != WorkPoint.State.Disabled) {
+		if(workPointStonecarving.state != WorkPoint.State.Enabled) { // as the other machines: MachineReset enables it
 			return false;
 		}
 		

@@ -20,25 +20,25 @@ public class CharacterHumanMilitia : Character {
             AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_running",0.56f,"Steps");
             
 			AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_0",0.23f,"PlayVoice",string.Empty,0.5f);
-            AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_0",0.23f,"Swing Attack");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_0",0.23f,"SwingAttack");
             AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_0",0.26f,"Weapon Trail Toggle","active");
             AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_0",0.4f,"Weapon Trail Toggle","inactive");
             AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_0",0.6333333f,"Wound");
 
 			AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_1",0.16f,"PlayVoice",string.Empty,0.5f);
-            AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_1",0.16f,"Swing Attack");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_1",0.16f,"SwingAttack");
             AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_1",0.16f,"Weapon Trail Toggle","active");
             AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_1",0.33f,"Weapon Trail Toggle","inactive");
             AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_1",1.3666667f,"Wound");
 
 			AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_2",0.16f,"PlayVoice",string.Empty,0.5f);
-            AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_2",0.16f,"Swing Attack");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_2",0.16f,"SwingAttack");
             AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_2",0.16f,"Weapon Trail Toggle","active");
             AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_2",0.36f,"Weapon Trail Toggle","inactive");
             AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_2",0.53333336f,"Wound");
 
 			AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_3",0.23f,"PlayVoice",string.Empty,0.5f);
-            AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_3",0.23f,"Swing Attack");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_3",0.23f,"SwingAttack");
             AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_3",0.4f,"Weapon Trail Toggle","active");
             AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_3",0.53f,"Weapon Trail Toggle","inactive");
             AIAnimation.CreateAnimationEvent(rootAnimationObject,"human_militia_melee_attack_3",0.73333335f,"Wound");

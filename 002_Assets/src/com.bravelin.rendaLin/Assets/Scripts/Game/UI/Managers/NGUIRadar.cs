@@ -313,8 +313,8 @@ public class NGUIRadar : ObjectBase, IDialog
 
     private Vector3 RadarCoordsToWorldCoords(Vector2 pos)
     {
-        v3.x = pos.x / mRatio;
-        v3.z = pos.y / mRatio;
+        v3.x = (pos.x - 128f) / mRatio;
+        v3.z = (pos.y - 128f) / mRatio;
         v3.y = CameraManager.instance.cachedTransform.position.y;
         return v3;
     }

@@ -120,6 +120,7 @@ public class WorkPointManager : MonoBehaviour
 	/// Initialize this instance.
 	/// </summary>
 	public void Initialize(){
+		isInitialized = true;
 		//Work Points
 		AutoPopulateList(ResourceType.DropOffPoint.ToString());
 		AutoPopulateList(ResourceType.Milk.ToString());
