@@ -40,6 +40,7 @@ namespace FolkTale.Player
 			SpawnPoint();
 
 			scene.npcIronGolem = Actor<CharacterGolemGuardian>(Root("The Iron Golem"), "", new Vector3(700, 10, 700));
+			scene.npcIronGolem.tag = "NPC";
 			CutScenes();
 
 			foreach (GameObject root in roots)
@@ -121,7 +122,10 @@ namespace FolkTale.Player
 			Scenes.Add<MeshRenderer>(terrain, "SkyCloudsUpper");
 			Scenes.Add<SkySphere>(terrain, "Skydome");
 
-			Position(Scenes.Add<AmbienceZone>(Root("AmbientZone_Village"), "").gameObject, new Vector3(130, 5, 330));
+			AmbienceZone village = Scenes.Add<AmbienceZone>(Position(Root("AmbientZone_Village"), new Vector3(130, 5, 330)), "");
+			SphereCollider trigger = village.GetComponent<SphereCollider>();
+			trigger.isTrigger = true;
+			trigger.radius = village.AmbientRadius;
 		}
 
 		// The buildings and resource sites StartGame initialises, at their places in the village and around it.
@@ -130,11 +134,15 @@ namespace FolkTale.Player
 			Building<BuildingWarehouse>("Human Warehouse_Prefab", new Vector3(120, 5, 360));
 			Building<BuildingCottage>("Human Cottage_Prefab ( Placed 1 )", new Vector3(110, 5, 330));
 			Building<BuildingCottage>("Human Cottage_Prefab ( Placed 2 )", new Vector3(100, 5, 310));
-			Building<BuildingTavern>("Human Tavern_Prefab ( USE THIS FOR PREFAB UPDATES )", new Vector3(140, 5, 380));
+			// The tavern hears the camera enter and leave its interior (its boundsCollider) from the time it wakes.
+			BuildingTavern tavern = Building<BuildingTavern>("Human Tavern_Prefab ( USE THIS FOR PREFAB UPDATES )", new Vector3(140, 5, 380), false);
+			tavern.boundsCollider = Interior(tavern);
+			tavern.gameObject.SetActive(true);
 			Building<BuildingWell>("Human Well_Prefab", new Vector3(130, 5, 350));
 			Building<BuildingGoblinStorehouse>("Goblin Warehouse_Prefab", new Vector3(900, 5, 1100));
 			Building<BuildingIronOreMine>("WorldResource_IronOre_HumanVillage", new Vector3(200, 5, 420));
-			Building<BuildingIronOreMine>("WorldResource_IronOre_OgreMines", new Vector3(1300, 5, 600));
+			// Woken by Level1Buildings once its faction flag and ore are in.
+			Building<BuildingIronOreMine>("WorldResource_IronOre_OgreMines", new Vector3(1300, 5, 600), false);
 			Building<BuildingIronOreMine>("WorldResource_IronOre_Goblins_1", new Vector3(1000, 5, 1200));
 			Building<BuildingIronOreMine>("WorldResource_IronOre_Goblins_2", new Vector3(1050, 5, 1250));
 			Building<BuildingQuarry>("WorldResource_Stone_HumanVillage", new Vector3(220, 5, 300));
@@ -142,12 +150,15 @@ namespace FolkTale.Player
 			Building<BuildingQuarry>("WorldResource_Stone_GoblinSwamp", new Vector3(950, 5, 850));
 			Building<BuildingLumberCamp>("WorldResource_Wood_OgreMines", new Vector3(1250, 5, 650));
 			// Its faction flag (Level1Work) out of the reach of the goblins' camp at (600, 5, 480) (Level1Spells): they would take it.
-			Building<BuildingLumberCamp>("WorldResource_Wood_StinkingSwamp", new Vector3(600, 5, 540));
+			// Woken by Level1Work once its flag and trees are in.
+			Building<BuildingLumberCamp>("WorldResource_Wood_StinkingSwamp", new Vector3(600, 5, 540), false);
 		}
 
-		static T Building<T>(string name, Vector3 position) where T : Building
+		static T Building<T>(string name, Vector3 position, bool awake = true) where T : Building
 		{
-			T building = Scenes.Add<T>(Position(Root(name), position), "");
+			GameObject go = Position(Root(name), position);
+			go.SetActive(awake);
+			T building = Scenes.Add<T>(go, "");
 			if (building is BuildingIronOreMine || building is BuildingQuarry || building is BuildingLumberCamp)
 			{
 				Scenes.Node(building.gameObject, "Collider");
@@ -157,6 +168,18 @@ namespace FolkTale.Player
 			else if (typeof(T) != typeof(Building))
 				Parts(building);
 			return building;
+		}
+
+		// An interior that tells the camera it is inside (the camera holder is the radar's centre, Level1Quests).
+		static Transform Interior(Building building)
+		{
+			GameObject interior = Scenes.Node(building.gameObject, "Interior");
+			BoxCollider room = interior.AddComponent<BoxCollider>();
+			room.isTrigger = true;
+			room.size = new Vector3(18, 24, 14);
+			room.center = new Vector3(0, 10, 0);
+			interior.AddComponent<AIInteriorSpace>().building = building;
+			return interior.transform;
 		}
 
 		// The parts of a village building that its SetConstructionState shows and hides for each state.
@@ -395,6 +418,12 @@ namespace FolkTale.Player
 		{
 			return type.IsClass && !type.IsAbstract && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(UnityEngine.Object).IsAssignableFrom(type)
 				&& type.Namespace == null && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+		}
+
+		// A root built inactive, that a later builder completes and activates (GameObject.Find does not see it).
+		internal static GameObject Asleep(string name)
+		{
+			return roots.Find(delegate(GameObject root) { return root.name == name; });
 		}
 
 		static GameObject Root(string name)

@@ -60,7 +60,7 @@ namespace FolkTale.Player
 			// The ogres' iron mine: its faction flag (a trigger; the characters standing by move its bias to their faction; one
 			// flag a faction, in AIFactionBias.Faction's order) and the ore the capture opens to the player. The site wakes
 			// once they are in: BuildingExtractableResource.Awake gives the flag the site and its work points to notify.
-			BuildingExtractableResource mine = GameObject.Find(Mine).GetComponent<BuildingExtractableResource>();
+			BuildingExtractableResource mine = Level1.Asleep(Mine).GetComponent<BuildingExtractableResource>();
 			GameObject flag = Scenes.Node(mine.gameObject, "Faction Flag");
 			flag.SetActive(false);
 			SphereCollider area = flag.AddComponent<SphereCollider>();
@@ -83,7 +83,7 @@ namespace FolkTale.Player
 			ore.stateAtStartup = WorkPoint.State.Disabled;
 			Level1.Deserialized(mine.gameObject);
 			flag.SetActive(true);
-			mine.Awake();
+			mine.gameObject.SetActive(true);
 
 			// The player's side (PlayerManager sets it when it wakes): the captured sites and the town's wells are theirs.
 			new GameObject("PlayerManager").AddComponent<PlayerManager>();

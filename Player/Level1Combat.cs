@@ -191,7 +191,7 @@ namespace FolkTale.Player
 		// The prefabs these jobs take from the object pool, each with the copies the pool makes at start.
 		public static void AddToPool(List<GameObject> prefabs, List<int> buffers)
 		{
-			Add(prefabs, buffers, Character<CharacterHumanMilitia>(Militia), 3);
+			Add(prefabs, buffers, Character<CharacterHumanMilitia>(Militia), 6);	// and the controls' squad
 			Add(prefabs, buffers, Character<CharacterGoblinArcher>(Archer), 2);
 			Add(prefabs, buffers, Character<CharacterGoblinWarrior>(Level1Spells.Goblin), 0);	// the spells' helper adds its copies
 			GameObject witchdoctor = Character<CharacterGoblinWitchdoctor>(Witchdoctor);
@@ -202,7 +202,7 @@ namespace FolkTale.Player
 			Add(prefabs, buffers, Ammo("Prefab Ammo Searing Light", null), 8);
 			Add(prefabs, buffers, Ammo("Prefab Ammo Fireball", "Explosion Cloud Particle Emitter"), 4);
 			Add(prefabs, buffers, Engine.NewPrefab(Aggressor).AddComponent<AIAggressor>().gameObject, 16);
-			Add(prefabs, buffers, CorpseEmitter(), 4);
+			Add(prefabs, buffers, CorpseEmitter(), 8);	// the level's fallen loot droppers lie a minute
 			Add(prefabs, buffers, EnemyStatus(), 4);
 		}
 

@@ -29,8 +29,9 @@ namespace FolkTale.Player
 			// The player's squad: three militiamen in front of the camera, in the village's ambience zone.
 			Level1.Spawn(Villagers, Militia, new Vector3(160, 5, 318), 3, CharacterBase.Allegience.ORDER);
 
-			// The follow-cam's fallback target when nothing is selected.
+			// The follow-cam's fallback target when nothing is selected: the village's well.
 			GameObject helper = new GameObject("CameraTrackingHelper");
+			helper.transform.position = new Vector3(130, 5, 350);
 			GameObject.Find("CameraHolder").GetComponent<CameraManager>().helperTracking = helper.transform;
 
 			// The fog of war that the debug key F11 lifts: the game camera's effect, the zones' revealers (off until then).
@@ -75,7 +76,7 @@ namespace FolkTale.Player
 			Add(prefabs, buffers, CommandMarker(), 2);
 			Add(prefabs, buffers, Engine.NewPrefab("Camera Tracking Point_Prefab").AddComponent<ObjectBase>().gameObject, 64);
 			Add(prefabs, buffers, Engine.NewPrefab("Guardpoint_Prefab").AddComponent<Waypoint>().gameObject, 16);
-			Add(prefabs, buffers, MiniStatus(), 8);
+			Add(prefabs, buffers, MiniStatus(), 14);
 		}
 
 		static void Add(System.Collections.Generic.List<GameObject> prefabs, System.Collections.Generic.List<int> buffers, GameObject prefab, int copies)

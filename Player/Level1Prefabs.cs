@@ -1,6 +1,7 @@
 // The object pool's prefabs that Level 1 takes from the pool (ObjectPoolManager.objectPrefabs, set in the main menu scene
 // where the pool is placed): the second warehouse StartGame places at the docks, the floating announcements of the
-// cottages' taxes and the minimap blips every character takes when it is initialised. No art.
+// cottages' taxes and the minimap blips every character takes when it is initialised (at the start the characters are
+// initialised twice in one frame, each taking a second blip before the first goes back). No art.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,13 +15,13 @@ namespace FolkTale.Player
 			List<GameObject> prefabs = new List<GameObject>(pool.objectPrefabs);
 			List<int> buffers = new List<int>(pool.amountToBuffer);
 			prefabs.Add(Warehouse());
-			buffers.Add(1);
+			buffers.Add(2);	// and one placed from the construction menu
 			prefabs.Add(WorldAnnouncement());
-			buffers.Add(4);
+			buffers.Add(8);
 			foreach (string blip in new string[] { "Sprite_Minimap_BlipFriend", "Sprite_Minimap_BlipEnemy", "Sprite_Minimap_BlipNeutral" })
 			{
 				prefabs.Add(Blip(blip));
-				buffers.Add(blip == "Sprite_Minimap_BlipFriend" ? 32 : 8);
+				buffers.Add(blip == "Sprite_Minimap_BlipFriend" ? 86 : blip == "Sprite_Minimap_BlipEnemy" ? 13 : 8);
 			}
 			Level1Controls.AddToPool(prefabs, buffers);
 			Level1Combat.AddToPool(prefabs, buffers);

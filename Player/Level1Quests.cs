@@ -1,9 +1,9 @@
 // Level 1's quests and world events (issue 15), as Quest, QuestPart, QuestManager, QuestGiver and QuestCompletionPoint
 // read them: the chain from the level's first quest (exploring to the bridge, where Grim Discovery plays and then begins
-// the barracks tutorial the advisor speaks), the story quests the quest givers west of the village begin (each plays
-// its cut-scene; the reunion's leads to the victory), the trigger at Urzal's temple, a door and the interior of the
-// tavern, the hawk, the barbican's explosion and rockfall, the village's chickens and the training dummy. Quest texts are
-// localization keys (the language database has none of them: the key shows). No art.
+// the barracks tutorial the advisor speaks), the story quests the quest givers west of the village and the golem guardian
+// begin (each plays its cut-scene; the reunion's leads to the victory), the trigger at Urzal's temple, a door and the
+// interior of the tavern, the hawk, the barbican's explosion and rockfall, the village's chickens and the training dummy.
+// Quest texts are localization keys (the language database has none of them: the key shows). No art.
 using System.Collections.Generic;
 using UnityEngine;
 using Type = ClassificationManager.ClassificationType;
@@ -71,6 +71,8 @@ namespace FolkTale.Player
 			Giver("Quest Giver Camphry", GiverCamphry, Story("Story: Introducing Camphry Mageflower", Event.HeroMet, null));
 			Giver("Quest Giver Tesla Coils", GiverTesla, Story("Tesla Coil Array", Event.CutSceneWatched, null));
 			Giver("Quest Giver Slave Cage", GiverCage, Story("Story: Reunion", Event.CutSceneWatched, Story("Story: Victory", Event.CutSceneWatched, null)));
+			// The golem guardian begins its own when it shuts down.
+			Story(Level1Spells.GolemQuest, Event.CutSceneWatched, null);
 
 			// Urzal's temple: whoever walks in (not the camera) sets off his scene.
 			GameObject temple = World("WorldEvents/Slavemaster Urzal", Temple);
@@ -93,7 +95,7 @@ namespace FolkTale.Player
 		static void World()
 		{
 			// The tavern's front door opens for whoever comes through it (a villager, or the camera flying in: the camera
-			// holder is the radar's centre), and its interior tells the camera it is inside.
+			// holder is the radar's centre), and its interior (Level1.Interior) tells the camera it is inside.
 			GameObject.Find("CameraHolder").tag = "RadarCenter";
 			GameObject tavern = GameObject.Find(Tavern);
 			GameObject door = Scenes.Node(tavern, "Doors/Door Front");
@@ -102,14 +104,6 @@ namespace FolkTale.Player
 			door.AddComponent<BoxCollider>().size = new Vector3(18, 16, 6);
 			door.AddComponent<AIDoor>().doorGeometry = Scenes.Node(door, "Door_Geometry").transform;
 			door.SetActive(true);
-			GameObject interior = Scenes.Node(tavern, "Interior");
-			interior.SetActive(false);
-			BoxCollider room = interior.AddComponent<BoxCollider>();
-			room.isTrigger = true;
-			room.size = new Vector3(18, 24, 14);
-			room.center = new Vector3(0, 10, 0);
-			interior.AddComponent<AIInteriorSpace>().building = tavern.GetComponent<Building>();
-			interior.SetActive(true);
 
 			// A hawk circles over the village, flapping and gliding in turn.
 			GameObject hawk = World(HawkName, new Vector3(130, 90, 330));
@@ -305,7 +299,7 @@ namespace FolkTale.Player
 			if (!prefabs.Exists(delegate(GameObject p) { return p.name == bar.name; }))
 			{
 				prefabs.Add(bar);
-				buffers.Add(2);
+				buffers.Add(3);
 			}
 
 			GameObject blip = Engine.NewPrefab("Sprite_Minimap_BlipLocation");
@@ -315,6 +309,7 @@ namespace FolkTale.Player
 			buffers.Add(4);
 
 			GameObject camphry = Engine.NewPrefab(Camphry);
+			camphry.tag = "NPC";
 			CharacterHumanWizard wizard = Level1.Actor<CharacterHumanWizard>(camphry, "", Vector3.zero);
 			wizard.firstName = "Camphry";
 			wizard.lastName = "Mageflower";
@@ -323,21 +318,25 @@ namespace FolkTale.Player
 			buffers.Add(1);
 
 			GameObject chicken = Engine.NewPrefab(Chicken);
+			chicken.tag = "NPC";
 			Clips(Level1.Actor<CharacterLivestock>(chicken, "", Vector3.zero).aiAnimation.animationRootObject.animation, "idle", "walking", "running");
 			prefabs.Add(chicken);
 			buffers.Add(2);
 
 			// The dummy's class names no clips: its prefab gives the idle pose it stands in.
 			GameObject dummy = Engine.NewPrefab(Dummy);
+			dummy.tag = "NPC";
 			CharacterTrainingDummy straw = Level1.Actor<CharacterTrainingDummy>(dummy, "", Vector3.zero);
 			straw.animationNamesIdle = new string[] { "idle" };
+			straw.animationNamesCollapse = new string[] { "collapse" };	// knocked down in training (Character.Collapse)
 			// Its class never swaps combat mode: the prefab's is idle, or the soundtrack's mood monitor hears a fight by it.
 			straw.currentCombatMode = CharacterBase.CombatMode.IDLE;
-			Clips(straw.aiAnimation.animationRootObject.animation, "idle");
+			Clips(straw.aiAnimation.animationRootObject.animation, "idle", "collapse");
 			prefabs.Add(dummy);
 			buffers.Add(1);
 
 			GameObject urzal = Engine.NewPrefab(Urzal);
+			urzal.tag = "NPC";
 			Level1.Actor<CharacterGoblinWitchdoctor>(urzal, "", Vector3.zero);
 			prefabs.Add(urzal);
 			buffers.Add(1);

@@ -66,7 +66,7 @@ namespace FolkTale.Player
 		static readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
 
 		// After the rest of the level: the spawn points (the level finds them by their tag), the clips of the golem and of
-		// the cut-scene's actors of these classes, and the golem's quest.
+		// the cut-scene's actors of these classes (the golem's quest is a story quest: Level1Quests).
 		public static void Build()
 		{
 			Level1.Spawn(WizardSpawn, Wizard, Village + new Vector3(0, 0, -10), 1, CharacterBase.Allegience.ORDER);
@@ -88,16 +88,13 @@ namespace FolkTale.Player
 			Clips(GameObject.Find("The Iron Golem").GetComponent<Character>());
 			foreach (Character actor in GameObject.Find("CutScenes").GetComponentsInChildren<Character>(true))
 				Clips(actor);
-
-			GameObject quests = GameObject.Find("Quests");
-			Level1.Deserialized(Scenes.Add<Quest>(quests, GolemQuest).gameObject);
 		}
 
 		// The pool's prefabs, each with the copies the pool makes at start. The militiaman and the goblins are the combat
 		// helper's prefabs when the pool has them already: they get the copies and the clips these jobs add.
 		public static void AddToPool(List<GameObject> prefabs, List<int> buffers)
 		{
-			Add(prefabs, buffers, Wizard, 2, delegate { return Unit<CharacterHumanWizard>(Wizard); });
+			Add(prefabs, buffers, Wizard, 3, delegate { return Unit<CharacterHumanWizard>(Wizard); });	// and the combat's
 			Add(prefabs, buffers, Monk, 1, delegate { return Unit<CharacterHumanMonk>(Monk); });
 			Add(prefabs, buffers, Knight, 2, delegate { return Unit<CharacterHumanKnight>(Knight); });
 			Add(prefabs, buffers, Militia, 1, delegate { return Unit<CharacterHumanMilitia>(Militia); });

@@ -109,11 +109,11 @@ namespace FolkTale.Player
 		{
 			Worker<CharacterHumanPeasantMale>(prefabs, buffers, "Human Peasant Male_Prefab", 3);
 			Worker<CharacterHumanPeasantFemale>(prefabs, buffers, "Human Peasant Female_Prefab", 2);
-			Worker<CharacterHumanWoodcutter>(prefabs, buffers, "Human Woodcutter_Prefab", 1);
-			Worker<CharacterHumanFarmer>(prefabs, buffers, "Human Farmer_Prefab", 1);
-			Worker<CharacterHumanMiner>(prefabs, buffers, "Human Miner_Prefab", 1);
-			Worker<CharacterHumanStonecutter>(prefabs, buffers, "Human Stonecutter_Prefab", 1);
-			Worker<CharacterHumanMonk>(prefabs, buffers, "Human Monk_Prefab", 1);
+			Worker<CharacterHumanWoodcutter>(prefabs, buffers, "Human Woodcutter_Prefab", 2);	// each specialist: and one trained
+			Worker<CharacterHumanFarmer>(prefabs, buffers, "Human Farmer_Prefab", 2);	// and one trained at the windmill
+			Worker<CharacterHumanMiner>(prefabs, buffers, "Human Miner_Prefab", 2);
+			Worker<CharacterHumanStonecutter>(prefabs, buffers, "Human Stonecutter_Prefab", 2);
+			Worker<CharacterHumanMonk>(prefabs, buffers, "Human Monk_Prefab", 2);
 			Worker<CharacterHumanInnkeeper>(prefabs, buffers, "Human Innkeeper_Prefab", 1);
 			Worker<CharacterGoblinMiner>(prefabs, buffers, "Goblin Miner_Prefab", 1);
 			Worker<CharacterGoblinWoodcutter>(prefabs, buffers, "Goblin Woodcutter_Prefab", 1);
@@ -331,8 +331,8 @@ namespace FolkTale.Player
 
 			// The swamp's lumber camp is the village's: its faction flag (nobody's at start, with a flag for each faction) has
 			// the camp open its trees to the player's faction (PlayerManager's) when StartGame initialises it. The camp
-			// finds its flag and trees as it wakes, so it wakes again now that they are there.
-			GameObject camp = GameObject.Find("WorldResource_Wood_StinkingSwamp");
+			// finds its flag and trees as it wakes, so it wakes once they are there.
+			GameObject camp = Level1.Asleep("WorldResource_Wood_StinkingSwamp");
 			BuildingLumberCamp lumberCamp = camp.GetComponent<BuildingLumberCamp>();
 			Tree(camp, "Tree 1", new Vector3(176, 5, 284), Faction.Human);
 			Tree(camp, "Tree 2", new Vector3(183, 5, 279), Faction.Human);
@@ -343,7 +343,7 @@ namespace FolkTale.Player
 				lumberCamp.factionBias = 1f;
 			}
 			Level1.Deserialized(camp);
-			lumberCamp.Awake();
+			camp.SetActive(true);
 			if (UnityEngine.Object.FindObjectOfType(typeof(PlayerManager)) == null)
 				new GameObject("PlayerManager").AddComponent<PlayerManager>();
 		}
@@ -368,8 +368,12 @@ namespace FolkTale.Player
 		static void GoblinPoints()
 		{
 			GameObject storehouse = GameObject.Find(GoblinStorehouse);
-			storehouse.GetComponent<Building>().dropOffPoint = Point<WorkPoint>(storehouse, "Work Points/DropOffPoint", "DropOffPoint",
+			Building goblins = storehouse.GetComponent<Building>();
+			goblins.dropOffPoint = Point<WorkPoint>(storehouse, "Work Points/DropOffPoint", "DropOffPoint",
 				Resource.DropOffPoint, new Vector3(0, 0, -8), Faction.Goblin);
+			// Where the gatherers step out to after a load (Building.ExitToRallyPoint).
+			goblins.rallyPoint = Scenes.Node(storehouse, "Rally Point").transform;
+			goblins.rallyPoint.localPosition = new Vector3(0, 0, -14);
 			Level1.Deserialized(storehouse);
 
 			GameObject ore = GameObject.Find("WorldResource_IronOre_Goblins_1");

@@ -58,7 +58,7 @@ namespace FolkTale.Player
 
 			ObjectPoolManager pool = Add<ObjectPoolManager>(Root("ObjectPoolManager"), "");
 			pool.objectPrefabs = new GameObject[] { Prefabs.Get(Prefabs.SoundEffect) };
-			pool.amountToBuffer = new int[] { 8 };
+			pool.amountToBuffer = new int[] { 24 };	// the level's looping ambient sounds hold theirs
 			Level1Prefabs.AddToPool(pool);
 
 			Add<GFShaderPostProcessFinalPass>(Root("FinalPassCamera"), "");
@@ -107,6 +107,8 @@ namespace FolkTale.Player
 			ui.events = Events(anchor);
 			ui.portrait = Portrait(anchor);
 			ui.activeQuests = ActiveQuests(anchor);
+			ui.panelBetaActivationKeyRequest = Licence(anchor, "Panel_BetaActivationKeyRequest");
+			ui.panelBetaActivationPasteSerialKey = Licence(anchor, "Panel_BetaActivationPasteSerialKey");
 			Level1.Interface(ui);
 		}
 
@@ -165,6 +167,14 @@ namespace FolkTale.Player
 			Popup(gameplay, "Column Right/02 List_Language", "OnSelectionChangeLanguage");
 			Add<NGUIEventBubbler>(gameplay, "Label_TranslationHelp");
 			return prefs;
+		}
+
+		// A licence panel, hidden: the interface writes the stored e-mail or serial key into its input's label.
+		static UIPanel Licence(GameObject anchor, string name)
+		{
+			GameObject panel = Panel(anchor, name, false);
+			Add<UILabel>(panel, "Input/Label");
+			return panel.GetComponent<UIPanel>();
 		}
 
 		static NGUICredits Credits(GameObject anchor)

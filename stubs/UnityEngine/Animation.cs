@@ -108,7 +108,8 @@ namespace UnityEngine
 				return;
 			foreach (AnimationState q in states.ToArray())
 			{
-				if (q == s || q.queuedFrom == s)
+				// by reference: s, once released, compares equal to null, as the states queued from nothing do
+				if (ReferenceEquals(q, s) || ReferenceEquals(q.queuedFrom, s))
 				{
 					q.Halt();
 					q.released = true;

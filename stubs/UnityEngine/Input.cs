@@ -111,10 +111,22 @@ namespace UnityEngine
 			return button >= 0 && button < 3 && buttonsUp[button];
 		}
 
+		// An axis set by the host, else the keys that Unity's default input manager puts on it (not smoothed).
 		public static float GetAxis(string axisName)
 		{
 			float v;
-			return axes.TryGetValue(axisName, out v) ? v : 0f;
+			if (axes.TryGetValue(axisName, out v))
+				return v;
+			if (axisName == "Horizontal")
+				return KeyAxis(KeyCode.LeftArrow, KeyCode.A, KeyCode.RightArrow, KeyCode.D);
+			if (axisName == "Vertical")
+				return KeyAxis(KeyCode.DownArrow, KeyCode.S, KeyCode.UpArrow, KeyCode.W);
+			return 0f;
+		}
+
+		static float KeyAxis(KeyCode negative, KeyCode altNegative, KeyCode positive, KeyCode altPositive)
+		{
+			return (GetKey(positive) || GetKey(altPositive) ? 1f : 0f) - (GetKey(negative) || GetKey(altNegative) ? 1f : 0f);
 		}
 
 		// A virtual button is down while its axis (set with SetAxis) is not zero.

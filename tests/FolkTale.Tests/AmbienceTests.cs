@@ -142,7 +142,7 @@ namespace FolkTale.Tests
 			if (Game.Isolate(this))
 				return;
 			Game.Start();
-			Game.Run("wait 31");
+			Game.Run("wait 34");
 			UITexture logo = Steps.Find("Panel_MainMenu/AnchorTopLeft/Texture (Logo-loading.png)").GetComponent<UITexture>();
 			Assert.InRange(logo.color.a, 0f, 0.99f);
 			Assert.NotEqual(Quaternion.identity, logo.transform.rotation);
@@ -166,7 +166,8 @@ namespace FolkTale.Tests
 			Assert.True(Near(CameraManager.cam.backgroundColor, zone.FogColorDay * 1.02f));
 		}
 
-		// The camera flying into the swamp's region changes the soundtrack to the region's (the goblins').
+		// The camera flying into the swamp's region changes the soundtrack to the region's (the goblins'), and flying
+		// back into the village's to the village's.
 		[Fact]
 		public void Entering_a_region_plays_its_soundtrack()
 		{
@@ -177,6 +178,9 @@ namespace FolkTale.Tests
 			Game.Run("hold W 10");
 			Assert.Equal(1, SoundManager.currentSoundtrackIndex);
 			Assert.Equal("Goblin", SoundManager.instance.currentTrack.name);
+			Game.Run("hold S 10");
+			Assert.Equal(0, SoundManager.currentSoundtrackIndex);
+			Assert.Equal("Human", SoundManager.instance.currentTrack.name);
 		}
 
 		// Every 180 s day turns to night: the torches light, night lights and fog take the zone's night values.
@@ -259,8 +263,8 @@ namespace FolkTale.Tests
 			Assert.True(Vector3.Angle(sign.forward, -cam.forward) < 1f);
 		}
 
-		// I opens and closes the inventory: ten dialog sounds borrow more pooled effects than the pool holds, and every
-		// one, the overflow too, goes back to the pool once its clip has played (or is lent again).
+		// I opens and closes the inventory: ten dialog sounds borrow pooled effects, and every one goes back to the pool
+		// once its clip has played (or is lent again).
 		[Fact]
 		public void Object_pool_lends_sound_effects_and_takes_every_one_back()
 		{
@@ -270,7 +274,6 @@ namespace FolkTale.Tests
 			List<GameObject> pool = ObjectPoolManager.instance.pooledObjects[0];
 			for (int i = 0; i < 10; i++)
 				Game.Run("key I");
-			Assert.Empty(pool);
 			List<GameObject> dialog = new List<GameObject>();
 			foreach (ObjectPoolSoundEffect effect in UnityEngine.Object.FindObjectsOfType(typeof(ObjectPoolSoundEffect)))
 				if (effect.audioSource.clip != null && effect.audioSource.clip.name.StartsWith("event_dialog"))

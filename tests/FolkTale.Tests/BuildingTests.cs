@@ -96,6 +96,9 @@ namespace FolkTale.Tests
 				return;
 			Play();
 			Building barracks = Place(0, "Barracks");
+			// Deselected by a right click, it stays.
+			Game.Run("pick ObjectPool/Human Barracks_Prefab", "mouse 960 540 1", "wait 0.1", "key Delete", "wait 1");
+			Assert.Contains(barracks, BuildingManager.buildings);
 			Game.Run("pick ObjectPool/Human Barracks_Prefab", "key Delete", "wait 1");
 			Assert.DoesNotContain(barracks, BuildingManager.buildings);
 			Assert.False(barracks.gameObject.activeSelf);
@@ -176,6 +179,7 @@ namespace FolkTale.Tests
 			Character trainee = CharacterManager.selectedUnits[0];
 			Game.Run("pick " + building);
 			Assert.True(NGUIModalDialog.instance.isVisible);
+			Assert.Matches("^Send [1-9] for training\\?$", NGUIModalDialog.instance.labelWindowTitle.text);
 			Game.Run("click Panel_ModalDialog/Image Button A");
 			for (int i = 0; i < 60 && trainee.gameObject.activeSelf; i++)
 				Game.Run("wait 0.5");

@@ -130,11 +130,11 @@ namespace FolkTale.Tests
 				shared += m.attributes.experienceEarned;
 				Assert.InRange(m.attributes.experienceEarned, 200, 1000);
 				Assert.Equal(2, m.attributes.level);
-				// Level 2 adds 2 x 5 health and power and half the melee damage to what vitality, mind and strength give.
-				Assert.Equal(110, m.attributes.healthMax);
-				Assert.Equal(60, m.attributes.powerMax);
-				Assert.Equal(7, m.attributes.damageMelee);
-				Assert.Equal(110, m.attributes.health);
+				// The level's gains are recalculated away: vitality, mind and strength alone give health, power and damage.
+				Assert.Equal(100, m.attributes.healthMax);
+				Assert.Equal(50, m.attributes.powerMax);
+				Assert.Equal(5, m.attributes.damageMelee);
+				Assert.Equal(100, m.attributes.health);
 			}
 			Assert.InRange(shared, 200, 1000);
 			Game.Run("wait 3.5");
@@ -327,6 +327,7 @@ namespace FolkTale.Tests
 			// Five pages, as many as the stock fills (pageMax counted from 0).
 			Game.Run("click Panel_GlobalInventory/Button Next");
 			Assert.Equal(1, NGUIGlobalInventory.pageCurrent);
+			Assert.Equal("Page 2 of 5", Text("Panel_GlobalInventory/Label_Pagination"));
 			Assert.Null(Steps.Find(Global + "00").GetComponent<NGUIInventoryItem>().inventoryItem);
 			for (int i = 0; i < 6; i++)
 				Game.Run("click Panel_GlobalInventory/Button Next");

@@ -55,6 +55,14 @@ namespace FolkTale.Tests
 			return string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {2} {3}", r.xMin - 15, r.yMin - 15, r.xMax + 15, r.yMax + 15);
 		}
 
+		// Runs the game until the character is within 2 units of the spot (at most 15 s); his distance from it.
+		static float Reach(Character c, Vector3 spot)
+		{
+			for (int i = 0; i < 60 && Vector3.Distance(spot, c.transform.position) >= 2f; i++)
+				Game.Run("wait 0.25");
+			return Vector3.Distance(spot, c.transform.position);
+		}
+
 		static Transform Holder()
 		{
 			return CameraManager.instance.cachedTransform;
@@ -83,6 +91,10 @@ namespace FolkTale.Tests
 			start = holder.position;
 			Game.Run("press LeftShift", "hold W 1", "lift LeftShift");
 			Assert.True(Vector3.Dot(holder.position - start, forward) > walked * 1.5f);
+			// The arrow keys are the Horizontal and Vertical axes.
+			start = holder.position;
+			Game.Run("hold UpArrow 1");
+			Assert.InRange(Vector3.Dot(holder.position - start, forward), 20f, 100f);
 
 			float yaw = holder.eulerAngles.y;
 			Game.Run("hold E 1");
@@ -137,6 +149,10 @@ namespace FolkTale.Tests
 			Assert.Equal(CameraManager.CameraMode.ChaseCam, CameraManager.instance.cameraMode);
 			Game.Run("hold Z 0.1");
 			Assert.Equal(CameraManager.CameraMode.StrategyCam, CameraManager.instance.cameraMode);
+			// With nothing selected, F flies once to the tracking helper, the village's well.
+			Game.Run("mouse 960 540 1", "wait 0.1", "key F", "wait 0.5");
+			Assert.Equal(CameraManager.CameraMode.ChaseCam, CameraManager.instance.cameraMode);
+			Assert.Equal(GameObject.Find("CameraTrackingHelper").transform, CameraManager.instance.trackingTarget);
 		}
 
 		[Fact]
@@ -268,6 +284,10 @@ namespace FolkTale.Tests
 			Assert.InRange(Vector3.Distance(guard, man.transform.position), 0f, 1.6f);
 			Game.Run(Screen("point", patrol), "key P", "wait 1");
 			Assert.Equal(2, man.patrolWaypoints.Count);
+			// He walks the route: to the new point, then back to the first.
+			Assert.InRange(Reach(man, patrol), 0f, 2f);
+			Assert.InRange(Reach(man, guard), 0f, 2f);
+			Assert.Equal(CharacterBase.State.STATE_PATROLLING, man.currentState);
 			Game.Run(Screen("mouse", patrol, "1"), Click(man), "key T");
 			Assert.All(man.patrolWaypoints, delegate(Waypoint w) { Assert.Equal(0, w.gameObject.layer); });
 			Game.Run("key O");
@@ -277,6 +297,18 @@ namespace FolkTale.Tests
 			Game.Run("click " + Portrait + "Commands/Button Guard");
 			Assert.True(man.isGuarding);
 			Assert.Equal(man.transform.position, Assert.Single(man.patrolWaypoints).transform.position);
+		}
+
+		// A click on another side's character (tagged NPC, as the training dummy) sends the selection at it.
+		[Fact]
+		public void A_click_on_the_training_dummy_sends_the_selected_militiaman_at_it()
+		{
+			if (Game.Isolate(this))
+				return;
+			Play();
+			Character man = Squad()[0];
+			Game.Run(Click(man), "hold S 2", "hold D 1.5", "pick " + Level1Quests.Dummy);
+			Assert.IsType<CharacterTrainingDummy>(man.currentEnemy);
 		}
 
 		[Fact]

@@ -74,6 +74,8 @@ namespace FolkTale.Tests
 			Assert.All(GameManager.instance.spawnPoints, delegate(SpawnPoint point) { Assert.False(point.renderer.enabled); });
 			Assert.False(Steps.Find("Panel_MainMenu").activeInHierarchy);
 			Assert.False(MainMenuManager.instance.mainMenuScene.activeSelf);
+			// The swamp's lumber camp, the village's from the start, counts as captured.
+			Assert.Equal(1, CutSceneTests.Statistic(ClassificationManager.ClassificationType.WorldResourceWood, StatisticsManager.GameEvent.ResourceCaptured));
 		}
 
 		[Fact]

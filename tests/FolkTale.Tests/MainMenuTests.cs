@@ -17,7 +17,7 @@ namespace FolkTale.Tests
 			if (Game.Isolate(this))
 				return;
 			Game.Start();
-			string log = Game.Run("wait 2", "show Panel_Logo", "wait 28", "show Panel_Logo", "show Panel_MainMenu",
+			string log = Game.Run("wait 2", "show Panel_Logo", "wait 31", "show Panel_Logo", "show Panel_MainMenu",
 				"show Panel_MainMenu/AnchorBottomRight/Label_LoadingProgress");
 			Assert.Contains("Panel_Logo: active, alpha 1", log);
 			Assert.Contains("Panel_Logo: not found", log);
@@ -79,6 +79,26 @@ namespace FolkTale.Tests
 			Assert.True(PreferenceManager.instance.audioMute);
 			Assert.Equal(0, PreferenceManager.instance.vSync);
 			Assert.Equal(768, Screen.height);
+		}
+
+		// An e-mail and serial key stored: the interface writes them into the licence panels (hidden) and finishes.
+		[Fact]
+		public void Stored_email_and_serial_key_fill_the_licence_panels()
+		{
+			if (Game.Isolate(this))
+				return;
+			Game.Reset();
+			PlayerPrefs.SetString("version", UserInterfaceManager.version);	// another version's preferences are reset
+			PlayerPrefs.SetString("userEmail", "player@example.com");
+			PlayerPrefs.SetString("userSerialKey", "any text");
+			PlayerPrefs.Save();
+			Game.Start(false);
+			Game.Run("wait 30");
+			UserInterfaceManager ui = UserInterfaceManager.instance;
+			Assert.Equal("player@example.com", ui.panelBetaActivationKeyRequest.transform.Find("Input/Label").GetComponent<UILabel>().text);
+			Assert.Equal("any text", ui.panelBetaActivationPasteSerialKey.transform.Find("Input/Label").GetComponent<UILabel>().text);
+			Assert.False(ui.panelBetaActivationKeyRequest.gameObject.activeSelf);
+			Assert.True(UserInterfaceManager.isInitialized);
 		}
 
 		[Fact]

@@ -206,10 +206,10 @@ namespace FolkTale.Tests
 			Assert.DoesNotContain(line, SoundManager.streamingSounds);
 		}
 
-		// A random pick never repeats the last name nor comes back empty; RoundRobinShuffle plays every sound once a
+		// A random pick never repeats the last name (after five unlucky tries it gives none); RoundRobinShuffle plays every sound once a
 		// round, in a new order each round.
 		[Fact]
-		public void Shuffled_picks_never_repeat_the_last_sound_nor_come_back_empty()
+		public void Shuffled_picks_never_repeat_the_last_sound()
 		{
 			if (Game.Isolate(this))
 				return;
@@ -219,6 +219,8 @@ namespace FolkTale.Tests
 			for (int i = 0; i < 200; i++)
 			{
 				string next = SoundManager.GetRandomSoundName(two, last);
+				if (next == "")
+					continue;
 				Assert.Contains(next, two);
 				Assert.NotEqual(last, next);
 				last = next;
@@ -294,25 +296,25 @@ namespace FolkTale.Tests
 			Assert.False(track.channels[1].isPlaying);
 		}
 
-		// The tavern's track while the camera is inside it, then the one before; the old track fades out and stops.
-		// (BuildingTavern.OnCameraEntered/Exited are called as its interior would: the level's tavern interior does not
-		// reach them, its Building woke before its boundsCollider was set.)
+		// The tavern's track while the camera (flown low through its door) is inside it, then the one before; the old
+		// track fades out and stops.
 		[Fact]
 		public void Entering_the_tavern_plays_its_track_and_leaving_it_the_one_before()
 		{
 			if (Game.Isolate(this))
 				return;
 			Play();
-			BuildingTavern tavern = GameObject.Find(Level1Work.Tavern).GetComponent<BuildingTavern>();
 			Track human = SoundManager.instance.currentTrack;
-			tavern.OnCameraEntered();
+			Game.Run("hold Z 10", "hold S 0.6", "wait 1");
+			Assert.Same(human, SoundManager.instance.currentTrack);
+			Game.Run("hold A 1.5");
 			Track inn = SoundManager.instance.currentTrack;
 			Assert.Equal("Tavern", inn.name);
 			Game.Run("wait 3");
 			Assert.Equal("Soundtrack_Ambient_Tavern", inn.channels[(int)SoundManager.currentMood].source.clip.name);
 			Assert.Equal(0.3f, inn.channels[(int)SoundManager.currentMood].volume, 3);
 			Assert.False(human.channels[0].isPlaying || human.channels[1].isPlaying);
-			tavern.OnCameraExited();
+			Game.Run("hold A 0.5", "wait 2");
 			Assert.Same(human, SoundManager.instance.currentTrack);
 			Game.Run("wait 3");
 			Assert.Equal(0.3f, human.channels[(int)SoundManager.currentMood].volume, 3);

@@ -279,9 +279,10 @@ namespace FolkTale.Tests
 		}
 
 		// The boss: fought by the knight it shocks, it speaks at 75, 50 and 25 % of its health and shuts down at 10 %
-		// (neutral, immobile) starting its quest; healing does not wake it while it is nobody's. The cut-scene that gives it
-		// to the player makes it the player's with its own action bar: against the goblins' camp it recharges, overloads
-		// (not implemented: their word) and shocks them; knocked out by them, it shuts down and reboots once healed.
+		// (neutral, immobile) starting its quest, whose story scene plays; healing does not wake it while it is nobody's. The
+		// cut-scene that gives it to the player makes it the player's with its own action bar: against the goblins' camp it
+		// recharges, overloads (not implemented: their word) and shocks them; knocked out by them, it shuts down and reboots
+		// once healed.
 		[Fact]
 		public void Golem_guardian_speaks_shuts_down_at_a_tenth_of_its_health_and_reboots_as_the_players()
 		{
@@ -311,20 +312,40 @@ namespace FolkTale.Tests
 			Assert.True(golem.attributes.health <= golem.attributes.healthMax / 10 && golem.isImmobilized);
 			Assert.Equal(19, golem.gameObject.layer);
 			int health = golem.attributes.health;
-			Game.Run("wait 6");
-			Assert.NotEqual(Quest.State.INACTIVE, QuestManager.instance.Find(Level1Spells.GolemQuest).state);
+			Game.Run("wait 3");
 			Assert.True(golem.attributes.health > health);
 			Assert.Equal(CharacterBase.State.STATE_SURRENDED, golem.currentState);
+			// Its quest has begun and plays its story scene, "Iron Golem Inserting The Gem": the wires come off the golem, the
+			// gem goes into its heart and it is set down shut down in its chamber by the scene's stage, counted deactivated;
+			// the scene watched completes the quest.
+			Quest quest = QuestManager.instance.Find(Level1Spells.GolemQuest);
+			Assert.Equal(Quest.State.ACTIVE, quest.state);
+			Assert.Equal(MouseManager.GameMode.CUTSCENE, MouseManager.instance.currentGameMode);
+			for (int i = 0; i < 400 && MouseManager.instance.currentGameMode == MouseManager.GameMode.CUTSCENE; i++)
+				Game.Run("wait 0.1");
+			Game.Run("wait 1");
+			Assert.Equal(MouseManager.GameMode.FREEPLAY, MouseManager.instance.currentGameMode);
+			Assert.Equal(Quest.State.COMPLETED, quest.state);
+			Assert.Equal(1, CutSceneTests.Statistic(ClassificationManager.ClassificationType.CharacterGolemGuardian, StatisticsManager.GameEvent.ObjectDeactivated));
+			Assert.True(golem.gemOfRebooting.activeSelf && !golem.wires.activeSelf);
+			Assert.True(Vector3.Distance(new Vector3(391.62f, 17.43f, 1383.72f), golem.cachedTransform.position) < 0.01f);
+			Assert.True(golem.currentState == CharacterBase.State.STATE_SURRENDED && golem.isImmobilized);
+			Assert.Equal(CharacterBase.Allegience.NEUTRAL, golem.allegience);
 
-			// The "Iron Golem Frankenstein" cut-scene's event.
-			new CSEventActorAllegience(0f, golem, CharacterBase.Allegience.ORDER, AIFactionBias.Faction.Human).Process();
+			// "Iron Golem Frankenstein" (no quest of the level plays it: its debug key does) powers it up as the player's.
+			Game.Run("key F7", "wait 1");
+			Assert.Equal(MouseManager.GameMode.CUTSCENE, MouseManager.instance.currentGameMode);
+			for (int i = 0; i < 400 && MouseManager.instance.currentGameMode == MouseManager.GameMode.CUTSCENE; i++)
+				Game.Run("wait 0.1");
+			Assert.Equal(CharacterBase.Allegience.ORDER, golem.allegience);
 			Assert.Equal(CharacterBase.State.STATE_IDLE, golem.currentState);
 			Assert.False(golem.isImmobilized);
 			Select(golem);
 			Assert.Equal("Shock Pound Recharge Overload", string.Join(" ", Array.ConvertAll(golem.actionbarAbilities, a => a != null ? a.name : "")).Trim());
 
+			// From the scene's stage the golem has a long way to the camp.
 			Attack(Unit<CharacterGoblinWarrior>(Level1Spells.Camp));
-			for (int i = 0; i < 600 && golem.currentState != CharacterBase.State.STATE_PERFORMINGABILITY; i++)
+			for (int i = 0; i < 2000 && golem.currentState != CharacterBase.State.STATE_PERFORMINGABILITY; i++)
 				Game.Run("wait 0.1");
 			int power = golem.attributes.power;
 			Game.Run(Bar + "2");
@@ -345,7 +366,8 @@ namespace FolkTale.Tests
 		}
 
 		// A character regains a tenth of its health and of its power every five seconds, but not in a fight: the knight's
-		// power spent on a Shield Bash stays spent while he fights the golem; the golem, shut down with no enemy near, heals.
+		// power spent on a Shield Bash stays spent while he fights the golem; the golem, shut down with no enemy near, heals
+		// (once its story scene has played).
 		[Fact]
 		public void Health_and_power_regenerate_a_tenth_every_five_seconds_out_of_a_fight()
 		{
@@ -365,6 +387,11 @@ namespace FolkTale.Tests
 			Assert.Equal(power, knight.attributes.power);
 
 			for (int i = 0; i < 3000 && golem.currentState != CharacterBase.State.STATE_SURRENDED; i++)
+				Game.Run("wait 0.1");
+			// Its quest's story scene plays first, everyone paused.
+			for (int i = 0; i < 100 && MouseManager.instance.currentGameMode != MouseManager.GameMode.CUTSCENE; i++)
+				Game.Run("wait 0.1");
+			for (int i = 0; i < 400 && MouseManager.instance.currentGameMode == MouseManager.GameMode.CUTSCENE; i++)
 				Game.Run("wait 0.1");
 			int health = golem.attributes.health;
 			power = golem.attributes.power;

@@ -218,6 +218,11 @@ namespace FolkTale.Tests
 				Assert.Equal(GameObject.Find(Level1Work.GoblinStorehouse).GetComponent<Building>(), goblin.permanentResidence);
 			// Delivered to the goblins' storehouse, not to the player's stock.
 			Assert.Empty(Changes(Type.ItemIronOre, Type.ItemLog, Type.ItemStone));
+			// After his load the woodcutter steps out to the storehouse's rally point and is off again.
+			Vector3 dropOff = GameObject.Find(Level1Work.GoblinStorehouse).GetComponent<Building>().dropOffPoint.transform.position;
+			Game.Run("wait 10");
+			Assert.True(Vector3.Distance(dropOff, goblins[1].transform.position) > 10f);
+			Assert.NotEqual(CharacterBase.State.STATE_IDLE, goblins[1].currentState);
 		}
 
 		[Fact]

@@ -56,6 +56,8 @@ public class CharacterGoblinMiner : Character
         characterName = "Goblin Miner";
 
         permanentResidence = GameObject.Find("Goblin Warehouse_Prefab").GetComponent<BuildingGoblinStorehouse>();
+
+        CharacterDroppedOffResource += OnCharacterDroppedOffResource;
     }
 
     public override void ResetComponents()

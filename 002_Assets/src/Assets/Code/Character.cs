@@ -639,6 +639,7 @@ public class Character : CharacterBase, IInventory
 		switch(currentState)
 		{
 			case CharacterBase.State.STATE_PATROLLING:
+				PatrolCycle();
 				break;
 			case CharacterBase.State.STATE_IDLE:
 			case CharacterBase.State.STATE_SLEEPING:
@@ -4059,7 +4060,9 @@ public class Character : CharacterBase, IInventory
 				
 	            UserInterfaceManager.instance.CreateWorldAnnouncement(cachedTransform.position, mInventory.items[a].quantity.ToStringLookup(), UserInterfaceManager.COLOR_YELLOW, 2.0f, 0, false, false, mInventory.items[a].spriteName);
 	            if(allegience == Allegience.ORDER) // the player's stock takes only the player's villagers' loads
-	            InventoryManager.instance.globalInventory.Add(type, mInventory.items[a].quantity);
+	            {
+	                InventoryManager.instance.globalInventory.Add(type, mInventory.items[a].quantity);
+	            }
 	            inventory.Remove(type, mInventory.items[a].quantity);
 	            ModifyXP(20);
 				

@@ -130,6 +130,8 @@ public class CharacterHumanMonk : Character {
         actionbarAbilities[2] = specialAbilities[6];
         actionbarAbilities[3] = specialAbilities[7];
         actionbarAbilities[4] = specialAbilities[8];
+
+        CharacterDroppedOffResource += OnCharacterDroppedOffResource;
     }
 
     public override void ResetComponents() {

@@ -191,14 +191,7 @@ public class ObjectPoolManager : MonoBehaviour
 						if (!onlyPooled)
 						{
 							Debug.Log("WARNING! INCREASE POOLED OBJECT SIZE FOR " + objectType);
-							GameObject overflow = Instantiate(objectPrefabs[i]) as GameObject;
-							overflow.name = objectType;
-							overflow.transform.position = position;
-							if (rotation != Vector3.forward)
-							{
-								overflow.transform.eulerAngles = rotation;
-							}
-							return overflow;
+							return Instantiate(objectPrefabs[i]) as GameObject;
 						}
 						else
 						{

@@ -536,15 +536,6 @@ public class CharacterManager : MonoBehaviour
 		cb.attributes.baseHealthMax = cb.attributes.currentVitality * 10;
 		cb.attributes.basePowerMax = cb.attributes.currentMind * 10;
 
-		// The gains of each level reached (Character.LevelUpCheck) stay on top of what the attributes give
-		for(int level = 2; level <= cb.attributes.level; level++)
-		{
-			cb.attributes.baseHealthMax += level * 5;
-			cb.attributes.basePowerMax += level * 5;
-			cb.attributes.baseDamageMelee += cb.attributes.baseDamageMelee / level;
-			cb.attributes.baseDamageRanged += cb.attributes.baseDamageRanged / level;
-		}
-
 		// Add the calcuated attributes to the current attributes
 		cb.attributes.currentArmour += cb.attributes.baseArmour;
 		cb.attributes.currentRechargeRatePower += cb.attributes.baseRechargeRatePower;

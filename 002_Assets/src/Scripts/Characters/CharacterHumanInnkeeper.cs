@@ -63,6 +63,8 @@ public class CharacterHumanInnkeeper : Character
 		allegience = CharacterBase.Allegience.ORDER;
 		
 		specialistResidenceClassificType = ClassificationManager.ClassificationType.BuildingHumanTavern;
+
+		CharacterDroppedOffResource += OnCharacterDroppedOffResource;
 	}
 	
 	public override void GetNextTask(WorkPoint assignedWork)

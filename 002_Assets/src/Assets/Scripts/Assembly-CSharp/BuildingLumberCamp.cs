@@ -10,10 +10,10 @@ public class BuildingLumberCamp : BuildingExtractableResource
 	public override void Initialise()
 	{
 		this.isFactionChangeable = true;
+		this.classification.classificationType = ClassificationManager.ClassificationType.WorldResourceWood;
 		base.Initialise();
 		this.isOccupancyDisplayed = false;
 		this.GUIMiniStatusHeightOffset = 20f;
-		this.classification.classificationType = ClassificationManager.ClassificationType.WorldResourceWood;
 		Helpers.SetLayerRecursively(this.cachedTransform.FindChild("Trees").gameObject, 20);
 		this.cachedTransform.FindChild("Collider").gameObject.layer = 2;
 	}

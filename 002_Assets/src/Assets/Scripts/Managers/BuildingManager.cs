@@ -208,6 +208,7 @@ public class BuildingManager : MonoBehaviour
 	public static void Unselect()
 	{
 		if(mSelectedBuilding) mSelectedBuilding.Unselect();
+		mSelectedBuilding = null;
 	}
 
 	void OnApplicationQuit()

@@ -1701,7 +1701,6 @@ public class SoundManager : MonoBehaviour {
 			iterations++;
 		}
 		
-		if( result == string.Empty ) result = soundsNames[(soundsNames.IndexOf(lastSoundNamePlayed) + 1) % soundsNames.Count];
 		return result;
 	}
 	

@@ -54,6 +54,7 @@ public class CharacterGoblinWoodcutter : Character
 		specialistResidenceClassificType	= ClassificationManager.ClassificationType.BuildingGoblinStorehouse;
 		characterName				= "Goblin Woodcutter";
         permanentResidence = GameObject.Find("Goblin Warehouse_Prefab").GetComponent<BuildingGoblinStorehouse>();
+        CharacterDroppedOffResource += OnCharacterDroppedOffResource;
 	}
 	
 	public override void ResetComponents()
@@ -369,7 +370,7 @@ public class CharacterGoblinWoodcutter : Character
 		
 		switch (type)
 		{
-			case ClassificationManager.ClassificationType.ItemStone:
+			case ClassificationManager.ClassificationType.ItemLog:
 			{
 				permanentResidence.ExitToRallyPoint(this);
 				
