@@ -1,12 +1,12 @@
 // Level 1's objects for combat, loot, keys and the player's items (issue 13), east of the village in the view the camera
 // gives when drawn back ("hold X 1"): the village's ambience zone spawns (at StartGame) three militiamen and a wizard of
-// the player's and, at the goblins' camp, the witchdoctor and an archer, out of each other's radar until sent at one
-// another; keys and a potion lie in the grass by a chest that wants the bronze key, the monastery's strongbox with the
-// dwarven key, the dwarven portcullis and its lock, the slave cage, the Tesla coil and the dwarven rune. The object pool
-// gets what these jobs take from it: the characters, their missiles, the aggressor records, the corpse's loot emitter and
-// the enemy's floating name (the wizard is the spells' helper's prefab). A clip is one asset shared by every character
-// that plays it, the cut-scene's actors included: each class adds its animation events to the first character
-// initialised. No art.
+// the player's and, at the goblins' camp, the witchdoctor and an archer, and south of it a goblin sapper, out of each
+// other's radar until sent at one another; keys and a potion lie in the grass by a chest that wants the bronze key, the
+// monastery's strongbox with the dwarven key, the dwarven portcullis and its lock, the slave cage, the Tesla coil and the
+// dwarven rune. The object pool gets what these jobs take from it: the characters, their missiles and the sapper's
+// bombs, the aggressor records, the corpse's loot emitter and the enemy's floating name (the wizard is the spells'
+// helper's prefab). A clip is one asset shared by every character that plays it, the cut-scene's actors included: each
+// class adds its animation events to the first character initialised. No art.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -18,6 +18,8 @@ namespace FolkTale.Player
 		public const string Archer = "Goblin Archer_Prefab";
 		public const string Witchdoctor = "Goblin Witchdoctor_Prefab";
 		public const string Wizard = "Human Wizard_Prefab";	// Level1Spells builds it
+		public const string Sapper = "Goblin Sapper_Prefab";
+		public const string Bomb = "GoblinSapper_Bomb_Prefab";
 		public const string Corpse = "Corpse Loot Emitter";
 		public const string Aggressor = "AIAggressor_Prefab";
 
@@ -33,6 +35,7 @@ namespace FolkTale.Player
 		public const string ArcherSpawn = "Prefab SpawnPoint Goblin Archer";
 		public const string WitchdoctorSpawn = "Prefab SpawnPoint Goblin Witchdoctor Camp";
 		public const string WizardSpawn = "Prefab SpawnPoint Human Wizard East";
+		public const string SapperSpawn = "Prefab SpawnPoint Goblin Sapper";
 
 		static readonly string[] militiaClips = {
 			"human_militia_idle_0", "human_militia_idle_1", "human_militia_idle_2", "human_militia_walking", "human_militia_running",
@@ -44,6 +47,11 @@ namespace FolkTale.Player
 			"goblin_melee_attack_3", "goblin_melee_idle", "goblin_collapse", "goblin_knockdown", "goblin_dazed",
 			"goblin_ranged_attack_0", "goblin_ranged_idle", "goblin_magic_attack_0" };
 
+		// The sapper's clips; its class adds the bomb's release to its throw ("lobbing").
+		static readonly string[] sapperClips = {
+			"goblin_idle_0", "goblin_walking", "goblin_running", "goblin_melee_idle", "goblin_collapse", "goblin_knockdown", "goblin_dazed",
+			"lobbing" };
+
 		// One clip per name for the whole run, as one asset.
 		static readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
 
@@ -54,6 +62,7 @@ namespace FolkTale.Player
 			Level1.Spawn(WizardSpawn, Wizard, new Vector3(340, 5, 340), 1, CharacterBase.Allegience.ORDER);
 			Level1.Spawn(WitchdoctorSpawn, Witchdoctor, new Vector3(480, 5, 300), 1, CharacterBase.Allegience.CHAOS);
 			Level1.Spawn(ArcherSpawn, Archer, new Vector3(480, 5, 420), 1, CharacterBase.Allegience.CHAOS);
+			Level1.Spawn(SapperSpawn, Sapper, new Vector3(460, 5, 180), 1, CharacterBase.Allegience.CHAOS);
 
 			Pickup("Loot Key Bronze", ClassificationManager.ClassificationType.ItemKeyBronze, new Vector3(350, 5, 265));
 			Pickup("Loot Key Slaver", ClassificationManager.ClassificationType.ItemKeySlaver, new Vector3(356, 5, 268));
@@ -197,6 +206,11 @@ namespace FolkTale.Player
 			GameObject witchdoctor = Character<CharacterGoblinWitchdoctor>(Witchdoctor);
 			witchdoctor.GetComponent<Character>().ammoSpawnPosition = Scenes.Node(witchdoctor, "Mesh/Ammo Spawn Position").transform;
 			Add(prefabs, buffers, witchdoctor, 1);
+			GameObject sapper = Character<CharacterGoblinSapper>(Sapper);
+			sapper.GetComponent<Character>().ammoSpawnPosition = Scenes.Node(sapper, "Mesh/Ammo Spawn Position").transform;
+			sapper.GetComponent<Character>().ammoSpawnPosition.localPosition = new Vector3(0, 5, 1);
+			Add(prefabs, buffers, sapper, 1);
+			Add(prefabs, buffers, SapperBomb(), 4);
 			Add(prefabs, buffers, Ammo("GoblinArcher_Arrow_Prefab", null), 8);
 			Add(prefabs, buffers, Ammo("Prefab Ammo Poison", "Impact Particle Emitter"), 8);
 			Add(prefabs, buffers, Ammo("Prefab Ammo Searing Light", null), 8);
@@ -227,6 +241,7 @@ namespace FolkTale.Player
 		static void Clips(Character character)
 		{
 			string[] names = character is CharacterHumanMilitia ? militiaClips
+				: character is CharacterGoblinSapper ? sapperClips
 				: character is CharacterGoblinArcher || character is CharacterGoblinWitchdoctor || character is CharacterGoblinWarrior ? goblinClips
 				: null;
 			if (names == null)
@@ -260,6 +275,23 @@ namespace FolkTale.Player
 			prefab.AddComponent<AmmoRangedStraight>();
 			if (impactEmitter != null)
 				Scenes.Add<ParticleEmitter>(prefab, impactEmitter);
+			return prefab;
+		}
+
+		// The sapper's bomb: thrown, its drag brings it down near the foe; it bursts on what it first hits, hurting the thrower's
+		// foes around, its mesh hidden and its cloud emitting, and goes back to the pool three seconds later.
+		static GameObject SapperBomb()
+		{
+			GameObject prefab = Engine.NewPrefab(Bomb);
+			prefab.AddComponent<Rigidbody>().drag = 1f;
+			prefab.AddComponent<SphereCollider>().radius = 0.5f;
+			Scenes.Add<ParticleEmitter>(prefab, "Explosion Cloud Particle Emitter");
+			ExplodeOnCollision bomb = prefab.AddComponent<ExplodeOnCollision>();
+			bomb.projectileRenderer = Scenes.Add<MeshRenderer>(prefab, "Mesh").transform;
+			bomb.damageMin = 10;
+			bomb.damageMax = 20;
+			bomb.damageType = ClassificationManager.DamageType.Fire;
+			bomb.hideOnImpact = true;
 			return prefab;
 		}
 

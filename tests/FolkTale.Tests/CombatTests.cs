@@ -313,6 +313,28 @@ namespace FolkTale.Tests
 		}
 
 		[Fact]
+		public void The_goblin_sapper_lobs_the_pools_bombs_that_burst_and_hurt_the_militia_sent_at_him()
+		{
+			if (Game.Isolate(this))
+				return;
+			Play();
+			List<CharacterHumanMilitia> militia = Units<CharacterHumanMilitia>();
+			CharacterGoblinSapper sapper = Units<CharacterGoblinSapper>()[0];
+			Game.Run(Drag(militia), "release", "pick " + Level1Combat.Sapper);
+			ExplodeOnCollision bomb = null;
+			Until(delegate
+			{
+				foreach (ExplodeOnCollision b in (ExplodeOnCollision[])Object.FindObjectsOfType(typeof(ExplodeOnCollision)))
+					if (b.gameObject.activeInHierarchy && b.grenadier == sapper)
+						bomb = b;
+				return bomb != null;
+			}, 30f);
+			// It bursts (its mesh hidden) and hurts them: the sapper fights them with nothing else.
+			Until(delegate { return !bomb.projectileRenderer.GetComponent<Renderer>().enabled && militia.Exists(m => m.attributes.health < 100); }, 5f);
+			Assert.DoesNotContain("INCREASE POOLED OBJECT SIZE FOR " + Level1Combat.Bomb, Game.Run("wait 3"));
+		}
+
+		[Fact]
 		public void I_shows_the_village_stock_a_page_at_a_time_and_junk_is_transmuted_as_written()
 		{
 			if (Game.Isolate(this))

@@ -311,13 +311,13 @@ namespace FolkTale.Tests
 			Track inn = SoundManager.instance.currentTrack;
 			Assert.Equal("Tavern", inn.name);
 			Game.Run("wait 3");
-			Assert.Equal("Soundtrack_Ambient_Tavern", inn.channels[(int)SoundManager.currentMood].source.clip.name);
-			Assert.Equal(0.3f, inn.channels[(int)SoundManager.currentMood].volume, 3);
+			Assert.Equal("Soundtrack_Ambient_Tavern", inn.channels[inn.activeChannel].source.clip.name);
+			Assert.Equal(0.3f, inn.channels[inn.activeChannel].volume, 3);
 			Assert.False(human.channels[0].isPlaying || human.channels[1].isPlaying);
 			Game.Run("hold A 0.5", "wait 2");
 			Assert.Same(human, SoundManager.instance.currentTrack);
 			Game.Run("wait 3");
-			Assert.Equal(0.3f, human.channels[(int)SoundManager.currentMood].volume, 3);
+			Assert.Equal(0.3f, human.channels[human.activeChannel].volume, 3);
 			Assert.False(inn.channels[0].isPlaying || inn.channels[1].isPlaying);
 		}
 	}

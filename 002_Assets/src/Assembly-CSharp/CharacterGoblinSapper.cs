@@ -16,7 +16,7 @@ public class CharacterGoblinSapper : Character
     {
         if (!animationEventsInitialized)
         {
-            AIAnimation.CreateAnimationEvent(rootAnimationObject, "goblin_lobbing", 1.2f, "ThrowProjectile");
+            AIAnimation.CreateAnimationEvent(rootAnimationObject, "lobbing", 1.2f, "ThrowProjectile");
             animationEventsInitialized = true;
         }
     }
@@ -86,6 +86,7 @@ public class CharacterGoblinSapper : Character
         runningSpeed = 14.0f;
         maxScanDistance = 60f;
         meleeRange = 10f;
+        rangedRange = 40f;
         classification.classificationType = ClassificationManager.ClassificationType.CharacterGoblinSapper;
         faction = AIFactionBias.Faction.Goblin;
         armourType = ClassificationManager.ArmorType.Leather;
@@ -148,9 +149,9 @@ public class CharacterGoblinSapper : Character
         if (currentEnemy != null)
         {
             SetState(State.STATE_TARGETLOCKED);
-            if (!aiAnimation.IsPlaying("lobbing"))
+            if (queueSpecialAbilitiesToPerform.Count == 0)
             {
-                aiAnimation.SetAnimation("lobbing", 0.3f, PlayMode.StopSameLayer);
+                PerformAbility("Lobbing");
             }
         }
     }
