@@ -88,9 +88,15 @@ public class NGUIMiniStatus : ObjectBase, IDialog
         }
         else
         {
+            bool wasIconDisplayed = isIconDisplayed;
+            bool wasBarDisplayed = isBarDisplayed;
+            bool wasFactionDisplayed = isFactionDisplayed;
             SetBarVisibility(false);
             SetFactionVisibility(false);
             SetIcon(iconName, false);
+            isIconDisplayed = wasIconDisplayed;
+            isBarDisplayed = wasBarDisplayed;
+            isFactionDisplayed = wasFactionDisplayed;
         }
     }
 
