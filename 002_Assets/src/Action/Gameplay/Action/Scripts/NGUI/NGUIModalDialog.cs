@@ -110,7 +110,8 @@ public class NGUIModalDialog : ObjectBase, IDialog
 
 		if (!show)
 		{
-			MouseManager.instance.ChangeGameMode(previousGameMode);
+			if (isVisible)
+				MouseManager.instance.ChangeGameMode(previousGameMode);
 			isVisible = false;
 		}
 		else if (!isVisible)
