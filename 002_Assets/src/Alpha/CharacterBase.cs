@@ -1073,6 +1073,7 @@ public class CharacterBase : ObjectBase, IObjectRenderable
 		if (path != null)
 		{
 			path.Release(this);
+			path = null;
 		}
 		
 		Idle(true);
