@@ -210,6 +210,7 @@ public class CharacterGoblinMiner : Character
     public override void HideAllTools()
     {
         if (mattock) mattock.enabled = false;
+        if (basket != null) foreach (Renderer r in basket) if (r) r.enabled = false;
     }
 
     void OnCharacterDroppedOffResource(ClassificationManager.ClassificationType type)
