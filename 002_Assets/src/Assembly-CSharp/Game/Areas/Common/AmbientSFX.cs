@@ -189,10 +189,12 @@ public class AmbientSFX : ObjectCulling
 		{
 			yield break;
 		}
-		while (this.audioSource.volume > 0.0001f && SceneManager.isRunning)
+		float fadeVolume = this.audioSource.volume;
+		while (fadeVolume > 0.0001f && SceneManager.isRunning)
 		{	
 			yield return null;
-			this.audioSource.volume -= TimeManager.deltaTime;
+			fadeVolume -= TimeManager.deltaTime;
+			this.audioSource.volume = Mathf.Max(0f, fadeVolume);
 		}
 		this.audioSource.Stop();
 	}
