@@ -376,7 +376,7 @@ public class SpellbookManager : MonoBehaviour
 		SpecialAbilityManager.instance.abilities.Add(judge);		
 		
 		SpellIntuition intuition = new SpellIntuition();
-		intuition.Init("Intuition", 30f, 2, ClassificationManager.ClassificationType.SpellJudge);
+		intuition.Init("Intuition", 30f, 2, ClassificationManager.ClassificationType.SpellIntuition);
 		intuition.localizationTag= "SPECIALABILITY_TITLE_INTUITION";
 		intuition.description = "SPECIALABILITY_DESC_INTUITION";
 		intuition.cooldownDuration = 10f;
