@@ -66,9 +66,9 @@ public class RenderManager : MonoBehaviour
 
     public static void OnWindowSizeChanged(int width, int height)
     {
-        if (mRenderTexture) mRenderTexture = null;
-        if (mRenderTextureA) mRenderTextureA = null;
-        if (mRenderTextureB) mRenderTextureB = null;
+        if (mRenderTexture) { Destroy(mRenderTexture); mRenderTexture = null; }
+        if (mRenderTextureA) { Destroy(mRenderTextureA); mRenderTextureA = null; }
+        if (mRenderTextureB) { Destroy(mRenderTextureB); mRenderTextureB = null; }
 
         mRenderTexture = new RenderTexture(width,height,32);
     }
