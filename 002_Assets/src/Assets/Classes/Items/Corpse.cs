@@ -27,7 +27,7 @@ public class Corpse : ObjectBase
 
 		cachedTransform.localRotation = character.cachedTransform.rotation;
 		cachedTransform.position = character.cachedTransform.position;
-		cachedTransform.Translate(character.cachedTransform.forward * mCorpseOffset.z);
+		cachedTransform.Translate(character.cachedTransform.forward * mCorpseOffset.z, Space.World);
 		cachedTransform.Translate(Vector3.up * mCorpseOffset.y);
 
 		// Set collider size according to the character's body size
