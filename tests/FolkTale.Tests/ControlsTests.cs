@@ -277,6 +277,11 @@ namespace FolkTale.Tests
 			Play();
 			Character man = Squad()[0];
 			Vector3 guard = new Vector3(170, 5, 310), patrol = new Vector3(170, 5, 330);
+			// G with nobody selected guards nowhere and throws nothing.
+			System.IO.StringWriter errors = new System.IO.StringWriter();
+			Game.Route(errors);
+			Game.Run(Screen("point", guard), "key G");
+			Assert.DoesNotContain("AISquadManager", errors.ToString());
 			Game.Run(Click(man), Screen("point", guard), "key G", "wait 5");
 			Assert.True(man.isGuarding);
 			Waypoint point = Assert.Single(man.patrolWaypoints);

@@ -396,6 +396,7 @@ public class AISquadManager : MonoBehaviour
         if(resultPoints.Length == 0)
         {
             Debug.Log("HERE");
+            return resultPoints;
         }
 
         resultPoints[0] = new Vector3(origin.x, 
@@ -441,6 +442,22 @@ public class AISquadManager : MonoBehaviour
                 Helpers.GetTerrainAltitudeAboveSeaLevel(origin.x + point2Positions[i].x, 
                 origin.z + point2Positions[i].y, 400.0f, Helpers.layerMaskTerrainWaterDefault), 
                 origin.z + point2Positions[i].y);
+        }
+
+        if (headCount < 19)
+        {
+            return resultPoints;
+        }
+
+        int level3AreaPopCap = headCount - 18;
+
+        Vector2[] point3Positions = Helpers.GetPointsOnCircle(spread * 3.0f, level3AreaPopCap);
+        for (int i = 0; i < level3AreaPopCap; i++)
+        {
+            resultPoints[i + 18] = new Vector3(origin.x + point3Positions[i].x,
+                Helpers.GetTerrainAltitudeAboveSeaLevel(origin.x + point3Positions[i].x, 
+                origin.z + point3Positions[i].y, 400.0f, Helpers.layerMaskTerrainWaterDefault), 
+                origin.z + point3Positions[i].y);
         }
 
         return resultPoints;
