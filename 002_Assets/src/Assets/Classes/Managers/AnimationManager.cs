@@ -103,7 +103,7 @@ public class AnimationManager : MonoBehaviour
 		GameObject go = pAnimation.gameObject;
 		
 		// Destroy the animation
-		GameObject.Destroy(pAnimation);
+		GameObject.DestroyImmediate(pAnimation);
 		
 		Animation a = go.AddComponent<Animation>();
 		
