@@ -410,7 +410,7 @@ public class Building : ObjectBase, IFactionable, IObjectRenderable
 		CancelWorkPoints();
 		SetWorkPointState(workPoints, WorkPoint.State.Disabled);
 
-		if (dowsePoint.state != WorkPoint.State.Reserved) {
+		if (dowsePoint != null && dowsePoint.state != WorkPoint.State.Reserved) {
 			dowsePoint.ChangeState(WorkPoint.State.Enabled);
 		}
 
@@ -1036,7 +1036,7 @@ public class Building : ObjectBase, IFactionable, IObjectRenderable
 			}
 		}
 
-		count = constructionPoints.Length;
+		count = constructionPoints != null ? constructionPoints.Length : 0;
 
 		for (int a = 0; a < count; a ++) {
 			if (constructionPoints[a].state == WorkPoint.State.Reserved) {
