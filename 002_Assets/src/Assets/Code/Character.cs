@@ -516,7 +516,10 @@ public class Character : CharacterBase, IInventory
 		specialAbilities = new List<SpecialAbility>();
 		queueSpecialAbilitiesToPerform = new List<SpecialAbility>();
 		enemiesWithinRangeValidTargets = new List<Character>();
-		patrolWaypoints = new List<Waypoint>();
+		if(patrolWaypoints == null)
+		{
+			patrolWaypoints = new List<Waypoint>();
+		}
 		highlightableObject = GetComponent<HighlightableObject>();
 		
 	    if (highlightableObject != null)
@@ -3667,7 +3670,7 @@ public class Character : CharacterBase, IInventory
 	
 	public float XPPercentToNextLevel()
 	{
-		float xpRequired = experienceRequiredForNextLevel[attributes.level - 1];
+		float xpRequired = experienceRequiredForNextLevel[Mathf.Min(attributes.level - 1, experienceRequiredForNextLevel.Length - 1)];
 		float xpCurrent = attributes.experienceEarned;
 		
 		return xpCurrent / xpRequired;
