@@ -69,8 +69,8 @@ namespace FolkTale.Player
 			bias.radius = 25;
 			bias.rate = 0.01f;
 			bias.controllingFactionAtStart = AIFactionBias.Faction.Ogre;
-			bias.factionFlags = new Transform[6];
-			for (int i = 0; i < 6; i++)
+			bias.factionFlags = new Transform[7];
+			for (int i = 0; i < 7; i++)
 				bias.factionFlags[i] = Scenes.Node(flag, "Flag " + (AIFactionBias.Faction)i).transform;
 			mine.factionFlag = bias;
 			WorkPoint ore = Scenes.Add<WorkPoint>(mine, "Work Points/IronOre");

@@ -356,8 +356,8 @@ namespace FolkTale.Player
 			AIFactionBiasFlag flag = go.AddComponent<AIFactionBiasFlag>();
 			flag.radius = 20f;
 			flag.rate = 0.1f;
-			flag.factionFlags = new Transform[6];
-			for (int i = 0; i < 6; i++)
+			flag.factionFlags = new Transform[7];
+			for (int i = 0; i < 7; i++)
 				flag.factionFlags[i] = Scenes.Node(go, "Flag " + (Faction)i).transform;
 			Level1.Deserialized(go);
 			go.SetActive(true);

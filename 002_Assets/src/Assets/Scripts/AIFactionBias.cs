@@ -18,7 +18,7 @@ public class AIFactionBias : ObjectBase
 		
 	public override void Awake()
 	{
-		factionCount = 6;
+		factionCount = System.Enum.GetValues(typeof(Faction)).Length;
 		factionBias = new float[factionCount];
 		factionCharacterCounts = new int[factionCount];
 		base.Awake();
