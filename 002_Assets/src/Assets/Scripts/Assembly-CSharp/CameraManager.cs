@@ -647,7 +647,10 @@ public class CameraManager : MonoBehaviour
 				
 				isTrackingRelease = true;
 				
-				StartCoroutine(LerpCameraTiltToHorizon(1.0f));
+				if(Input.GetKeyDown(KeyCode.Backspace))
+				{
+					StartCoroutine(LerpCameraTiltToHorizon(1.0f));
+				}
 			}
 			
 			if(Input.GetButton("GameController_L2") || Input.GetButton("GameController_R2"))
@@ -1091,7 +1094,7 @@ public class CameraManager : MonoBehaviour
 		
 		while(t < 1.0f)
         {
-		  t += rate;
+		  t += rate * Time.deltaTime;
 		  
 		  camTransform.localRotation = Quaternion.Lerp(camTransform.localRotation, Quaternion.identity, Time.deltaTime * timeScaleModifier);
 		  yDeg = camTransform.localRotation.x;
@@ -1307,7 +1310,7 @@ public class CameraManager : MonoBehaviour
 		verticalAcceleration = 0.0f;
 		zoomAcceleration = 0.0f;
         orbitAcceleration = 0.0f;
-        tiltAcceleration = 1.0f;
+        tiltAcceleration = 0.0f;
 
 		currentOrbitorHeight = cachedTransform.position.y;				
 		desiredOrbitorHeight = currentOrbitorHeight;
