@@ -103,14 +103,14 @@ public class CharacterAttributes
 	{
 		switch( damageType )
 		{
-			case ClassificationManager.DamageType.Electrical : return 1.0f - resistenceElectrical;
-			case ClassificationManager.DamageType.Fire       : return 1.0f - resistenceFire;
-			case ClassificationManager.DamageType.Frost      : return 1.0f - resistenceFrost;
-			case ClassificationManager.DamageType.Holy       : return 1.0f - resistenceHoly;
-			case ClassificationManager.DamageType.Nature     : return 1.0f - resistenceNature;
+			case ClassificationManager.DamageType.Electrical : return 1.0f - (resistenceElectrical * 0.01f);
+			case ClassificationManager.DamageType.Fire       : return 1.0f - (resistenceFire * 0.01f);
+			case ClassificationManager.DamageType.Frost      : return 1.0f - (resistenceFrost * 0.01f);
+			case ClassificationManager.DamageType.Holy       : return 1.0f - (resistenceHoly * 0.01f);
+			case ClassificationManager.DamageType.Nature     : return 1.0f - (resistenceNature * 0.01f);
 			case ClassificationManager.DamageType.Physical   : return 1.0f - (currentArmour * 0.01f);
-			case ClassificationManager.DamageType.Poison     : return 1.0f - resistencePoison;
-			case ClassificationManager.DamageType.Shadow     : return 1.0f - resistenceShadow;
+			case ClassificationManager.DamageType.Poison     : return 1.0f - (resistencePoison * 0.01f);
+			case ClassificationManager.DamageType.Shadow     : return 1.0f - (resistenceShadow * 0.01f);
 			default : return 1.0f;
 		}
 	}	
