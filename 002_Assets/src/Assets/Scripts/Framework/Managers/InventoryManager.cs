@@ -103,6 +103,7 @@ public class InventoryManager : MonoBehaviour
 		#if DEBUG_LEVEL_LOG	
 		DebugManager.Log(DebugManager.DebugMode.High, "InventoryManager->ModifyQuantity()");
 		#endif		
+		mItem = mGlobalInventory.Contains(type) ? mGlobalInventory.FindItem(type) : CompendiumLookup(type);
 		
 		switch(type)
 		{
