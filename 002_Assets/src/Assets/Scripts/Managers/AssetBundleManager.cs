@@ -87,9 +87,10 @@ public class AssetBundleManager : MonoBehaviour
 		{
 			WWW www = new WWW(filePath);
 			yield return www;
-			if(www.error != null)
+			if(www.error != null || www.assetBundle == null)
 			{
 				Debug.Log(www.error);
+				yield break;
 			}
 
 			cache.Add(assetBundleName, www.assetBundle);
