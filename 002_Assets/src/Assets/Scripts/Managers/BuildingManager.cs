@@ -99,7 +99,7 @@ public class BuildingManager : MonoBehaviour
 		while(!found)
 		{
 			count++;
-			if(count == 5) return null;
+			if(count == 5 || buildings.Count == 0) return null;
 			
 			index = Random.Range(0, buildings.Count);
 			mBuilding = buildings[index];
