@@ -78,6 +78,15 @@ namespace UnityEngine
 			return Engine.Clone(original);
 		}
 
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			Object copy = Engine.Clone(original);
+			Transform transform = copy is GameObject ? ((GameObject)copy).transform : ((Component)copy).transform;
+			transform.position = position;
+			transform.rotation = rotation;
+			return copy;
+		}
+
 		public static void Destroy(Object obj)
 		{
 			Engine.DestroyLater(obj, 0f);

@@ -135,9 +135,9 @@ public class ObjectPoolManager : MonoBehaviour
 				{
 					isSoundPoolReady = true;
 				}
-				if (Time.time - timestampLastYield >= 0.0167f)	// rough measurement of 60Hz
+				if (Time.realtimeSinceStartup - timestampLastYield >= 0.0167f)	// rough measurement of 60Hz
 				{
-					timestampLastYield = Time.time;
+					timestampLastYield = Time.realtimeSinceStartup;
 					yield return null;	// returning null means to suspend until the next frame
 				}
 			}
@@ -191,7 +191,13 @@ public class ObjectPoolManager : MonoBehaviour
 						if (!onlyPooled)
 						{
 							Debug.Log("WARNING! INCREASE POOLED OBJECT SIZE FOR " + objectType);
-							return Instantiate(objectPrefabs[i]) as GameObject;
+							GameObject newObj = Instantiate(objectPrefabs[i], position, Quaternion.LookRotation(Vector3.forward)) as GameObject;
+							newObj.name = mObjectPrefabNames[i];
+							if (rotation != Vector3.forward)
+							{
+								newObj.transform.eulerAngles = rotation;
+							}
+							return newObj;
 						}
 						else
 						{
