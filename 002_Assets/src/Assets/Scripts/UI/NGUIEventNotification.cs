@@ -23,7 +23,7 @@ public class NGUIEventNotification : ObjectBase
 		}
 		set
 		{
-			if(mIsAwake)
+			if(!mIsAwake)
 			{
 				Awake();
 			}
