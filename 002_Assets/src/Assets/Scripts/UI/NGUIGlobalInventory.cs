@@ -18,7 +18,7 @@ public class NGUIGlobalInventory : ObjectBase, IDialog
 	public NGUIEventBubbler eventHandlerButtonTransmute;
 	private NGUIInventoryItem[] mNGUIInventoryItems;
 
-	private static bool mIsInitialized;
+	private bool mIsInitialized;
 	private static bool mIsMarkedForUpdate;
 	private static int mPageCurrent;
 	private static int mPageMax;
