@@ -405,11 +405,6 @@ public class NGUIPreferences : ObjectBase, IDialog {
 	{
 		MouseManager.instance.ChangeGameMode(mGameModeToRestore);
 		SetVisibility(false, false);
-		
-		if (Closed != null)
-		{
-			Closed();
-		}
 	}
 	
 	private void OnClickedTranslationHelp(GameObject go)
