@@ -365,6 +365,7 @@ public class NGUICharacterSheet : ObjectBase, IDialog
 	private void OnDestroy()
 	{
 		LocalizationManager.Localize	-= OnLocalize;
+		UserInterfaceManager.WindowSizeChanged	-= OnWindowSizeChanged;
 		eventHandlerButtonClose.Clicked	-= OnClickClose;
 	}
 
