@@ -125,6 +125,7 @@ public class NGUICredits : ObjectBase, IDialog
 	private void OnDestroy()
 	{
 		LocalizationManager.Localize	-= OnLocalize;
+		UserInterfaceManager.WindowSizeChanged	-= OnWindowSizeChanged;
 		
 		if (mEventBubbleClose)
 		{
