@@ -217,23 +217,23 @@ public class ClassificationManager : MonoBehaviour
 
         ApplySelf          = 1 << 2,
         ApplyEnemy         = 1 << 3,
-        ApplyAlly          = 22,
-        ApplyAreaOfEffect  = 50,
+        ApplyAlly          = 1 << 4,
+        ApplyAreaOfEffect  = 1 << 5,
 
-        Fire               = 100,
-        Frost              = 296,
-        Poison             = 598,
-        Nature             = 1298,
-        Holy               = 4132,
-        Shadow             = 8264,
-        Electrical         = 16534,
-        Movement           = 33170,
+        Fire               = 1 << 6,
+        Frost              = 1 << 7,
+        Poison             = 1 << 8,
+        Nature             = 1 << 9,
+        Holy               = 1 << 10,
+        Shadow             = 1 << 11,
+        Electrical         = 1 << 12,
+        Movement           = 1 << 13,
 
-        DamageOnce         = 91012,
-        DamageOverTime     = 206696,
+        DamageOnce         = 1 << 14,
+        DamageOverTime     = 1 << 15,
 
-        HealOnce           = 415030,
-        HealOverTime       = 1249394,
+        HealOnce           = 1 << 16,
+        HealOverTime       = 1 << 17,
     }
 
 
@@ -541,7 +541,7 @@ public class ClassificationManager : MonoBehaviour
                 recipe.ingredients.Add(new CraftingIngredient(ClassificationType.ItemIronIngot, 2));
                 recipe.ingredients.Add(new CraftingIngredient(ClassificationType.ItemLog, 2));
                 recipe.ingredients.Add(new CraftingIngredient(ClassificationType.ItemMagicEssence, 5));
-                recipe.transmuteToItems.Add(new CraftingIngredient(ClassificationType.ItemScroll, 1));
+                recipe.transmuteToItems.Add(new CraftingIngredient(ClassificationType.ItemAxeOfEvisceration, 1));
                 return recipe;
             }
 
