@@ -36,7 +36,7 @@ public class WorldEventRockfall : MonoBehaviour, IWorldEvent {
 		}
 		
 		SoundManager.instance.Play(SoundManager.instance.sfxClips["rockfall"] as AudioClip, 
-			Camera.current.transform.position, 2.0f);
+			CameraManager.cam.transform.position, 2.0f);
 		
 		// wait and then freeze them
 		yield return new WaitForSeconds(4);
