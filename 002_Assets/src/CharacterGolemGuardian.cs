@@ -663,6 +663,6 @@ public class CharacterGolemGuardian : Character
                 break;
         }
 
-        base.Work(animationName);
+        base.Work(animationName, isStarting);
     }
 }
