@@ -564,7 +564,10 @@ public class AnimationSoundTrigger : MonoBehaviour
 		{
 			Debug.LogError("AnimationSoundTrigger.ShowHide must have stringParameter set to true or false");
 		}
-		c = transform.parent.GetComponent<Character>();
+		if (c == null && transform.parent != null)
+		{
+			c = transform.parent.GetComponent<Character>();
+		}
 		var show = (e.stringParameter == "true") ? true : false;
 		c.ShowHideAmmo(show);
 	}
