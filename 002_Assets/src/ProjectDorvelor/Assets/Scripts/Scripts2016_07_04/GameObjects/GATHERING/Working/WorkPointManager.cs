@@ -604,7 +604,7 @@ public class WorkPointManager : MonoBehaviour
 	{
 		//Sometimes you may want to take an animation variant, this is where you use "_?" within the string and every variant of it will be checked
 		//eg: work_sitting_? checks work_sitting_{sitdown,chillin,cold,lounging,thinker,standup}
-		if (animationName.Contains ("_?")) {
+		if (!string.IsNullOrEmpty (animationName) && animationName.Contains ("_?")) {
 			switch(animationName) {
 				case "work_sitting_?":
 					CheckCharacterHasRequiredAnimations (obj, "work_sitting_sitdown");
@@ -775,6 +775,7 @@ public class WorkPointManager : MonoBehaviour
             c.ForceRethink();
         } else {
             //Set the chained resource as available again
+            WorkPoint.State chainedPreviousState = obj.chainedResource.state;
             obj.chainedResource.ChangeState(WorkPoint.State.Enabled,false);
 			//Give to another player
 			if(obj.chainedResource.worker != null ){
@@ -783,7 +784,7 @@ public class WorkPointManager : MonoBehaviour
 			}
 			else
 			{
-				if(obj.chainedResource.state == WorkPoint.State.Reserved){
+				if(chainedPreviousState == WorkPoint.State.Reserved && obj.chainedResource.reserver != null){
 					//Character was assigned to another task
 					obj.chainedResource.reserver.Stop();
                     obj.chainedResource.reserver.WorkPointUnreserve();
