@@ -248,6 +248,7 @@ public class BuildingCottage : Building, ICombustable
                 case ConstructionState.DESTROYED:
                     revenue = 0;
                     break;
+                case ConstructionState.DAMAGED:
                 case ConstructionState.BURNING:
                     revenue = mTaxRevenue*0.5f;
                     break;
