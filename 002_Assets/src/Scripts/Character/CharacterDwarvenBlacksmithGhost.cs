@@ -152,7 +152,7 @@ public class CharacterDwarvenBlacksmithGhost : Character
 			break;
 		}
 		
-		base.Work(animationName);
+		base.Work(animationName, isStarting);
 	}
 
 	public override void PropChange(string propName, bool sheath)
