@@ -91,6 +91,7 @@ public class CharacterHumanFarmer : Character
 		
 		Helpers.GenerateCharacterName(this);
 
+		CharacterDroppedOffResource -= OnCharacterDroppedOffResource;
 		CharacterDroppedOffResource += OnCharacterDroppedOffResource;
 	}
 	
