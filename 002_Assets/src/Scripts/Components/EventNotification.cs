@@ -43,6 +43,7 @@ public class EventNotification : ClassPool
 		tooltipText					= pTooltipText;
 		locationTransform			= pLocationTransform;
 		classification				= pClassification;
+		cameraTrackingDistance		= pCameraTrackingDistance;
 		iconSpriteName 				= pIconSpriteName;
 
 		mTimestamp = Time.time;

@@ -124,7 +124,6 @@ public class EventManager : MonoBehaviour
 		string key = type.ToString().ToUpper();
 		Transform location = sender.cachedTransform != null ? sender.cachedTransform : sender.transform;
 		e.Initialize(LocalizationManager.Get("UI_EVENT_TITLE_" + key), LocalizationManager.Get("UI_EVENT_DESC_" + key), location, sender.classification, sender.cameraTrackingDistance, GetIconSpriteName(type, sender));
-		e.cameraTrackingDistance = sender.cameraTrackingDistance; // this Initialize overload leaves it unset
 		e.eventID = mNextEventID++;
 		e.expiry = globalEventTimeout;
 		e.removeWhenClicked = IsRemovedWhenClicked(type);
