@@ -262,7 +262,7 @@ public class ObjectCullingManager : MonoBehaviour
 			if( obj.isFOWAware )
 			{
 				// calculate whether the object is being seen by the local player
-				explored = FOWSystem.instance.IsExplored( obj.cullingReferencePoint );
+				explored = FOWSystem.instance.IsExplored( obj.cachedTransform.position + obj.cullingReferencePoint );
 			}
 			// make it so objects cull if not explored
 			finalVisibilityCheck = (obj.isCulled == false && explored);
