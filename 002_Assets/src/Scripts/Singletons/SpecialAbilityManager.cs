@@ -69,7 +69,7 @@ public class SpecialAbilityManager : MonoBehaviour
 
 	public void Initialize()
 	{
-		if(mIsInitialized)
+		if(mIsInitialized && abilities != null && abilities.Count > 0)
 		{
 			return;
 		}
