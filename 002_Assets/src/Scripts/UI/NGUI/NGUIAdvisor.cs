@@ -93,7 +93,7 @@ public class NGUIAdvisor : ObjectBase, IDialog
         SoundManager.groups[ "Human Advisor Quests" ].Fade( 1f, 0f );
         SoundManager.groups[ "Human Advisor Quests" ].Play( filename, Vector3.zero, assetBundle, 128 );
 
-        for( int i = 0; i < lines.Length; i++ )
+        for( int i = 0; i < lines.Length && i < this.advisorDialogues.Length; i++ )
         {
             this.advisorDialogues[ i ].dialogueLine = LocalizationManager.Get( lines[ i ] );
             this.advisorDialogues[ i ].duration = durations[ i ];
@@ -153,7 +153,7 @@ public class NGUIAdvisor : ObjectBase, IDialog
     {
         int counter = 0;
 
-        while( this.advisorDialogues[ counter ].dialogueLine != string.Empty )
+        while( counter < this.advisorDialogues.Length && this.advisorDialogues[ counter ].dialogueLine != string.Empty )
         {
             this.labelDialogue.text = "[ffe8a1]Advisor\n[ffffff]" + this.advisorDialogues[ counter ].dialogueLine;
 
