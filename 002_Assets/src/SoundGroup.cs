@@ -236,7 +236,7 @@ public class SoundGroup : MonoBehaviour
 	{
 		if (sounds.Count == 0) return;
 
-		sfxName = sfxName.ToLower();
+		if (sfxName != null) sfxName = sfxName.ToLower();
 
 		if (string.IsNullOrEmpty(sfxName))
 		{
