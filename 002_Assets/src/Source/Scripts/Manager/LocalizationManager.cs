@@ -97,6 +97,8 @@ public class LocalizationManager : MonoBehaviour {
 			yield return www;
 			if (www.error != null) {
 				Debug.Log(www.error);
+				isLoading = false;
+				yield break;
 			}
 			asset = www.assetBundle.Load(languageFilename, typeof(TextAsset)) as TextAsset;
 			AssetBundleManager.instance.cache.Add(language + "/" + languageFilename, www.assetBundle);
