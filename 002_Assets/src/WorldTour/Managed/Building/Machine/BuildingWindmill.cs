@@ -112,8 +112,14 @@ public class BuildingWindmill : Building, IMachine
                     collider.enabled = true;
 
                     // Sounds.
-                    audioSourceGrindstone = SoundManager.instance.Play(SoundManager.instance.sfxClips["ambient/spot/amb_windmill_grindstone"] as AudioClip, cachedTransform.position, 0.6f, 1f, true, 9999999f, 50, false).audioSource;
-                    audioSourceSails = SoundManager.instance.Play(SoundManager.instance.sfxClips["ambient/spot/amb_windmill_sails"] as AudioClip, cachedTransform.position, 0.2f, 1f, true, 9999999f, 250, false).audioSource;
+                    if (audioSourceGrindstone == null)
+                    {
+                        audioSourceGrindstone = SoundManager.instance.Play(SoundManager.instance.sfxClips["ambient/spot/amb_windmill_grindstone"] as AudioClip, cachedTransform.position, 0.6f, 1f, true, 9999999f, 50, false).audioSource;
+                    }
+                    if (audioSourceSails == null)
+                    {
+                        audioSourceSails = SoundManager.instance.Play(SoundManager.instance.sfxClips["ambient/spot/amb_windmill_sails"] as AudioClip, cachedTransform.position, 0.2f, 1f, true, 9999999f, 250, false).audioSource;
+                    }
 
                     // Register work points to the building construction area.
                     RegisterWorkPointPoints(workPoints);
@@ -155,6 +161,7 @@ public class BuildingWindmill : Building, IMachine
                     {
                         audioSourceGrindstone.Stop();
                         mSFX = audioSourceGrindstone.GetComponent<ObjectPoolSoundEffect>();
+                        audioSourceGrindstone = null;
                         
                         if (mSFX != null)
                         {
@@ -166,6 +173,7 @@ public class BuildingWindmill : Building, IMachine
                     {
                         audioSourceSails.Stop();
                         mSFX = audioSourceSails.GetComponent<ObjectPoolSoundEffect>();
+                        audioSourceSails = null;
 
                         if (mSFX != null)
                         {
