@@ -374,7 +374,7 @@ public class CharacterHumanKnight : Character {
                 break;
 		};
 		
-		base.Work(animationName);
+		base.Work(animationName, isStarting);
 	}
 	public override void OnCharacterWorkCompleted(WorkPoint workPoint)
 	{
