@@ -286,6 +286,7 @@ public class AmbienceManager : MonoBehaviour
 
 		mAmbienceZones = new List<AmbienceZone>();
 		mAmbienceZonesThreadSafe = new List<AmbienceZoneThreadSafe>();
+		mZoneCountThreadSafe = 0;
 		mNightWindowsMaterialInstances = new List<Material>();
 
 		fogColor                                = DefaultFogColorDay;
@@ -440,8 +441,8 @@ public class AmbienceManager : MonoBehaviour
 				{
 					mAmbienceZonesThreadSafe[i] = null;
 					mAmbienceZonesThreadSafe.RemoveAt(i);
+					mZoneCountThreadSafe--;
 				}
-				mZoneCountThreadSafe--;
 				return;
 			}
 		}
@@ -498,6 +499,8 @@ public class AmbienceManager : MonoBehaviour
 				continue;
 			}
 			zoneWeightTotal = 0.0f;
+			lock (mAmbienceZonesThreadSafe)
+			{
 			for (count = 0; count < mZoneCountThreadSafe; count++)
 			{
 				ambienzeZoneThreadSafe = mAmbienceZonesThreadSafe[count];
@@ -614,6 +617,7 @@ public class AmbienceManager : MonoBehaviour
 					}
 				}
 			}
+			}
 			if (isForceMode == false) {
 				smokeParticles = isNighttime ? AmbienceSmokeParticlesNight : AmbienceSmokeParticlesDay;
 				nightlightIntensity = isNighttime ? AmbienceNightlightIntensityNight : AmbienceNightlightIntensityDay;
@@ -715,6 +719,7 @@ public class AmbienceManager : MonoBehaviour
 			activeThread = null;
 		}
 		StopAllCoroutines();
+		mIsInitialized = false;
 	}
 #endregion
 
