@@ -41,7 +41,8 @@ namespace FolkTale.Player
 				line += ", background " + Colour(camera.backgroundColor);
 			Renderer renderer = go.GetComponent<Renderer>();
 			if (renderer != null)
-				line += ", renderer " + (renderer.enabled ? "on" : "off") + Properties(renderer.sharedMaterial);
+				line += ", renderer " + (renderer.enabled ? "on" : "off")
+					+ (renderer.sharedMaterial != null ? Properties(renderer.sharedMaterial) : "");
 			WaterBase water = go.GetComponent<WaterBase>();
 			if (water != null && water.sharedMaterial != null)
 				line += ", water" + Properties(water.sharedMaterial);
