@@ -57,6 +57,7 @@ public class CharacterGoblinMiner : Character
 
         permanentResidence = GameObject.Find("Goblin Warehouse_Prefab").GetComponent<BuildingGoblinStorehouse>();
 
+        CharacterDroppedOffResource -= OnCharacterDroppedOffResource;
         CharacterDroppedOffResource += OnCharacterDroppedOffResource;
     }
 

@@ -131,6 +131,7 @@ public class CharacterHumanMonk : Character {
         actionbarAbilities[3] = specialAbilities[7];
         actionbarAbilities[4] = specialAbilities[8];
 
+        CharacterDroppedOffResource -= OnCharacterDroppedOffResource;
         CharacterDroppedOffResource += OnCharacterDroppedOffResource;
     }
 

@@ -64,6 +64,7 @@ public class CharacterHumanInnkeeper : Character
 		
 		specialistResidenceClassificType = ClassificationManager.ClassificationType.BuildingHumanTavern;
 
+		CharacterDroppedOffResource -= OnCharacterDroppedOffResource;
 		CharacterDroppedOffResource += OnCharacterDroppedOffResource;
 	}
 	

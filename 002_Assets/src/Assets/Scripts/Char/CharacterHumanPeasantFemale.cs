@@ -79,6 +79,7 @@ public class CharacterHumanPeasantFemale : Character
 		Helpers.GenerateCharacterName(this);
 		allegience = CharacterBase.Allegience.ORDER;
 		specialistResidenceClassificType = ClassificationManager.ClassificationType.BuildingHumanStorehouse;
+		CharacterDroppedOffResource -= OnCharacterDroppedOffResource;
 		CharacterDroppedOffResource += OnCharacterDroppedOffResource;
 	}
 

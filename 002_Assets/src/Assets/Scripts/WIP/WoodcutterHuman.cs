@@ -74,6 +74,7 @@ public class CharacterHumanWoodcutter : Character
 		specialistResidenceClassificType = ClassificationManager.ClassificationType.BuildingHumanWoodcutterLodge;
 		
 		AddClassAnimationEvents(aiAnimation.animationRootObject);
+		CharacterDroppedOffResource -= OnCharacterDroppedOffResource;
 		CharacterDroppedOffResource += OnCharacterDroppedOffResource;
 	}
 	public override void ResetComponents()

@@ -98,6 +98,7 @@ public class CharacterHumanStonecutter : Character {
 		
 		CharacterHumanStonecutter.AddClassAnimationEvents(aiAnimation.animationRootObject);
 
+		base.CharacterDroppedOffResource-=OnCharacterDroppedOffResource;
 		base.CharacterDroppedOffResource+=OnCharacterDroppedOffResource;
 	}
 	

@@ -103,6 +103,7 @@ public class CharacterHumanMiner : Character
         // Animation events
         AddClassAnimationEvents(aiAnimation.animationRootObject);
 
+        this.CharacterDroppedOffResource -= OnCharacterDroppedOffResource;
         this.CharacterDroppedOffResource += OnCharacterDroppedOffResource;
     }
 

@@ -54,6 +54,7 @@ public class CharacterGoblinWoodcutter : Character
 		specialistResidenceClassificType	= ClassificationManager.ClassificationType.BuildingGoblinStorehouse;
 		characterName				= "Goblin Woodcutter";
         permanentResidence = GameObject.Find("Goblin Warehouse_Prefab").GetComponent<BuildingGoblinStorehouse>();
+        CharacterDroppedOffResource -= OnCharacterDroppedOffResource;
         CharacterDroppedOffResource += OnCharacterDroppedOffResource;
 	}
 	

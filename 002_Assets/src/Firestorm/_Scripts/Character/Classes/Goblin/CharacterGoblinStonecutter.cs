@@ -52,6 +52,7 @@ public class CharacterGoblinStonecutter : Character
 		specialistResidenceClassificType = ClassificationManager.ClassificationType.BuildingGoblinStorehouse;
 		characterName = "Goblin Stonecutter";
 		permanentResidence = GameObject.Find("Goblin Warehouse_Prefab").GetComponent<BuildingGoblinStorehouse>();
+		CharacterDroppedOffResource -= OnCharacterDroppedOffResource;
 		CharacterDroppedOffResource += OnCharacterDroppedOffResource;
 	}
 	public override void ResetComponents()
