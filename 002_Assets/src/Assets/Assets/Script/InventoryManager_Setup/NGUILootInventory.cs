@@ -334,5 +334,6 @@ public class NGUILootInventory : ObjectBase, IDialog
 		eventHandlerButtonTransmute.Clicked -= OnClickTransmute;
 
 		LocalizationManager.Localize -= OnLocalize;
+		UserInterfaceManager.WindowSizeChanged -= OnWindowSizeChanged;
 	}
 }
