@@ -223,7 +223,7 @@ public class NGUICharacterSheet : ObjectBase, IDialog
 		mSliderPower.sliderValue	= Helpers.GetPercent(mCharacter.attributes.power,  mCharacter.attributes.powerMax);
 		
 		mLabelXPField.text			= string.Format("{0} {1}", LocalizationManager.Get("UI_CHARACTERSHEET_LEVEL"), mCharacter.attributes.level);
-		mLabelXPValue.text			= string.Format("{0} / {1}", mCharacter.attributes.experienceEarned.ToString(), mCharacter.experienceRequiredForNextLevel[mCharacter.attributes.level - 1]);
+		mLabelXPValue.text			= string.Format("{0} / {1}", mCharacter.attributes.experienceEarned.ToString(), mCharacter.experienceRequiredForNextLevel[Mathf.Min(mCharacter.attributes.level - 1, mCharacter.experienceRequiredForNextLevel.Length - 1)]);
 		mLabelHealthValue.text		= mCharacter.attributes.health.ToStringLookup() + "/" + mCharacter.attributes.healthMax.ToStringLookup();
 		mLabelPowerValue.text		= mCharacter.attributes.power.ToStringLookup() + "/" + mCharacter.attributes.powerMax.ToStringLookup();
 		mCharacterAttributeAgility.value	= mCharacter.attributes.currentAgility;
