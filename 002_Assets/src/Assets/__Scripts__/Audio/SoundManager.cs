@@ -1425,8 +1425,8 @@ public class SoundManager : MonoBehaviour {
                 sfxClips[ sfxNames[i].ToLower() ] = Instantiate( Resources.Load("Audio/Shared/SFX/" + sfxNames[i]) ) as AudioClip;
             }
 
-            if (Time.time - timestampLastYield >= 0.0167f) {
-                timestampLastYield = Time.time;
+            if (Time.realtimeSinceStartup - timestampLastYield >= 0.0167f) {
+                timestampLastYield = Time.realtimeSinceStartup;
                 yield return null;
             }
 		}
@@ -1434,8 +1434,8 @@ public class SoundManager : MonoBehaviour {
 		for( i = 0; i < localizedNames.Count; i++ ) {
             sfxClips[localizedNames[i].ToLower()] = Instantiate( Resources.Load("Audio/" + LocalizationManager.ISOLanguageCode +  "/" + localizedNames[i] ) ) as AudioClip;
 
-            if (Time.time - timestampLastYield > 0.1f) {
-                timestampLastYield = Time.time;
+            if (Time.realtimeSinceStartup - timestampLastYield > 0.1f) {
+                timestampLastYield = Time.realtimeSinceStartup;
                 yield return null;
             }
 		}
