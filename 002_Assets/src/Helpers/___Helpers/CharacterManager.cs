@@ -308,7 +308,7 @@ public class CharacterManager : MonoBehaviour
 	{
 		if((modifierEffectFlags & ClassificationManager.ModifierEffectFlags.Movement) == ClassificationManager.ModifierEffectFlags.Movement)
 		{
-			if(character.attributes.resistenceMovement < Random.Range(0.0f, 1.0f))
+			if(character.attributes.resistenceMovement * 0.01f < Random.Range(0.0f, 1.0f))
 			{
 				return false;
 			}
@@ -318,7 +318,7 @@ public class CharacterManager : MonoBehaviour
 
 		if((modifierEffectFlags & ClassificationManager.ModifierEffectFlags.Frost) == ClassificationManager.ModifierEffectFlags.Frost)
 		{
-			if(character.attributes.resistenceFrost < Random.Range(0.0f, 1.0f))
+			if(character.attributes.resistenceFrost * 0.01f < Random.Range(0.0f, 1.0f))
 			{
 				return false;
 			}
