@@ -1,4 +1,4 @@
-// Stand-in for namespace Utils (library unknown): only imported by a `using` in mana.cs, so just the namespace exists.
+// Stand-in for namespace Utils (library unknown): only imported by a `using` in AmbienceManager.cs, so just the namespace exists.
 namespace Utils
 {
 	internal static class NamespaceMarker
