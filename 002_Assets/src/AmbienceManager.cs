@@ -20,7 +20,7 @@ public class AmbienceManager : MonoBehaviour
 	public WaterBase water4base;
 	public static AmbienceZoneThreadSafe[]                zonesThreadSafe      = null;
 	public static int                                     zonesThreadSafeCount = 0;
-	public static AmbienceZoneThreadSafe                  ambienzeZoneThreadSafe = null;
+	public static AmbienceZoneThreadSafe                  ambienceZoneThreadSafe = null;
 	public static Vector3                                 cameraPosition = Vector3.zero;
 	public static float                                   deltaTimeThreadSafe = 0;
 	public static Color                                   blackTransparent;
@@ -503,18 +503,18 @@ public class AmbienceManager : MonoBehaviour
 			{
 			for (count = 0; count < mZoneCountThreadSafe; count++)
 			{
-				ambienzeZoneThreadSafe = mAmbienceZonesThreadSafe[count];
-				ambienzeZoneThreadSafe.distanceFromPlayer = Vector3.Distance(cameraPosition, ambienzeZoneThreadSafe.position);
-				ambienzeZoneThreadSafe.distanceFromPlayer -= ambienzeZoneThreadSafe.ambientRadius;
-				ambienzeZoneThreadSafe.distanceFromPlayer = Mathf.Clamp(ambienzeZoneThreadSafe.distanceFromPlayer, 0.01f, ambienzeZoneThreadSafe.distanceFromPlayer);
-				if (ambienzeZoneThreadSafe.distanceFromPlayer < instance.zoneInfluenceRadius*2 ) // Influence radius * 2 because we're using half values from each zone
+				ambienceZoneThreadSafe = mAmbienceZonesThreadSafe[count];
+				ambienceZoneThreadSafe.distanceFromPlayer = Vector3.Distance(cameraPosition, ambienceZoneThreadSafe.position);
+				ambienceZoneThreadSafe.distanceFromPlayer -= ambienceZoneThreadSafe.ambientRadius;
+				ambienceZoneThreadSafe.distanceFromPlayer = Mathf.Clamp(ambienceZoneThreadSafe.distanceFromPlayer, 0.01f, ambienceZoneThreadSafe.distanceFromPlayer);
+				if (ambienceZoneThreadSafe.distanceFromPlayer < instance.zoneInfluenceRadius*2 ) // Influence radius * 2 because we're using half values from each zone
 				{
-					ambienzeZoneThreadSafe.influenceBlendWeight = instance.zoneInfluenceRadius/ambienzeZoneThreadSafe.distanceFromPlayer;
-					zoneWeightTotal += ambienzeZoneThreadSafe.influenceBlendWeight;
+					ambienceZoneThreadSafe.influenceBlendWeight = instance.zoneInfluenceRadius/ambienceZoneThreadSafe.distanceFromPlayer;
+					zoneWeightTotal += ambienceZoneThreadSafe.influenceBlendWeight;
 				}
 				else
 				{
-					ambienzeZoneThreadSafe.influenceBlendWeight = 0.0f;
+					ambienceZoneThreadSafe.influenceBlendWeight = 0.0f;
 				}
 			}
 			// Reset Ambience
@@ -560,60 +560,60 @@ public class AmbienceManager : MonoBehaviour
 			// Start Calculating Influence
 			for (count = 0; count < mZoneCountThreadSafe; count++)
 			{
-				ambienzeZoneThreadSafe = mAmbienceZonesThreadSafe[count];
-				if(ambienzeZoneThreadSafe.influenceBlendWeight > 0) // only calculate influences based on if they may be influential
+				ambienceZoneThreadSafe = mAmbienceZonesThreadSafe[count];
+				if(ambienceZoneThreadSafe.influenceBlendWeight > 0) // only calculate influences based on if they may be influential
 				{
-					ambienzeZoneThreadSafe.influenceBlendWeight = ambienzeZoneThreadSafe.influenceBlendWeight / zoneWeightTotal;
-					v = ambienzeZoneThreadSafe.influenceBlendWeight;
-					AmbienceFogDistanceStart = BlendFloat(AmbienceFogDistanceStart, ambienzeZoneThreadSafe.fogDistanceStart, v);
-					AmbienceFogDistanceEnd = BlendFloat(AmbienceFogDistanceEnd, ambienzeZoneThreadSafe.fogDistanceEnd, v);
-					AmbienceFogDistanceEndAtAltitude = BlendFloat(AmbienceFogDistanceEndAtAltitude, ambienzeZoneThreadSafe.fogDistanceEndAtAltitude, v);
-					AmbienceFogColorDay = BlendColours(AmbienceFogColorDay, ambienzeZoneThreadSafe.fogColorDay, v);
-					AmbienceFogColorNight = BlendColours(AmbienceFogColorNight, ambienzeZoneThreadSafe.fogColorNight, v);
-					AmbienceFogExponentialDensity = BlendFloat(AmbienceFogExponentialDensity, ambienzeZoneThreadSafe.fogExponentialDensity, v);
-					AmbienceFogReductionMultiplier = BlendFloat(AmbienceFogReductionMultiplier, ambienzeZoneThreadSafe.fogReductionMultiplier, v);
-					AmbienceColorCorrectionRed = BlendFloat(AmbienceColorCorrectionRed, ambienzeZoneThreadSafe.colorCorrectionRed, v);
-					AmbienceColorCorrectionGreen = BlendFloat(AmbienceColorCorrectionGreen, ambienzeZoneThreadSafe.colorCorrectionGreen, v);
-					AmbienceColorCorrectionBlue = BlendFloat(AmbienceColorCorrectionBlue, ambienzeZoneThreadSafe.colorCorrectionBlue, v);
+					ambienceZoneThreadSafe.influenceBlendWeight = ambienceZoneThreadSafe.influenceBlendWeight / zoneWeightTotal;
+					v = ambienceZoneThreadSafe.influenceBlendWeight;
+					AmbienceFogDistanceStart = BlendFloat(AmbienceFogDistanceStart, ambienceZoneThreadSafe.fogDistanceStart, v);
+					AmbienceFogDistanceEnd = BlendFloat(AmbienceFogDistanceEnd, ambienceZoneThreadSafe.fogDistanceEnd, v);
+					AmbienceFogDistanceEndAtAltitude = BlendFloat(AmbienceFogDistanceEndAtAltitude, ambienceZoneThreadSafe.fogDistanceEndAtAltitude, v);
+					AmbienceFogColorDay = BlendColours(AmbienceFogColorDay, ambienceZoneThreadSafe.fogColorDay, v);
+					AmbienceFogColorNight = BlendColours(AmbienceFogColorNight, ambienceZoneThreadSafe.fogColorNight, v);
+					AmbienceFogExponentialDensity = BlendFloat(AmbienceFogExponentialDensity, ambienceZoneThreadSafe.fogExponentialDensity, v);
+					AmbienceFogReductionMultiplier = BlendFloat(AmbienceFogReductionMultiplier, ambienceZoneThreadSafe.fogReductionMultiplier, v);
+					AmbienceColorCorrectionRed = BlendFloat(AmbienceColorCorrectionRed, ambienceZoneThreadSafe.colorCorrectionRed, v);
+					AmbienceColorCorrectionGreen = BlendFloat(AmbienceColorCorrectionGreen, ambienceZoneThreadSafe.colorCorrectionGreen, v);
+					AmbienceColorCorrectionBlue = BlendFloat(AmbienceColorCorrectionBlue, ambienceZoneThreadSafe.colorCorrectionBlue, v);
 
-					AmbiencePortraitLightIntensity = BlendFloat(AmbiencePortraitLightIntensity, isNighttime ? ambienzeZoneThreadSafe.portraitLightIntensityNight : ambienzeZoneThreadSafe.portraitLightIntensityDay, v);
+					AmbiencePortraitLightIntensity = BlendFloat(AmbiencePortraitLightIntensity, isNighttime ? ambienceZoneThreadSafe.portraitLightIntensityNight : ambienceZoneThreadSafe.portraitLightIntensityDay, v);
 					if (isNighttime) {
-						AmbienceSunlight = BlendColours (AmbienceSunlight, ambienzeZoneThreadSafe.sunlightNight, v);
+						AmbienceSunlight = BlendColours (AmbienceSunlight, ambienceZoneThreadSafe.sunlightNight, v);
 					} else {
-						AmbienceSunlight = BlendColours (AmbienceSunlight, ambienzeZoneThreadSafe.sunlightDay, v);
+						AmbienceSunlight = BlendColours (AmbienceSunlight, ambienceZoneThreadSafe.sunlightDay, v);
 					}
 					if (isNighttime) {
-						AmbienceSunlightIntensity = BlendFloat (AmbienceSunlightIntensity, ambienzeZoneThreadSafe.sunlightIntensityNight, v);
+						AmbienceSunlightIntensity = BlendFloat (AmbienceSunlightIntensity, ambienceZoneThreadSafe.sunlightIntensityNight, v);
 					} else {
-						AmbienceSunlightIntensity = BlendFloat (AmbienceSunlightIntensity, ambienzeZoneThreadSafe.sunlightIntensityDay, v);
+						AmbienceSunlightIntensity = BlendFloat (AmbienceSunlightIntensity, ambienceZoneThreadSafe.sunlightIntensityDay, v);
 					}
-					AmbienceSunlightShadowStrength = BlendFloat(AmbienceSunlightShadowStrength, ambienzeZoneThreadSafe.sunlightShadowStrength, v);
+					AmbienceSunlightShadowStrength = BlendFloat(AmbienceSunlightShadowStrength, ambienceZoneThreadSafe.sunlightShadowStrength, v);
 					if (isNighttime) {
-						AmbienceAmbientLight = BlendColours (AmbienceAmbientLight, ambienzeZoneThreadSafe.ambientLightNight, v);
+						AmbienceAmbientLight = BlendColours (AmbienceAmbientLight, ambienceZoneThreadSafe.ambientLightNight, v);
 					} else {
-						AmbienceAmbientLight = BlendColours (AmbienceAmbientLight, ambienzeZoneThreadSafe.ambientLightDay, v);
+						AmbienceAmbientLight = BlendColours (AmbienceAmbientLight, ambienceZoneThreadSafe.ambientLightDay, v);
 					}
-					AmbienceWaterDay = BlendColours(AmbienceWaterDay, ambienzeZoneThreadSafe.waterDay, v);
-					AmbienceWaterNight = BlendColours(AmbienceWaterNight, ambienzeZoneThreadSafe.waterNight, v);
-					AmbienceWaterReflection = BlendColours(AmbienceWaterReflection, ambienzeZoneThreadSafe.waterReflection, v);
-					AmbienceWaterReflectionClearColor = BlendColours(AmbienceWaterReflectionClearColor, ambienzeZoneThreadSafe.waterReflectionClearColor, v);
-					AmbienceWaterSpecularDay = BlendColours(AmbienceWaterSpecularDay, ambienzeZoneThreadSafe.waterSpecularDay, v);
-					AmbienceWaterSpecularNight = BlendColours(AmbienceWaterSpecularNight, ambienzeZoneThreadSafe.waterSpecularNight, v);
-					AmbienceGlowThreshold = BlendFloat(AmbienceGlowThreshold, ambienzeZoneThreadSafe.glowThreshold, v);
-					AmbienceGlowIntensity = BlendFloat(AmbienceGlowIntensity, ambienzeZoneThreadSafe.glowIntensity, v);
-					AmbienceGlowAlphaMask = BlendFloat(AmbienceGlowAlphaMask, ambienzeZoneThreadSafe.glowAlphaMask, v);
+					AmbienceWaterDay = BlendColours(AmbienceWaterDay, ambienceZoneThreadSafe.waterDay, v);
+					AmbienceWaterNight = BlendColours(AmbienceWaterNight, ambienceZoneThreadSafe.waterNight, v);
+					AmbienceWaterReflection = BlendColours(AmbienceWaterReflection, ambienceZoneThreadSafe.waterReflection, v);
+					AmbienceWaterReflectionClearColor = BlendColours(AmbienceWaterReflectionClearColor, ambienceZoneThreadSafe.waterReflectionClearColor, v);
+					AmbienceWaterSpecularDay = BlendColours(AmbienceWaterSpecularDay, ambienceZoneThreadSafe.waterSpecularDay, v);
+					AmbienceWaterSpecularNight = BlendColours(AmbienceWaterSpecularNight, ambienceZoneThreadSafe.waterSpecularNight, v);
+					AmbienceGlowThreshold = BlendFloat(AmbienceGlowThreshold, ambienceZoneThreadSafe.glowThreshold, v);
+					AmbienceGlowIntensity = BlendFloat(AmbienceGlowIntensity, ambienceZoneThreadSafe.glowIntensity, v);
+					AmbienceGlowAlphaMask = BlendFloat(AmbienceGlowAlphaMask, ambienceZoneThreadSafe.glowAlphaMask, v);
 
-					AmbienceNightlightIntensityNight = BlendFloat(AmbienceNightlightIntensityNight, ambienzeZoneThreadSafe.nightlightIntensityNight, v);
-					AmbienceNightlightIntensityDay = BlendFloat(AmbienceNightlightIntensityDay, ambienzeZoneThreadSafe.nightlightIntensityDay, v);
+					AmbienceNightlightIntensityNight = BlendFloat(AmbienceNightlightIntensityNight, ambienceZoneThreadSafe.nightlightIntensityNight, v);
+					AmbienceNightlightIntensityDay = BlendFloat(AmbienceNightlightIntensityDay, ambienceZoneThreadSafe.nightlightIntensityDay, v);
 
 					if (isNighttime) {
-						AmbienceSkyLight = BlendColours (AmbienceSkyLight, ambienzeZoneThreadSafe.skyNightLight, v);
-						AmbienceSkyDark = BlendColours (AmbienceSkyDark, ambienzeZoneThreadSafe.skyNightDark, v);
-						AmbienceSkyCloudTint = BlendColours (AmbienceSkyCloudTint, ambienzeZoneThreadSafe.skyCloudNightTint, v);
+						AmbienceSkyLight = BlendColours (AmbienceSkyLight, ambienceZoneThreadSafe.skyNightLight, v);
+						AmbienceSkyDark = BlendColours (AmbienceSkyDark, ambienceZoneThreadSafe.skyNightDark, v);
+						AmbienceSkyCloudTint = BlendColours (AmbienceSkyCloudTint, ambienceZoneThreadSafe.skyCloudNightTint, v);
 					} else {
-						AmbienceSkyLight = BlendColours (AmbienceSkyLight, ambienzeZoneThreadSafe.skyDayLight, v);
-						AmbienceSkyDark = BlendColours (AmbienceSkyDark, ambienzeZoneThreadSafe.skyDayDark, v);
-						AmbienceSkyCloudTint = BlendColours (AmbienceSkyCloudTint, ambienzeZoneThreadSafe.skyCloudDayTint, v);
+						AmbienceSkyLight = BlendColours (AmbienceSkyLight, ambienceZoneThreadSafe.skyDayLight, v);
+						AmbienceSkyDark = BlendColours (AmbienceSkyDark, ambienceZoneThreadSafe.skyDayDark, v);
+						AmbienceSkyCloudTint = BlendColours (AmbienceSkyCloudTint, ambienceZoneThreadSafe.skyCloudDayTint, v);
 					}
 				}
 			}

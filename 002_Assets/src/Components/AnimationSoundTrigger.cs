@@ -575,8 +575,8 @@ public class AnimationSoundTrigger : MonoBehaviour
 	public void Work(AnimationEvent e)
 	{
 		e.animationState.name = e.animationState.name.Replace(" - Queued Clone", string.Empty);
-		var isWelllaying = (e.floatParameter == 1f) ? true : false;
-		c.Work(e.stringParameter, isWelllaying);
+		var isStarting = (e.floatParameter == 1f) ? true : false;
+		c.Work(e.stringParameter, isStarting);
 	}
 
 	public void ThrowProjectile(AnimationEvent e)

@@ -137,7 +137,7 @@ public class Building : ObjectBase, IFactionable, IObjectRenderable
 	protected WorkPoint[] workPoints;
 	protected bool mIsConstructionCompleted = false;
 	protected int mPreviousSoundtrackMood;
-	protected ConstantPath mConstancePath;
+	protected ConstantPath mConstantPath;
 	protected HighlightableObject mHighlightableObject;
 	private Vector3[] mRallyPoints;
 	private int mRallyPointIndex;
@@ -617,8 +617,8 @@ public class Building : ObjectBase, IFactionable, IObjectRenderable
             return;
         }
 
-		mConstancePath = ConstantPath.Construct(rallyPoint.position, 40000, OnCalculateRallyPoints);
-		AstarPath.StartPath(mConstancePath);
+		mConstantPath = ConstantPath.Construct(rallyPoint.position, 40000, OnCalculateRallyPoints);
+		AstarPath.StartPath(mConstantPath);
 	}
 	
 	private void OnCalculateRallyPoints (Path p)
@@ -983,11 +983,11 @@ public class Building : ObjectBase, IFactionable, IObjectRenderable
 			}
 
 			if (IsAllowedResident(c.classification.classificationType)) { // The priest is allowed to enter a monastery and perform functions despite his need for food and faith.
-				bool the21stCenturyBoy = true;
+				bool occupationAssigned = true;
 
 				if (c.isOccupationAssignable) {
-					the21stCenturyBoy = AssignOccupation(c);
-					if (the21stCenturyBoy) {
+					occupationAssigned = AssignOccupation(c);
+					if (occupationAssigned) {
 						c.isOccupationAssignable = false;
 					}
 

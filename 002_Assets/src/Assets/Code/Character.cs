@@ -2602,7 +2602,7 @@ public class Character : CharacterBase, IInventory
 	{
 	}
 	
-	public virtual void ThrowBomb(float impactDraft = 0f)
+	public virtual void ThrowBomb(float impactDrag = 0f)
 	{
 		if (projectile == null)
 		{
@@ -2615,7 +2615,7 @@ public class Character : CharacterBase, IInventory
 		
 		(projectile as ExplodeOnCollision).grenadier = this;
 		(projectile as ExplodeOnCollision).damageRadius = 10;
-		(projectile as ExplodeOnCollision).impactDrag = impactDraft;
+		(projectile as ExplodeOnCollision).impactDrag = impactDrag;
 		
         projectile.cachedTransform.position = ammoSpawnPosition.position;
 

@@ -188,7 +188,7 @@ public class CharacterHumanMonk : Character {
     }
 
     public override void GetNextTask(WorkPoint assignedWork) {
-        bool setNExtTask = false;
+        bool nextTaskSet = false;
 
         WorkPointCancel();
         if(permanentResidence == null) {
@@ -201,17 +201,17 @@ public class CharacterHumanMonk : Character {
             reservedWorkPoint.Reserve(this);
             reservedWorkPoint.Finished += new System.Action<WorkPoint>(OnCharacterWorkCompleted);
             targetDestination = reservedWorkPoint.cachedTransform;
-            setNExtTask = true;
+            nextTaskSet = true;
         }
 
         // If no validated assigned work then do an independent search and assign that work.
         int count = 0;
-        while(setNExtTask == false && count < 5) {
+        while(nextTaskSet == false && count < 5) {
             reservedWorkPoint = WorkPointManager.instance.FindNearestUnreservedByTag(permanentResidence, "Honeycomb", maxResourceSearchRange);
             if(reservedWorkPoint) {
                 reservedWorkPoint.Reserve(this);
                 targetDestination = reservedWorkPoint.cachedTransform;
-                setNExtTask = true;
+                nextTaskSet = true;
             }
             count++;
         }

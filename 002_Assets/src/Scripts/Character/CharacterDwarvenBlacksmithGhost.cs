@@ -155,7 +155,7 @@ public class CharacterDwarvenBlacksmithGhost : Character
 		base.Work(animationName, isStarting);
 	}
 
-	public override void PropChange(string propName, bool sheath)
+	public override void PropChange(string propName, bool show)
 	{
 	}
 

@@ -137,7 +137,7 @@ public class CharacterDwarvenGuardianGhost : Character
 		}
 	}
 
-	public override void PropChange(string propName, bool sheath)
+	public override void PropChange(string propName, bool show)
 	{
 	}
 

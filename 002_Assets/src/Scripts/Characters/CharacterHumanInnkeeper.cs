@@ -315,7 +315,7 @@ public class CharacterHumanInnkeeper : Character
 		}
 	}
 
-	public override void PropChange(string propName, bool sheath)
+	public override void PropChange(string propName, bool show)
 	{
 
 	}

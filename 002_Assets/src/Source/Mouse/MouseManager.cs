@@ -102,7 +102,7 @@ public class MouseManager : MonoBehaviour
 	int i;
 	Vector3[] markers;
 
-	ConstantPath	mConstancePath;
+	ConstantPath	mConstantPath;
 
 	Vector3[]			mProximityPositions;
 	List<Node>			mNodes;
@@ -183,13 +183,13 @@ public class MouseManager : MonoBehaviour
 		AISquadManager.instance.CreateSquad();
 
 		// One constant path is calculated for the whole selection instead of one path per character.
-		if(mConstancePath != null)
+		if(mConstantPath != null)
 		{
-			mConstancePath.Error();
+			mConstantPath.Error();
 		}
-		mConstancePath = ConstantPath.Construct( destination, 80000, OnConstantPathCalculated);
+		mConstantPath = ConstantPath.Construct( destination, 80000, OnConstantPathCalculated);
 		
-		AstarPath.StartPath (mConstancePath);
+		AstarPath.StartPath (mConstantPath);
 	}
 
 	public void OnConstantPathCalculated(Pathfinding.Path p)
