@@ -1,4 +1,4 @@
-// Level 1's ambience and engine-facing helpers (issue 16): a second ambience region the camera can fly into, a torch
+// Level 1's ambience and engine-facing helpers: a second ambience region the camera can fly into, a torch
 // (tag "Torch") the day/night cycle lights, the tavern's night light (Building.nightlights), the game camera's
 // drag-selection lines, props under distance culling with their LOD models, and camera-facing billboards. Each object carries only the components its code gets from it, with the Inspector values it reads. No art.
 using UnityEngine;

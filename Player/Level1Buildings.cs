@@ -1,4 +1,4 @@
-// Level 1's construction, training, fire and capture (issue 11): the build plots the player clicks (BuildPlot, with
+// Level 1's construction, training, fire and capture: the build plots the player clicks (BuildPlot, with
 // its blueprint sign, the collider MouseManager picks by the tag Blueprint), the construction menu's buttons, what the
 // tavern needs to train innkeepers, the town well's crank for fire-fighting, the ogres' iron mine's faction flag, and
 // the scene's PlayerManager, which gives the player's faction. No art.

@@ -1,4 +1,4 @@
-// Level 1's objects for combat, loot, keys and the player's items (issue 13), east of the village in the view the camera
+// Level 1's objects for combat, loot, keys and the player's items, east of the village in the view the camera
 // gives when drawn back ("hold X 1"): the village's ambience zone spawns (at StartGame) three militiamen and a wizard of
 // the player's and, at the goblins' camp, the witchdoctor and an archer, and south of it a goblin sapper, out of each
 // other's radar until sent at one another; keys and a potion lie in the grass by a chest that wants the bronze key, the

@@ -1,4 +1,4 @@
-// Level 1's objects for the player's controls (issue 10): the terrain the mouse clicks on (tag "Terrain", on the terrain
+// Level 1's objects for the player's controls: the terrain the mouse clicks on (tag "Terrain", on the terrain
 // layer, with its collider), the spawn point of the militiamen the player selects, moves and posts (they come when
 // StartGame triggers the village's ambience zone), the helper the follow-cam falls back on, the fog of war that the F11
 // debug key lifts; the pooled prefabs these controls take (the command marker, the camera-tracking points, the guard

@@ -1,4 +1,4 @@
-// Level 1's objects for the story cut-scenes after the intro (issue 15), as CutSceneManager.SetScene looks them up: each
+// Level 1's objects for the story cut-scenes after the intro, as CutSceneManager.SetScene looks them up: each
 // scene's camera path nodes under CutScenes/<scene>/MovePath and LookPath, the rigs it shows (the Grim Discovery bridge
 // with its actors' marks, the barbican's doors and camera mounts, the slave cage) with the clips it plays on them, the
 // world objects it names (the burning village, the barbican's portal and waypoints, the tesla coils, Urzal's temple

@@ -1,4 +1,4 @@
-// Level 1's quests and world events (issue 15), as Quest, QuestPart, QuestManager, QuestGiver and QuestCompletionPoint
+// Level 1's quests and world events, as Quest, QuestPart, QuestManager, QuestGiver and QuestCompletionPoint
 // read them: the chain from the level's first quest (exploring to the bridge, where Grim Discovery plays and then begins
 // the barracks tutorial the advisor speaks), the story quests the quest givers west of the village and the golem guardian
 // begin (each plays its cut-scene; the reunion's leads to the victory), the trigger at Urzal's temple, a door and the

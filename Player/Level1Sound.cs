@@ -1,4 +1,4 @@
-// Level 1's sound (issue 16): the ambient sound emitters that AmbientSFXManager finds by name under the scene manager's
+// Level 1's sound: the ambient sound emitters that AmbientSFXManager finds by name under the scene manager's
 // "AmbientSFXManager" (the river's bed and the building-fire bed, both as loud as their probes say), a probe on the river
 // east of the village, and each cottage's fire probe (Building.sfxBuildingFireProbe, off until the cottage burns). The
 // camera holder is on layer 8, the camera-only layer whose collider the probes measure. No art.

@@ -1,4 +1,4 @@
-// Level 1's special abilities and spells (issue 14). The village's ambience zone spawns (at StartGame) a wizard, a monk and
+// Level 1's special abilities and spells. The village's ambience zone spawns (at StartGame) a wizard, a monk and
 // a militiaman in front of the camera, away from everyone else; in the northern field ("hold A 4") a knight and a wizard
 // with the goblin warriors they fight, a goblins' hidden trap and, out of their radar, a witchdoctor; east, a knight by
 // the golem guardian's lair and a goblins' camp beyond the golem's reach. The object pool gets the units and what their

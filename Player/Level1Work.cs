@@ -1,4 +1,4 @@
-// Level 1's objects for the villagers' work (issue 12): the work points the workers look up (by tag, under a building's
+// Level 1's objects for the villagers' work: the work points the workers look up (by tag, under a building's
 // "Work Points" or through a building's Inspector reference), with the Inspector values a work point carries (its tag,
 // resource, animations, how many animation events finish it, where its load goes, its faction and states); the
 // storehouses' drop-off and merchant points; the trees, ore and stone of the resource sites; the workers: their spawn

@@ -1,4 +1,4 @@
-// The main menu's lighting and visual helpers (issue 16): the lights LightingManager.GrabMainMenuLights finds (every
+// The main menu's lighting and visual helpers: the lights LightingManager.GrabMainMenuLights finds (every
 // AnimateLight) and SetSunlightShadows looks up by path, the flow-map water, the flickering material and the logo that
 // pulses and turns while the menu shows the loading progress. Each object carries only the components its code gets from
 // it. No art.

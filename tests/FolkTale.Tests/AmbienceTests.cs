@@ -1,4 +1,4 @@
-// Ambience, lighting, pooling, memory and the visual helpers (issue 16), each played through Player's scenes, frames and steps.
+// Ambience, lighting, pooling, memory and the visual helpers, each played through Player's scenes, frames and steps.
 using System;
 using System.Collections.Generic;
 using System.Reflection;

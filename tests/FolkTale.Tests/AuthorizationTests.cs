@@ -1,4 +1,4 @@
-// The licence, serial and update checks (issue 17, AuthorizationManager), against the web-service stand-in
+// The licence, serial and update checks (AuthorizationManager), against the web-service stand-in
 // (stubs/WebServices) started here on a free loopback port. No test makes or stores a valid serial key.
 using System;
 using System.Collections.Generic;

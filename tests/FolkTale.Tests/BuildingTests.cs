@@ -1,4 +1,4 @@
-// Construction, training, fire, capture and demolition in the tutorial level (issue 11), each played through Player's
+// Construction, training, fire, capture and demolition in the tutorial level, each played through Player's
 // scenes, frames and steps from the level's start, the intro skipped and the tutorial locks taken off the menu.
 using System.Collections.Generic;
 using FolkTale.Player;

@@ -1,4 +1,4 @@
-// Combat, loot, keys and the player's items in the level (issue 13), each played through Player's scenes, frames and steps.
+// Combat, loot, keys and the player's items in the level, each played through Player's scenes, frames and steps.
 using System.Collections.Generic;
 using System.Globalization;
 using FolkTale.Player;

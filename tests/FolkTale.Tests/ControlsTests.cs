@@ -1,4 +1,4 @@
-// The player's controls in the tutorial level (issue 10): the camera, selecting, moving and posting the militia, the
+// The player's controls in the tutorial level: the camera, selecting, moving and posting the militia, the
 // keys, the radar, the event notifications and tooltips, each played through Player's scenes, frames and steps from
 // free play (Player/controls.txt plays them too).
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The story cut-scenes after the intro and the camera's fly-in outside them (issue 15), played through Player's scenes,
+// The story cut-scenes after the intro and the camera's fly-in outside them, played through Player's scenes,
 // frames and steps: each scene from the debug key that plays it (the others come from their quests, QuestTests).
 using System;
 using FolkTale.Player;

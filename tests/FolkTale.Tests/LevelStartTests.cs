@@ -1,4 +1,4 @@
-// The start of the tutorial level (issue 9): loading it from the main menu, the intro cut-scene and the pause menu, each
+// The start of the tutorial level: loading it from the main menu, the intro cut-scene and the pause menu, each
 // played through Player's scenes, frames and steps.
 using System;
 using System.Collections.Generic;

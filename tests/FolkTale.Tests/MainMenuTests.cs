@@ -1,4 +1,4 @@
-// The jobs of the start and the main menu (issue 8), each played through Player's scenes, frames and steps.
+// The jobs of the start and the main menu, each played through Player's scenes, frames and steps.
 using System.IO;
 using FolkTale.Player;
 using UnityEngine;

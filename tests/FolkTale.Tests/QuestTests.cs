@@ -1,4 +1,4 @@
-// Level 1's quests, the advisor, the statistics and the world's events (issue 15), each played through Player's scenes,
+// Level 1's quests, the advisor, the statistics and the world's events, each played through Player's scenes,
 // frames and steps from the level's start, the intro skipped.
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// The sound jobs (issue 16, notes A1–A16) through Player's scenes, frames and steps. The clips are 1 s blank
+// The sound jobs through Player's scenes, frames and steps. The clips are 1 s blank
 // placeholders: nothing is heard, the game's sound state shows what plays.
 using System.Collections.Generic;
 using FolkTale.Player;

@@ -1,4 +1,4 @@
-// The special abilities and spells in the level (issue 14): the selected unit's action bar, each class's spells with
+// The special abilities and spells in the level: the selected unit's action bar, each class's spells with
 // their effects, the golem guardian boss and health and power regeneration, played through Player's scenes and frames.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The villagers' work in the tutorial level (issue 12), each job played through Player's scenes, frames and steps from
+// The villagers' work in the tutorial level, each job played through Player's scenes, frames and steps from
 // the level's start (the intro skipped, the construction menu unlocked): the workers' loop on the game's own cycle
 // (GameCycle, GetNextTask, the work point, the work animation's events, carry, drop-off) as the stock sees it.
 using System;
