@@ -12,7 +12,7 @@ namespace FolkTale.Player
 	public static class Level1BuildingPrefabs
 	{
 		// Layer 20 (collision-visible objects): MouseManager's clicks see it before the terrain behind it.
-		public const int Layer = 20;
+		public const int Layer = GameManager.LAYER_COLLISIONVISIBLEOBJECTS;
 
 		// The construction menu's buttons (NGUIConstructionOptions) and the prefab each places.
 		public static readonly string[][] Menu = {

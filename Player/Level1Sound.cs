@@ -18,7 +18,7 @@ namespace FolkTale.Player
 		// After the rest of the level: the scene manager, the camera holder and the cottages are there.
 		public static void Build()
 		{
-			GameObject.Find("CameraHolder").layer = 8;
+			GameObject.Find("CameraHolder").layer = GameManager.LAYER_EDITORANDCAMERAONLY;
 
 			GameObject manager = Scenes.Node(GameObject.Find("SceneManagerLevel0"), "AmbientSFXManager");
 			manager.SetActive(false);

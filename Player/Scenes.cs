@@ -11,7 +11,7 @@ namespace FolkTale.Player
 		// The first scene (build index 0); the game names it nowhere, it only holds the LevelManager that loads the menu.
 		public const string First = "Preloader";
 
-		const int LayerUI = 29;
+		const int LayerUI = GameManager.LAYER_2D_UI;
 
 		public static void Build(string name)
 		{

@@ -294,7 +294,7 @@ namespace FolkTale.Tests
 			Assert.InRange(Reach(man, guard), 0f, 2f);
 			Assert.Equal(CharacterBase.State.STATE_PATROLLING, man.currentState);
 			Game.Run(Screen("mouse", patrol, "1"), Click(man), "key T");
-			Assert.All(man.patrolWaypoints, delegate(Waypoint w) { Assert.Equal(0, w.gameObject.layer); });
+			Assert.All(man.patrolWaypoints, delegate(Waypoint w) { Assert.Equal(GameManager.LAYER_DEFAULT, w.gameObject.layer); });
 			Game.Run("key O");
 			Assert.False(man.isGuarding);
 			Assert.Empty(man.patrolWaypoints);
