@@ -15,9 +15,8 @@ namespace FolkTale.Player
 		public static void Run(TextWriter output)
 		{
 			List<string> lines = new List<string>();
-			foreach (Object found in Object.FindObjectsOfType(typeof(AudioSource)))
+			foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource)))
 			{
-				AudioSource source = (AudioSource)found;
 				if (source.clip == null || !source.gameObject.activeInHierarchy)
 					continue;
 				string line = "  " + source.clip.name + ": " + (source.isPlaying ? "playing" : "stopped") + ", volume " + Number(source.volume);

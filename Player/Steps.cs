@@ -236,7 +236,7 @@ namespace FolkTale.Player
 			Vector3 screen = Vector3.zero;
 			Camera cam = Camera.main;
 			float best = float.MaxValue;
-			foreach (Transform t in (Transform[])Object.FindObjectsOfType(typeof(Transform)))
+			foreach (Transform t in Object.FindObjectsOfType(typeof(Transform)))
 			{
 				if (!t.gameObject.activeInHierarchy || cam == null || !At(t, path))
 					continue;
@@ -373,7 +373,7 @@ namespace FolkTale.Player
 		void Where(string path)
 		{
 			bool found = false;
-			foreach (Transform t in (Transform[])Object.FindObjectsOfType(typeof(Transform)))
+			foreach (Transform t in Object.FindObjectsOfType(typeof(Transform)))
 			{
 				if (!t.gameObject.activeInHierarchy || !At(t, path))
 					continue;
@@ -471,7 +471,7 @@ namespace FolkTale.Player
 				Transform t = root != null ? root.transform.Find(parts[1]) : null;
 				return t != null ? t.gameObject : null;
 			}
-			foreach (Transform above in (Transform[])Object.FindObjectsOfType(typeof(Transform)))
+			foreach (Transform above in Object.FindObjectsOfType(typeof(Transform)))
 			{
 				Transform t = above.Find(path);
 				if (t != null)

@@ -390,9 +390,8 @@ namespace UnityEngine
 		static void Tick()
 		{
 			float dt = Time.deltaTime;
-			foreach (Object found in FindObjectsOfType(typeof(Animation)))
+			foreach (Animation animation in FindObjectsOfType(typeof(Animation)))
 			{
-				Animation animation = (Animation)found;
 				if (animation.CanAnimate())
 					animation.Advance(dt);
 			}

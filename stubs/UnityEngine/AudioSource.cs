@@ -88,9 +88,8 @@ namespace UnityEngine
 			float now = Time.realtimeSinceStartup;
 			float seconds = now > lastRealtime ? now - lastRealtime : 0f;
 			lastRealtime = now;
-			foreach (Object found in FindObjectsOfType(typeof(AudioSource)))
+			foreach (AudioSource source in FindObjectsOfType(typeof(AudioSource)))
 			{
-				AudioSource source = (AudioSource)found;
 				if (source.playing && source.enabled)
 					source.Advance(seconds);
 			}

@@ -46,7 +46,7 @@ namespace FolkTale.Tests
 
 		static bool Playing(string clip)
 		{
-			foreach (AudioSource source in (AudioSource[])Object.FindObjectsOfType(typeof(AudioSource)))
+			foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource)))
 				if (source.clip != null && source.clip.name.StartsWith(clip) && source.isPlaying)
 					return true;
 			return false;

@@ -68,7 +68,7 @@ namespace FolkTale.Tests
 		// The character's corpse (its loot emitter) is in the world.
 		static bool LiesDead(Character c)
 		{
-			foreach (Corpse corpse in (Corpse[])Object.FindObjectsOfType(typeof(Corpse)))
+			foreach (Corpse corpse in Object.FindObjectsOfType(typeof(Corpse)))
 				if (corpse.gameObject.activeInHierarchy && corpse.character == c)
 					return true;
 			return false;
@@ -78,7 +78,7 @@ namespace FolkTale.Tests
 		static List<string> Announcements()
 		{
 			List<string> texts = new List<string>();
-			foreach (NGUI_WorldAnnouncement a in (NGUI_WorldAnnouncement[])Object.FindObjectsOfType(typeof(NGUI_WorldAnnouncement)))
+			foreach (NGUI_WorldAnnouncement a in Object.FindObjectsOfType(typeof(NGUI_WorldAnnouncement)))
 				if (a.gameObject.activeInHierarchy)
 					texts.Add(a.transform.Find(NGUI_WorldAnnouncement.CHILD_LABEL_MESSAGE).GetComponent<UILabel>().text);
 			return texts;
@@ -297,7 +297,7 @@ namespace FolkTale.Tests
 			HashSet<string> flying = new HashSet<string>();
 			Until(delegate
 			{
-				foreach (AmmoRangedStraight ammo in (AmmoRangedStraight[])Object.FindObjectsOfType(typeof(AmmoRangedStraight)))
+				foreach (AmmoRangedStraight ammo in Object.FindObjectsOfType(typeof(AmmoRangedStraight)))
 					if (ammo.gameObject.activeInHierarchy)
 						flying.Add(ammo.name);
 				return flying.Count == 3 && archer.attributes.health < 100 && wizard.attributes.health < 50
@@ -324,7 +324,7 @@ namespace FolkTale.Tests
 			ExplodeOnCollision bomb = null;
 			Until(delegate
 			{
-				foreach (ExplodeOnCollision b in (ExplodeOnCollision[])Object.FindObjectsOfType(typeof(ExplodeOnCollision)))
+				foreach (ExplodeOnCollision b in Object.FindObjectsOfType(typeof(ExplodeOnCollision)))
 					if (b.gameObject.activeInHierarchy && b.grenadier == sapper)
 						bomb = b;
 				return bomb != null;

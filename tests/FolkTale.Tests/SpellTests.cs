@@ -69,9 +69,8 @@ namespace FolkTale.Tests
 		// A sound playing now.
 		static bool Playing(string clip)
 		{
-			foreach (Object found in Object.FindObjectsOfType(typeof(AudioSource)))
+			foreach (AudioSource source in Object.FindObjectsOfType(typeof(AudioSource)))
 			{
-				AudioSource source = (AudioSource)found;
 				if (source.isPlaying && source.clip != null && source.clip.name.Contains(clip) && source.gameObject.activeInHierarchy)
 					return true;
 			}
