@@ -51,6 +51,7 @@ public class AmbienceManager : MonoBehaviour
 	private static List<AmbienceZone>                 mAmbienceZones;
 	private static List<AmbienceZoneThreadSafe>       mAmbienceZonesThreadSafe;
 	private static AmbienceZone                       mDefaultAmbienceZone = null;
+	private static AmbienceZoneThreadSafe             mDefaultAmbienceZoneThreadSafe = null;
 
 	[HideInInspector]
 	public Color                      DefaultFogColorDay;
@@ -374,6 +375,7 @@ public class AmbienceManager : MonoBehaviour
 		mDefaultAmbienceZone.SunlightDay = Helpers.GetColorFromRGBA(48, 42, 31, 255);
 		mDefaultAmbienceZone.SunlightNight = Helpers.GetColorFromRGBA(10, 19, 48, 255);
 		mDefaultAmbienceZone.FogDistanceEnd = 1400.0f;
+		mDefaultAmbienceZoneThreadSafe = CreateThreadSafeZone(mDefaultAmbienceZone);
 
 		// Get rid of some old baggage ^_^
 		if (CameraManager.cam != null)
@@ -517,6 +519,9 @@ public class AmbienceManager : MonoBehaviour
 					ambienceZoneThreadSafe.influenceBlendWeight = 0.0f;
 				}
 			}
+			// The default zone takes over where no zone has influence
+			mDefaultAmbienceZoneThreadSafe.influenceBlendWeight = (zoneWeightTotal > 0.0f) ? 0.0f : 1.0f;
+			zoneWeightTotal += mDefaultAmbienceZoneThreadSafe.influenceBlendWeight;
 			// Reset Ambience
 			AmbienceFogColorDay = blackTransparent;
 			AmbienceFogColorNight = blackTransparent;
@@ -558,9 +563,9 @@ public class AmbienceManager : MonoBehaviour
 			AmbienceSkyDark = blackTransparent;
 			AmbienceSkyCloudTint = blackTransparent;
 			// Start Calculating Influence
-			for (count = 0; count < mZoneCountThreadSafe; count++)
+			for (count = 0; count <= mZoneCountThreadSafe; count++)
 			{
-				ambienceZoneThreadSafe = mAmbienceZonesThreadSafe[count];
+				ambienceZoneThreadSafe = (count < mZoneCountThreadSafe) ? mAmbienceZonesThreadSafe[count] : mDefaultAmbienceZoneThreadSafe;
 				if(ambienceZoneThreadSafe.influenceBlendWeight > 0) // only calculate influences based on if they may be influential
 				{
 					ambienceZoneThreadSafe.influenceBlendWeight = ambienceZoneThreadSafe.influenceBlendWeight / zoneWeightTotal;
@@ -839,7 +844,7 @@ public class AmbienceManager : MonoBehaviour
 	{
 		mZoneTS = new AmbienceZoneThreadSafe();
 
-		mZoneTS.position = zone.transform.position;
+		mZoneTS.position = (zone.cachedTransform != null) ? zone.cachedTransform.position : Vector3.zero; // the default zone has no transform
 		mZoneTS.ambientRadius = zone.AmbientRadius;
 		mZoneTS.colorCorrectionRed = zone.ColorCorrectionRed;
 		mZoneTS.colorCorrectionGreen = zone.ColorCorrectionGreen;

@@ -149,7 +149,8 @@ namespace FolkTale.Tests
 		}
 
 		// By day: fog, sunlight, ambient light, water and camera background take the nearest zone's day values, the
-		// village's where the intro leaves the camera, the swamp's once the camera has flown east into it.
+		// village's where the intro leaves the camera, the swamp's once the camera has flown east into it, the default
+		// zone's once it has flown on beyond every zone.
 		[Fact]
 		public void Ambience_takes_the_nearest_zones_values()
 		{
@@ -164,6 +165,9 @@ namespace FolkTale.Tests
 			Assert.True(Near(RenderSettings.ambientLight, zone.AmbientLightDay));
 			Assert.True(Near(AmbienceManager.instance.water4base.sharedMaterial.GetColor("_BaseColor"), zone.WaterDay));
 			Assert.True(Near(CameraManager.cam.backgroundColor, zone.FogColorDay * 1.02f));
+			// Beyond every zone's influence the default zone's values hold, not black.
+			Game.Run("hold W 40");
+			Until(() => Near(RenderSettings.fogColor, Helpers.GetColorFromRGBA(123, 127, 152, 140)));
 		}
 
 		// The camera flying into the swamp's region changes the soundtrack to the region's (the goblins'), and flying
