@@ -211,15 +211,16 @@ namespace FolkTale.Tests
 			Assert.InRange(Stock(ClassificationManager.ClassificationType.ItemGold), 1605, 1610);
 			Assert.False(chest.goldCoins.activeSelf);
 
-			// The strongbox opens where it stands; a key dragged onto the stock's logs changes places with them, and the
-			// emptied box goes.
+			// The strongbox opens where it stands; a key dragged onto the stock's logs changes places with them, the box
+			// stays while it holds anything, and the emptied box goes.
 			Until(delegate { return NGUILootInventory.instance.isVisible; }, 20f, "pick " + Level1Combat.StrongboxName);
 			Assert.StartsWith("[ffffff]Dwarven Key", Text(Loot + "Items/65/Label Title"));
 			Game.Run("key I", "drop " + Loot + "Items/65/65 onto " + Global + "01");
 			Assert.Equal(129, InventoryManager.instance.globalInventory.FindItem(ClassificationManager.ClassificationType.ItemKeyDwarven).globalInventorySlotIndex);
 			Assert.StartsWith("[ffffff]Log", Text(Loot + "Items/65/Label Title"));
-			Assert.False(Shown(Level1Combat.StrongboxName));
+			Assert.True(Shown(Level1Combat.StrongboxName));
 			Game.Run("click " + Loot + "Button Loot All");
+			Assert.False(Shown(Level1Combat.StrongboxName));
 			Assert.Equal(240, Stock(ClassificationManager.ClassificationType.ItemLog));
 			Assert.InRange(Stock(ClassificationManager.ClassificationType.ItemGold), 2105, 2610);
 		}

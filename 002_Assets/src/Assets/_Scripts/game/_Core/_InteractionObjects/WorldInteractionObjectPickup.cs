@@ -81,7 +81,7 @@ public class WorldInteractionObjectPickup : WorldInteractionObject, IInventory {
 	void OnChanged(ClassificationManager.ClassificationType classificationType, Inventory.Direction direction, int quantity)
 	{
 		// if all the stock you want to monitor is removed, queue up as an inactive object
-		if(direction == Inventory.Direction.Removed)
+		if(direction == Inventory.Direction.Removed && mInventory.items.Count == 0)
 		{
 			mInventory.Changed -= OnChanged;
 			
