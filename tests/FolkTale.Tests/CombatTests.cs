@@ -333,6 +333,9 @@ namespace FolkTale.Tests
 			// It bursts (its mesh hidden) and hurts them: the sapper fights them with nothing else.
 			Until(delegate { return !bomb.projectileRenderer.GetComponent<Renderer>().enabled && militia.Exists(m => m.attributes.health < 100); }, 5f);
 			Assert.DoesNotContain("INCREASE POOLED OBJECT SIZE FOR " + Level1Combat.Bomb, Game.Run("wait 3"));
+			// Each bomb is in the pool at most once, however often it hit something before going back.
+			foreach (List<GameObject> pool in ObjectPoolManager.instance.pooledObjects)
+				Assert.Equal(pool.Count, new HashSet<GameObject>(pool).Count);
 		}
 
 		[Fact]

@@ -68,10 +68,10 @@ public class ExplodeOnCollision : ObjectBase, IDamage
 					}
 				}
 			}
-		}
 
-		// Recycle self after 3 seconds.
-		Invoke("Recycle", 3.0f);
+			// Recycle self after 3 seconds.
+			Invoke("Recycle", 3.0f);
+		}
 	}
 
 	private void Recycle()
