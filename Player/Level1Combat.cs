@@ -268,10 +268,11 @@ namespace FolkTale.Player
 			return prefab;
 		}
 
-		// A missile the ranged attackers take from the pool, with the impact emitter their code looks up by name.
+		// A missile the ranged attackers take from the pool, with its trail and the impact emitter their code looks up by name.
 		static GameObject Ammo(string name, string impactEmitter)
 		{
 			GameObject prefab = Engine.NewPrefab(name);
+			prefab.AddComponent<TrailRenderer>();
 			prefab.AddComponent<AmmoRangedStraight>();
 			if (impactEmitter != null)
 				Scenes.Add<ParticleEmitter>(prefab, impactEmitter);

@@ -306,11 +306,13 @@ namespace FolkTale.Tests
 			}, 30f);
 			Assert.Equal(new HashSet<string> { "Prefab Ammo Searing Light", "GoblinArcher_Arrow_Prefab", "Prefab Ammo Poison" }, flying);
 			Assert.True(wizard.buffs.Contains("Mage Shield"));
-			// The missiles go back to the pool and come out again: none is made beyond its copies.
+			// The missiles go back to the pool, their trails on again, and come out again: none is made beyond its copies.
 			string log = Game.Run("wait 3");
 			Assert.DoesNotContain("INCREASE POOLED OBJECT SIZE FOR GoblinArcher", log);
 			Assert.DoesNotContain("INCREASE POOLED OBJECT SIZE FOR Prefab Ammo", log);
-			Assert.Contains(ObjectPoolManager.instance.containerObject.GetComponentsInChildren<AmmoRangedStraight>(true), a => a.name == "GoblinArcher_Arrow_Prefab" && !a.gameObject.activeSelf);
+			AmmoRangedStraight[] pooled = ObjectPoolManager.instance.containerObject.GetComponentsInChildren<AmmoRangedStraight>(true);
+			Assert.Contains(pooled, a => a.name == "GoblinArcher_Arrow_Prefab" && !a.gameObject.activeSelf);
+			Assert.All(pooled, a => Assert.True(a.gameObject.activeSelf || a.GetComponent<TrailRenderer>().enabled, a.name));
 		}
 
 		[Fact]

@@ -145,14 +145,14 @@ public class AmmoRangedStraight : ObjectBase, IDamage
 		enemyTarget = null;
 		shooter = null;
 		
+		if (mTrailRenderer != null)
+			mTrailRenderer.enabled = true;
+		
 		if (impactEmitter)
 		{
 			impactEmitter.transform.parent = cachedTransform;
 			impactEmitter.transform.localPosition = Vector3.zero;
 			impactEmitter.emit = false;
-			
-			if (mTrailRenderer != null)
-				mTrailRenderer.enabled = true;
 			
 			if (blastwave != null)
 				blastwave.GetComponent<ParticleEmitter>().emit = false;
