@@ -41,7 +41,7 @@ public class Hands : MonoBehaviour {
         string animationName = string.Format("hands_{0}_{1}", hand_string, handStyle_string);
         if (HasHandStyleAnimation(animationName) == false)
         {
-            AddHandStyleAnimation(animationName, "Humans/Hand Animation/");
+            AddHandStyleAnimation(animationName, "Humans/Hand Animation/", 3 + (int)hand);
         }
         PlayHandStyle(animationName);
     }
@@ -51,12 +51,12 @@ public class Hands : MonoBehaviour {
         return (mCharacter.aiAnimation.cachedAnimation[animationName] != null) ? true : false;
     }
 
-    private void AddHandStyleAnimation(string animationName, string filepath)
+    private void AddHandStyleAnimation(string animationName, string filepath, int layer)
     {
         if (mCharacter.aiAnimation.cachedAnimation[animationName] == null) {
             CharacterManager.instance.AddAnimation(mCharacter, filepath + animationName);
         }
-        mCharacter.aiAnimation.cachedAnimation[animationName].layer = 2;
+        mCharacter.aiAnimation.cachedAnimation[animationName].layer = layer;
     }
 
     private void PlayHandStyle(string animationName)
