@@ -42,9 +42,9 @@ public class AIDroppableProp : ObjectBase
 		collider.enabled = false;
 		rigidbody.isKinematic = true;
 		rigidbody.useGravity = false;
+		cachedTransform.parent = myParent;
 		cachedTransform.localPosition = defaultLocalPosition;
 		cachedTransform.localRotation = defaultLocalRotation;
-		cachedTransform.parent = myParent;
 		gameObject.layer = defaultLayer;
 	}
 }
