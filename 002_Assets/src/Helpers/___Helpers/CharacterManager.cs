@@ -382,20 +382,20 @@ public class CharacterManager : MonoBehaviour
 		}
 	}
 
-	public static void CalculateDamage(Character attacker, Character victim)
+	public static int CalculateDamage(Character attacker, Character victim)
 	{
-		int damage = c.Damage;
+		int damage = attacker.Damage;
 
-		int count = c.inventory.items.Count;
+		int count = attacker.inventory.items.Count;
 		for(int i = 0; i < count; i++)
 		{
-			int numModifierEffects = c.inventory.items[i].classification.modifierEffects.Count;
+			int numModifierEffects = attacker.inventory.items[i].classification.modifierEffects.Count;
 			for(int j = 0; j < numModifierEffects; j++)
 			{
-				switch(c.inventory.items[i].classification.modifierEffects[j].modifierType)
+				switch(attacker.inventory.items[i].classification.modifierEffects[j].modifierType)
 				{
 					case ClassificationManager.ModifierType.Damage:
-						damage -= c.inventory.items[i].classification.modifierEffects[j].modifierValue;
+						damage -= attacker.inventory.items[i].classification.modifierEffects[j].modifierValue;
 						break;
 					case ClassificationManager.ModifierType.Eviscerate:
 						break;
@@ -408,6 +408,7 @@ public class CharacterManager : MonoBehaviour
                 }
 			}
 		}
+		return damage;
 	}
 
 	public static void RecalculateAttributes(CharacterBase cb)
